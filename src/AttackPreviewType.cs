@@ -1,0 +1,14 @@
+using UnityEngine;
+
+/// <summary>
+/// Preview attack styles, one name per shop preview.
+/// </summary>
+public enum AttackPreviewType
+{
+    Basic, Focus, Spread, Flame, Rocket
+}
+
+public enum TypeBullet
+{
+    Base, Doub, Three, Five, Rocket
+}

@@ -1,0 +1,23 @@
+using UnityEngine;
+using War;
+
+public class DestroyBulletPlayer : MonoBehaviour
+{
+    public string tagBulletPlayer = "PlayerBullet";
+    
+    /// <summary>
+    /// Bullets are deactivated rather than destroyed, and only colliders with the player bullet tag
+    /// and a Bullet component are affected.
+    /// </summary>
+    private void OnTriggerEnter2D(Collider2D col)
+    {
+        if (col.CompareTag(tagBulletPlayer))
+        {
+            var bullet = col.GetComponent<Bullet>();
+            if (bullet != null)
+            {
+                bullet.gameObject.SetActive(false);
+            }
+        }
+    }
+}

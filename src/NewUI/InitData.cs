@@ -1,0 +1,17 @@
+using NewUI;
+using UnityEngine;
+
+namespace NewUI
+{
+    public class InitData : MonoBehaviour
+    {
+        public SerializableSet data;
+        private void Awake()
+        {
+            SerializableSet tempClasses = data;
+            // Runs in Awake so loaded data exists before other Start calls.
+            Deserializer.Deserialize(tempClasses);
+            
+        }
+    }
+}

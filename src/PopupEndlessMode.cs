@@ -1,0 +1,11 @@
+using Squadron1943;
+using UnityEngine;
+using I2.Loc;
+using PublicSetting.Configs;
+using ZenveZa;
+
+/// <summary>
+/// Has no members and adds no behaviour of its own.
+/// </summary>
+public class PopupEndlessMode : MonoBehaviour {
+}

@@ -1,0 +1,14 @@
+public enum RankType
+{
+	WORLD, //0
+	COUNTRY, //1
+	FRIEND, //2
+	WORLD_OFFLINE, //3
+	COUNTRY_OFFLINE, //4
+	FRIEND_OFFLINE, //5
+    WORLD_ENDLESS, //6
+    COUNTRY_ENDLESS, //7
+    FRIEND_ENDLESS, //8
+    WORLD_EVENT,   //9
+    COUNTRY_EVENT
+}

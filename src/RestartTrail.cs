@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class RestartTrail : MonoBehaviour
+{
+    TrailRenderer trail;
+    void Awake()
+    {
+        trail = GetComponent<TrailRenderer>();
+    }
+
+    void OnEnable()
+    {
+        trail.Clear();
+    }
+}

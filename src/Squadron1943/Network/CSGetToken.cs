@@ -1,0 +1,18 @@
+using UnityEngine;
+
+namespace Squadron1943.Network
+{
+    public class CSGetToken : CSMessage
+    {
+        public CSGetToken()
+        {
+
+        }
+
+        public override string GetEvent()
+        {
+            return "get_token";
+        }
+
+    }
+}

@@ -1,0 +1,16 @@
+namespace Squadron1943.Network
+{
+    public class CSPing : CSMessage
+    {
+        public CSPing()
+        {
+            
+        }
+
+        public override string GetEvent()
+        {
+            return "ping_";
+        }
+
+    }
+}

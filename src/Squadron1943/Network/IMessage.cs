@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace Squadron1943.Network
+{
+    public interface IMessage
+    {
+        string GetEvent();
+    }
+}
