@@ -1,0 +1,37 @@
+// The start: does what the Unity player does for the game's scripts. It sets the save folder, loads
+// the sheet data, creates the objects the first scene holds and steps frames for a while.
+// dotnet run --project host -- [--data DIR] [--seconds N]
+using System;
+using System.Reflection;
+using Elite.Data;
+using UnityEngine;
+
+public static class Program
+{
+    public static int Main(string[] args)
+    {
+        float seconds = 3f;
+        for (int i = 0; i + 1 < args.Length; i += 2)
+        {
+            switch (args[i])
+            {
+                case "--data": Application.persistentDataPath = args[i + 1]; break;
+                case "--seconds": seconds = float.Parse(args[i + 1], System.Globalization.CultureInfo.InvariantCulture); break;
+                default: Console.Error.WriteLine("unknown option " + args[i]); return 2;
+            }
+        }
+        Debug.Log("data folder: " + Application.persistentDataPath);
+
+        var set = Resources.Load<SerializableSet>("SerializableSet");
+        var boot = new GameObject("Boot");
+        boot.SetActive(false);
+        var init = boot.AddComponent<InitUnitGame>();
+        typeof(InitUnitGame).GetField("serializableSet", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(init, set);
+        boot.AddComponent<GameStatistic>();
+        boot.SetActive(true);
+
+        Engine.Run(seconds);
+        Debug.Log($"ran {Time.frameCount} frames; wallet: {GameUnit.Instance.StarNumber} gold, {GameUnit.Instance.GemNumber} gems");
+        return 0;
+    }
+}

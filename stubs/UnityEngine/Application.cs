@@ -1,0 +1,25 @@
+// Stand-in for UnityEngine.Application: always playing; persistentDataPath is a setting (the host
+// and tests set it), by default the folder named by GAME_DATA_DIR, else one under the temp folder.
+using System;
+using System.IO;
+
+namespace UnityEngine
+{
+    public static class Application
+    {
+        static string dataPath;
+
+        public static bool isPlaying => true;
+
+        public static string persistentDataPath
+        {
+            get
+            {
+                dataPath ??= Environment.GetEnvironmentVariable("GAME_DATA_DIR") ?? Path.Combine(Path.GetTempPath(), "game-data");
+                Directory.CreateDirectory(dataPath);
+                return dataPath;
+            }
+            set => dataPath = value;
+        }
+    }
+}
