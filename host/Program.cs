@@ -29,9 +29,14 @@ public static class Program
         typeof(InitUnitGame).GetField("serializableSet", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(init, set);
         boot.AddComponent<GameStatistic>();
         boot.SetActive(true);
+        // the persistent handlers, which read the sheets as they wake
+        foreach (Type handler in new[] { typeof(DogTagHandler), typeof(SettingHandler), typeof(PowerUpHandler), typeof(AirCraftHandler),
+                     typeof(DailyQuestHandler), typeof(AchievementHandler), typeof(EndlessQuestHandler) })
+            new GameObject(handler.Name, handler);
 
         Engine.Run(seconds);
-        Debug.Log($"ran {Time.frameCount} frames; wallet: {GameUnit.Instance.StarNumber} gold, {GameUnit.Instance.GemNumber} gems");
+        Debug.Log($"ran {Time.frameCount} frames; wallet: {GameUnit.Instance.StarNumber} gold, {GameUnit.Instance.GemNumber} gems, " +
+                  $"{DogTagHandler.Instance.NumberOfDogTag} dog tags; flying {AirCraftHandler.Instance.GetChoosingAirCraft()}");
         return 0;
     }
 }

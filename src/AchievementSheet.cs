@@ -1,12 +1,15 @@
 using System.Collections.Generic;
 
 /// <summary>
-/// One achievement tier row, keyed by id.
+/// One achievement tier row, keyed by id: the achievement type, its target and reward (negative for gems).
 /// </summary>
 [System.Serializable]
 public class AchievementSheet
 {
     public int id;
+    public int type;
+    public int target;
+    public int rewardStar;
 
     static Dictionary<int, AchievementSheet> dictionary = new Dictionary<int, AchievementSheet>();
 

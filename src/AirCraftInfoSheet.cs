@@ -13,6 +13,7 @@ public class AirCraftInfoSheet
     public int goldToBuy;
     public int gemToBuy;
     public int craftToBuy;
+    public bool isUnlock;
 
     static Dictionary<int, AirCraftInfoSheet> dictionary = new Dictionary<int, AirCraftInfoSheet>();
 

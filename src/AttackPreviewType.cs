@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// Preview attack styles, one name per shop preview.
 /// </summary>
-public enum AttackPreviewType
+public enum AdvancedKind
 {
     Basic, Focus, Spread, Flame, Rocket
 }

@@ -1,12 +1,14 @@
 using System.Collections.Generic;
 
 /// <summary>
-/// One daily quest row, keyed by id = the quest type.
+/// One daily quest row, keyed by id = the quest type: its target and gem reward.
 /// </summary>
 [System.Serializable]
 public class DailyQuestSheet
 {
     public int id;
+    public int target;
+    public int reward;
 
     static Dictionary<int, DailyQuestSheet> dictionary = new Dictionary<int, DailyQuestSheet>();
 

@@ -1,27 +1,12 @@
 using System;
 using System.Globalization;
 using BayatGames.SaveGamePro;
-using DG.Tweening;
-using Elite.Design;
-using Elite.IO;
-using Elite.IO.Performer;
-using Elite.SDK.Policies;
-using Elite.UI.ImageEffect;
-using Facebook.MiniJSON;
-using Firebase.Analytics;
 using Sirenix.OdinInspector;
-using Sirenix.Serialization;
-using Security;
 using ZenveZa;
-using ZenveZa.Audio;
-using TMPro;
-using UniRx;
 using UnityEngine;
 using UnityEngine.Events;
-using War.Event;
 using Debug = UnityEngine.Debug;
 using Random = UnityEngine.Random;
-using Sirenix.Serialization.Utilities;
 
 /// <summary>
 /// Play-ticket counter that persists across scenes, refills one ticket every

@@ -46,4 +46,6 @@ public class SerializableSet : ScriptableObject
 	public AssaultRewardSheet[] AssaultRewards;
 	public InterceptDifficultySheet[] InterceptDifficultys;
 	public InterceptRewardSheet[] InterceptRewards;
+
+	public EndlessMissionInfoSheet[] EndlessMissionInfos;
 }

@@ -23,7 +23,7 @@ namespace BayatGames.SaveGamePro
 
         public static void Save<T>(string identifier, T value) => File.WriteAllText(PathOf(identifier), ToToken(value).ToString(Formatting.None));
         public static T Load<T>(string identifier) => Load(identifier, default(T));
-        public static T Load<T>(string identifier, T defaultValue) => Exists(identifier) ? (T)FromToken(JToken.Parse(File.ReadAllText(PathOf(identifier))), typeof(T)) : defaultValue;
+        public static T Load<T>(string identifier, T defaultValue) => Exists(identifier) ? (T)FromToken(JsonUtility.Parse(File.ReadAllText(PathOf(identifier))), typeof(T)) : defaultValue;
         public static bool Exists(string identifier) => File.Exists(PathOf(identifier));
         public static void Delete(string identifier) => File.Delete(PathOf(identifier));
 

@@ -18,9 +18,6 @@ namespace UnityEngine
         static readonly List<(Object target, float due)> pendingDestroys = new List<(Object, float)>();
         static readonly Dictionary<(Type, string, int), MethodInfo> messages = new Dictionary<(Type, string, int), MethodInfo>();
 
-        /// <summary>What other stand-ins run each frame after Update (tweens, timers), and clear on Reset.</summary>
-        internal static event Action Updating, Resetting;
-
         internal sealed class Invocation
         {
             public readonly MonoBehaviour target;
@@ -43,10 +40,10 @@ namespace UnityEngine
                 if (i.repeat > 0f) i.due += i.repeat; else invokes.Remove(i);
                 if (i.target) Send(i.target, i.method);
             }
-            Updating?.Invoke();
             Broadcast("LateUpdate", true);
             foreach (Coroutine c in coroutines.Where(c => c.waitEndOfFrame).ToList()) Resume(c);
             RunDestroys();
+            SceneManagement.SceneManager.LoadPending();
         }
 
         /// <summary>Steps frames of deltaTime until at least the given seconds of scaled time have passed.</summary>
@@ -64,8 +61,8 @@ namespace UnityEngine
             coroutines.Clear();
             invokes.Clear();
             pendingDestroys.Clear();
-            Resetting?.Invoke();
             Time.Reset();
+            SceneManagement.SceneManager.Reset();
             PlayerPrefs.Unload();
             RemoteSettings.Clear();
         }

@@ -127,4 +127,13 @@ namespace UnityEngine
 
         public static float Repeat(float t, float length) => Math.Clamp(t - (float)Math.Floor(t / length) * length, 0f, length);
     }
+
+    /// <summary>Unity's random numbers: int ranges exclude the maximum, float ranges include it.</summary>
+    public static class Random
+    {
+        static System.Random generator = new System.Random();
+
+        public static int Range(int minInclusive, int maxExclusive) => maxExclusive <= minInclusive ? minInclusive : generator.Next(minInclusive, maxExclusive);
+        public static float Range(float minInclusive, float maxInclusive) => minInclusive + (float)generator.NextDouble() * (maxInclusive - minInclusive);
+    }
 }

@@ -20,7 +20,7 @@ namespace UnityEngine
                 if (prefs == null || loadedFrom != FilePath)
                 {
                     loadedFrom = FilePath;
-                    prefs = File.Exists(loadedFrom) ? JObject.Parse(File.ReadAllText(loadedFrom)) : new JObject();
+                    prefs = File.Exists(loadedFrom) ? (JObject)JsonUtility.Parse(File.ReadAllText(loadedFrom)) : new JObject();
                 }
                 return prefs;
             }

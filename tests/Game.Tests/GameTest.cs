@@ -1,5 +1,9 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using System.Linq.Expressions;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -12,6 +16,7 @@ namespace Game.Tests
     public abstract class GameTest : IDisposable
     {
         protected readonly string DataDir = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
+        readonly List<Action> unsubscribe = new List<Action>();
 
         protected GameTest()
         {
@@ -23,8 +28,33 @@ namespace Game.Tests
         /// <summary>A new engine on the same data folder, as when the game is started again.</summary>
         protected static void Restart() => Engine.Reset();
 
+        /// <summary>Records each raise of a static event (or static delegate field) of the game, with its arguments, until the test ends.</summary>
+        protected List<object[]> Listen(Type type, string name)
+        {
+            var calls = new List<object[]>();
+            var e = type.GetEvent(name);
+            var field = type.GetField(name, BindingFlags.Public | BindingFlags.Static);
+            Type delegateType = e?.EventHandlerType ?? field.FieldType;
+            var args = delegateType.GetMethod("Invoke").GetParameters().Select(p => Expression.Parameter(p.ParameterType)).ToArray();
+            var record = Expression.Call(Expression.Constant(calls), typeof(List<object[]>).GetMethod("Add"),
+                Expression.NewArrayInit(typeof(object), args.Select(a => Expression.Convert(a, typeof(object)))));
+            Delegate handler = Expression.Lambda(delegateType, record, args).Compile();
+            if (e != null)
+            {
+                e.AddEventHandler(null, handler);
+                unsubscribe.Add(() => e.RemoveEventHandler(null, handler));
+            }
+            else
+            {
+                field.SetValue(null, Delegate.Combine((Delegate)field.GetValue(null), handler));
+                unsubscribe.Add(() => field.SetValue(null, Delegate.Remove((Delegate)field.GetValue(null), handler)));
+            }
+            return calls;
+        }
+
         public void Dispose()
         {
+            unsubscribe.ForEach(undo => undo());
             Engine.Reset();
             if (Directory.Exists(DataDir)) Directory.Delete(DataDir, true);
         }

@@ -24,21 +24,12 @@ namespace Game.Tests
         [MemberData(nameof(Currencies))]
         public void AddingRaisesTheEventAndSurvivesARestart(string key, int start, Action<int> add, Func<int> balance, string eventName)
         {
-            int raised = 0;
-            Action count = () => raised++;
-            var updated = typeof(GameUnit).GetEvent(eventName);
-            updated.AddEventHandler(null, count);
-            try
-            {
-                Assert.Equal(start, balance());
-                add(25);
-                Assert.Equal(start + 25, balance());
-                Assert.Equal(1, raised);
-            }
-            finally
-            {
-                updated.RemoveEventHandler(null, count);
-            }
+            var raised = Listen(typeof(GameUnit), eventName);
+
+            Assert.Equal(start, balance());
+            add(25);
+            Assert.Equal(start + 25, balance());
+            Assert.Single(raised);
 
             Restart();
             Assert.Equal(start + 25, balance());

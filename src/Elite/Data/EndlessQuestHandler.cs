@@ -45,6 +45,8 @@ namespace Elite.Data
                 SaveGame.Save("EndlessCurrentMission", 1);
                 SaveGame.Save("EndlessCurrentEnemyNumber", 0);
             }
+            _currentMission = SaveGame.Load<Int32>("EndlessCurrentMission");
+            _currentEnemy = SaveGame.Load<Int32>("EndlessCurrentEnemyNumber");
         }
         public Int32 GetQuestTarget()
         {
