@@ -1,21 +1,26 @@
 // The start: does what the Unity player does for the game's scripts. It sets the save folder, loads
 // the sheet data, creates the objects the first scene holds and steps frames for a while.
-// dotnet run --project host -- [--data DIR] [--seconds N]
+// dotnet run --project host -- [--data DIR] [--server URI] [--seconds N]
 using System;
+using System.Diagnostics;
 using System.Reflection;
+using System.Threading;
 using Elite.Data;
 using UnityEngine;
+using Debug = UnityEngine.Debug;
 
 public static class Program
 {
     public static int Main(string[] args)
     {
         float seconds = 3f;
+        string server = "http://127.0.0.1:9943/1943/";
         for (int i = 0; i + 1 < args.Length; i += 2)
         {
             switch (args[i])
             {
                 case "--data": Application.persistentDataPath = args[i + 1]; break;
+                case "--server": server = args[i + 1]; break;
                 case "--seconds": seconds = float.Parse(args[i + 1], System.Globalization.CultureInfo.InvariantCulture); break;
                 default: Console.Error.WriteLine("unknown option " + args[i]); return 2;
             }
@@ -33,8 +38,17 @@ public static class Program
         foreach (Type handler in new[] { typeof(DogTagHandler), typeof(SettingHandler), typeof(PowerUpHandler), typeof(AirCraftHandler),
                      typeof(DailyQuestHandler), typeof(AchievementHandler), typeof(EndlessQuestHandler) })
             new GameObject(handler.Name, handler);
+        // the session with the game server, which opens at the first step
+        new GameObject("LanleFenMain").AddComponent<LanleFenMain>().uri = server;
 
-        Engine.Run(seconds);
+        // frames at 60 a second of the wall clock, as the player runs them
+        var clock = Stopwatch.StartNew();
+        while (Time.unscaledTime < seconds)
+        {
+            Engine.Step();
+            double ahead = Time.unscaledTime - clock.Elapsed.TotalSeconds;
+            if (ahead > 0) Thread.Sleep(TimeSpan.FromSeconds(ahead));
+        }
         Debug.Log($"ran {Time.frameCount} frames; wallet: {GameUnit.Instance.StarNumber} gold, {GameUnit.Instance.GemNumber} gems, " +
                   $"{DogTagHandler.Instance.NumberOfDogTag} dog tags; flying {AirCraftHandler.Instance.GetChoosingAirCraft()}");
         return 0;

@@ -9,6 +9,8 @@ public class OnlineCache
     public const string ONLINE_INTERCEPT = "online_intercept_dam";
     public const string ONLINE_ASSAULT = "online_assault_wave";
     public const string ONLINE_SCORELOCAL = "online_scorelocal";
+    public const string ONLINE_TOKEN = "online_token";
+    public const string ONLINE_CODE = "online_code";
 
     static string _country;
     public static string Country
@@ -30,6 +32,41 @@ public class OnlineCache
         }
     }
 
+    static string _token;
+    public static string Token
+    {
+        get
+        {
+            if (_token == null)
+            {
+                _token = ConvertPlayerPrefToSaveGame.GetString(OnlineCache.ONLINE_TOKEN, string.Empty);
+            }
+            return OnlineCache._token;
+        }
+        set
+        {
+            _token = value;
+            ConvertPlayerPrefToSaveGame.SetString(OnlineCache.ONLINE_TOKEN, value);
+        }
+    }
+
+    static string _code;
+    public static string Code
+    {
+        get
+        {
+            if (_code == null)
+            {
+                _code = ConvertPlayerPrefToSaveGame.GetString(OnlineCache.ONLINE_CODE, string.Empty);
+            }
+            return OnlineCache._code;
+        }
+        set
+        {
+            _code = value;
+            ConvertPlayerPrefToSaveGame.SetString(OnlineCache.ONLINE_CODE, value);
+        }
+    }
 
     /// <summary>
     /// -1 marks the value as not loaded, so a stored negative value would be reread on every get.

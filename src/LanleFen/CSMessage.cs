@@ -1,4 +1,5 @@
 using System;
+using Squadron1943.Network;
 
 namespace LanleFen
 {

@@ -1,3 +1,5 @@
+using Squadron1943.Network;
+
 namespace LanleFen
 {
 	/// <summary>

@@ -1,9 +1,11 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Linq.Expressions;
 using System.Reflection;
+using System.Threading;
 using UnityEngine;
 using Xunit;
 
@@ -23,6 +25,27 @@ namespace Game.Tests
             Engine.Reset();
             Application.persistentDataPath = DataDir;
             Deserializer.Deserialize(Resources.Load<SerializableSet>("SerializableSet"));
+        }
+
+        /// <summary>Steps frames until done holds or the real seconds pass; false when they passed.</summary>
+        protected static bool StepUntil(Func<bool> done, double seconds = 5)
+        {
+            for (var clock = Stopwatch.StartNew(); !done(); Thread.Sleep(2))
+            {
+                if (clock.Elapsed.TotalSeconds > seconds) return false;
+                Engine.Step();
+            }
+            return true;
+        }
+
+        /// <summary>What the game logs from now to the end of the test.</summary>
+        protected StringWriter CaptureLog()
+        {
+            var log = new StringWriter();
+            TextWriter console = Console.Out;
+            Console.SetOut(log);
+            unsubscribe.Add(() => Console.SetOut(console));
+            return log;
         }
 
         /// <summary>A new engine on the same data folder, as when the game is started again.</summary>
@@ -52,7 +75,7 @@ namespace Game.Tests
             return calls;
         }
 
-        public void Dispose()
+        public virtual void Dispose()
         {
             unsubscribe.ForEach(undo => undo());
             Engine.Reset();

@@ -7,7 +7,7 @@ namespace Squadron1943.Network
     /// Links a Facebook id with friend ids. The literal matches Events.CS_CONNECT_FACEBOOK, which
     /// SCConnectFacebook also uses.
     /// </summary>
-    public class CSConnectFacebook : CSMessage
+    public class CSConnectFacebook : LanleFen.CSMessage
     {
         public string fbId;
         public List<string> friends;

@@ -5,7 +5,7 @@ namespace Squadron1943.Network
     /// <summary>
     /// Reports the endless-mode score; SCEndlessScore answers under the same event.
     /// </summary>
-    public class CSEndlessScore : CSMessage
+    public class CSEndlessScore : LanleFen.CSMessage
     {
         public int score;
 

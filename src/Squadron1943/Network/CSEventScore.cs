@@ -5,7 +5,7 @@ namespace Squadron1943.Network
     /// <summary>
     /// Score for a named event. The event name is sent in the field called name.
     /// </summary>
-    public class CSEventScore : CSMessage
+    public class CSEventScore : LanleFen.CSMessage
     {
         public int score;
         public string name;

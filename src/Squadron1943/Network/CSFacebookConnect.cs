@@ -3,7 +3,7 @@ using MyOSCMsg = Squadron1943.Network.CSFacebookConnect;
 
 namespace Squadron1943.Network
 {
-    public class CSFacebookConnect : CSMessage
+    public class CSFacebookConnect : LanleFen.CSMessage
     {
         public string facebookToken;
         public string facebookId;

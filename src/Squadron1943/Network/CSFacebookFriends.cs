@@ -5,7 +5,7 @@ namespace Squadron1943.Network
     /// <summary>
     /// Friend ids travel as one string, not a list.
     /// </summary>
-    public class CSFacebookFriends : CSMessage
+    public class CSFacebookFriends : LanleFen.CSMessage
     {
         public string facebookIds;
 

@@ -6,7 +6,7 @@ namespace Squadron1943.Network
     /// The answer arrives as SCGetLeaderboard, whose type and scope fields are passed on to the
     /// ranking UIs.
     /// </summary>
-    public class CSGetLeaderboard : CSMessage
+    public class CSGetLeaderboard : LanleFen.CSMessage
     {
         public int type;
         public int scope;

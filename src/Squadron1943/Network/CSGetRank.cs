@@ -5,7 +5,7 @@ namespace Squadron1943.Network
     /// <summary>
     /// Asks for a rank by type and name under Events.GET_RANK.
     /// </summary>
-    public class CSGetRank : CSMessage
+    public class CSGetRank : LanleFen.CSMessage
     {
         public int type;
         public string name;

@@ -2,7 +2,7 @@ using UnityEngine;
 
 namespace Squadron1943.Network
 {
-    public class CSGetToken : CSMessage
+    public class CSGetToken : LanleFen.CSMessage
     {
         public CSGetToken()
         {

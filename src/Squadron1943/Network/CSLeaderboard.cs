@@ -2,7 +2,7 @@ using UnityEngine;
 
 namespace Squadron1943.Network
 {
-    public class CSLeaderboard : CSMessage
+    public class CSLeaderboard : LanleFen.CSMessage
     {
         public int type;
         public string name;

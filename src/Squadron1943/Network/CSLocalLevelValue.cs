@@ -2,7 +2,7 @@ using UnityEngine;
 
 namespace Squadron1943.Network
 {
-    public class CSLocalLevelValue : CSMessage
+    public class CSLocalLevelValue : LanleFen.CSMessage
     {
         public long levelValue;
         public int score;

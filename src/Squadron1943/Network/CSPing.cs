@@ -1,6 +1,6 @@
 namespace Squadron1943.Network
 {
-    public class CSPing : CSMessage
+    public class CSPing : LanleFen.CSMessage
     {
         public CSPing()
         {

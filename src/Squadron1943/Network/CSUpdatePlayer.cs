@@ -1,6 +1,6 @@
 namespace Squadron1943.Network
 {
-    public class CSUpdatePlayer : CSMessage
+    public class CSUpdatePlayer : LanleFen.CSMessage
     {
         public Player player;
 

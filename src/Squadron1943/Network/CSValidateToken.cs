@@ -2,7 +2,7 @@ using UnityEngine;
 
 namespace Squadron1943.Network
 {
-    public class CSValidateToken : CSMessage
+    public class CSValidateToken : LanleFen.CSMessage
     {
         public string token;
         public string code;

@@ -6,7 +6,7 @@ namespace Squadron1943.Network
     /// <summary>
     /// Reply to CSConnectFacebook; OnData only logs.
     /// </summary>
-    public class SCConnectFacebook : SCMessage
+    public class SCConnectFacebook : LanleFen.SCMessage
     {
         public SCConnectFacebook()
         {

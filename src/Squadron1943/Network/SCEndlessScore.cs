@@ -6,7 +6,7 @@ namespace Squadron1943.Network
     /// <summary>
     /// Reply to CSEndlessScore. OnData only logs, and score is not copied into OnlineCache here.
     /// </summary>
-    public class SCEndlessScore : SCMessage
+    public class SCEndlessScore : LanleFen.SCMessage
     {
         public int score;
         public SCEndlessScore()

@@ -6,7 +6,7 @@ namespace Squadron1943.Network
     /// <summary>
     /// Reply to CSEventScore. OnData only logs, and score is not applied here.
     /// </summary>
-    public class SCEventScore : SCMessage
+    public class SCEventScore : LanleFen.SCMessage
     {
         public int score;
 

@@ -3,7 +3,7 @@ using MyOSCMsg = Squadron1943.Network.SCFacebookConnect;
 
 namespace Squadron1943.Network
 {
-    public class SCFacebookConnect : SCMessage
+    public class SCFacebookConnect : LanleFen.SCMessage
     {
         public const int HAS_CONNECTED_BEFORE = 2;
 

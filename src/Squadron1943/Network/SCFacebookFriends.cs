@@ -6,7 +6,7 @@ namespace Squadron1943.Network
     /// <summary>
     /// Reply to CSFacebookFriends. It has no fields beyond the base ones, and OnData only logs.
     /// </summary>
-    public class SCFacebookFriends : SCMessage
+    public class SCFacebookFriends : LanleFen.SCMessage
     {
         public SCFacebookFriends()
         {

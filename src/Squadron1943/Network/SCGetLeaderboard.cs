@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 namespace Squadron1943.Network
 {
-    public class SCGetLeaderboard : SCMessage
+    public class SCGetLeaderboard : LanleFen.SCMessage
     {
         public List<RankInfo> rankInfos;
         public RankInfo rankInfo;

@@ -4,7 +4,7 @@ using UnityEngine;
 
 namespace Squadron1943.Network
 {
-    public class SCGetRank : SCMessage
+    public class SCGetRank : LanleFen.SCMessage
     {
         public int rank;
         public static Action<int> OnRanking;

@@ -3,7 +3,7 @@ using MyOSCMsg = Squadron1943.Network.SCGetToken;
 
 namespace Squadron1943.Network
 {
-    public class SCGetToken : SCMessage
+    public class SCGetToken : LanleFen.SCMessage
     {
         public string token;
         public string code;

@@ -5,7 +5,7 @@ using MyOSCMsg = Squadron1943.Network.SCLeaderboard;
 
 namespace Squadron1943.Network
 {
-    public class SCLeaderboard : SCMessage
+    public class SCLeaderboard : LanleFen.SCMessage
     {
         public Leaderboard leaderboard;
 

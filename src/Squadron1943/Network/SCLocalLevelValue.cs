@@ -3,7 +3,7 @@ using MyOSCMsg = Squadron1943.Network.SCLocalLevelValue;
 
 namespace Squadron1943.Network
 {
-    public class SCLocalLevelValue : SCMessage
+    public class SCLocalLevelValue : LanleFen.SCMessage
     {
         public long levelValue;
 

@@ -3,7 +3,7 @@ using MyOSCMsg = Squadron1943.Network.SCPong;
 
 namespace Squadron1943.Network
 {
-    public class SCPong : SCMessage
+    public class SCPong : LanleFen.SCMessage
     {
         public override string GetEvent()
         {

@@ -3,7 +3,7 @@ using MyOSCMsg = Squadron1943.Network.SCValidateToken;
 
 namespace Squadron1943.Network
 {
-    public class SCValidateToken : SCMessage
+    public class SCValidateToken : LanleFen.SCMessage
     {
         public const int TOKEN_INVALID = 2;
 
