@@ -38,6 +38,12 @@ public static class Program
         foreach (Type handler in new[] { typeof(DogTagHandler), typeof(SettingHandler), typeof(PowerUpHandler), typeof(AirCraftHandler),
                      typeof(DailyQuestHandler), typeof(AchievementHandler), typeof(EndlessQuestHandler) })
             new GameObject(handler.Name, handler);
+        // sound and music, kept across scenes
+        new GameObject("SoundBase").AddComponent<SoundBase>();
+        var music = new GameObject("Music");
+        music.SetActive(false);
+        music.AddComponent<MusicBase>().music = new[] { Resources.Load<AudioClip>("Music/Menu") };
+        music.SetActive(true);
         // the session with the game server, which opens at the first step
         new GameObject("LanleFenMain").AddComponent<LanleFenMain>().uri = server;
 

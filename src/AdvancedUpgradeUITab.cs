@@ -1,7 +1,6 @@
 using Coffee.UIExtensions;
 using DG.Tweening;
 using Elite.Data;
-using Elite.Data.Vo;
 using I2.Loc;
 using System.Collections.Generic;
 using UnityEngine;

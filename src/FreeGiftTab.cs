@@ -6,7 +6,6 @@ using PathologicalGames;
 using Elite.Data;
 using UnityEngine;
 using UnityEngine.Events;
-using UnityEngine.SocialPlatforms;
 using UnityEngine.UI;
 
 /// <summary>

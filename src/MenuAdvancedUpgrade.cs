@@ -1,8 +1,6 @@
 using MEC;
 using UnityEngine;
 using UnityEngine.UI;
-using PathologicalGames;
-using UnityEngine.Timeline;
 using I2.Loc;
 using System;
 using Elite.Data;

@@ -1,4 +1,3 @@
-using DG.Tweening.Core.Enums;
 using MEC;
 using PathologicalGames;
 using UnityEngine;

@@ -1,5 +1,4 @@
 using Elite.Data;
-using SGame;
 using ZenveZa;
 using System.Collections;
 using System.Collections.Generic;

@@ -1,15 +1,10 @@
 using System;
 using DG.Tweening;
-using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.UI.Extensions;
-using UnityEngine.Video;
 using UnityEngine.SceneManagement;
-using com.ootii.Helpers;
 using Elite.Data;
-using UnityEngine.UI.Extensions.Examples;
-using LunarConsolePlugin;
 
 /// <summary>
 /// Maps scroll-snap pages to menus and nav buttons. Page 0 is the shop, 1 the supplies screen, 2

@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using Elite.Data;
-using SGame;
 using ZenveZa;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -60,6 +59,10 @@ public class ShowPopUpChoose : MonoBehaviour
 
     // Select Plane when play Intercept
     public static int curPlayer;
+
+    public static string listPlane = "";
+
+    public static event System.Action ChooseMode;
 
     private int _curlevel;
 
@@ -447,6 +450,7 @@ public class ShowPopUpChoose : MonoBehaviour
         SetMoveCharacter();
         SoundBase._instance.PlayOne(SoundBase._instance.ChonMode);
         FirebaseLogger.LogButtonClick("Chon_mode", "Menu");
+        ChooseMode?.Invoke();
     }
 
     private void SetMoveCharacter()

@@ -80,7 +80,7 @@ public class SoundBase : MonoBehaviour
     /// <summary>
     /// PlayOneShot overlaps clips and scales by the source volume, so at volume 0 nothing is heard.
     /// </summary>
-    public void PlayOne(AudioClip clip, float volume)
+    public void PlayOne(AudioClip clip, float volume = 1f)
     {
         audioSource.PlayOneShot(clip, volume);
     }

@@ -2,7 +2,6 @@ using Coffee.UIExtensions;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
-using Sirenix.Serialization;
 
 /// <summary>
 /// Level briefing popup: difficulty choice, challenge ticks, rewards, and a play button that spends
@@ -92,7 +91,7 @@ public class UISelectLevel : MonoBehaviour
         SoundBase._instance.PlayOne(SoundBase._instance.Click, 1);
     }
 
-    void OnClickButtonPlay()
+    public void OnClickButtonPlay()
     {
         if (DogTagHandler.Instance.DogTagAvailableForPlay(5))
         {
@@ -124,8 +123,8 @@ public class UISelectLevel : MonoBehaviour
         UpdateUIChallengeComplete();
         UpdateUIReward();
         UpdateUIPlayButton();
-        gameObject.GetComponent<LevelGoal>().UpdateText();
         ShowPopUpChoose.modePlay = _currentModeChosen;
+        gameObject.GetComponent<LevelGoal>().UpdateText();
         SoundBase._instance.PlayOne(SoundBase._instance.Click, 1);
     }
 

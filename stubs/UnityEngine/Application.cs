@@ -11,6 +11,10 @@ namespace UnityEngine
 
         public static bool isPlaying => true;
 
+        /// <summary>Raised by Quit: the host stops stepping; a test goes on.</summary>
+        public static event Action quitting;
+        public static void Quit() => quitting?.Invoke();
+
         public static string persistentDataPath
         {
             get

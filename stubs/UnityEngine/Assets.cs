@@ -1,5 +1,6 @@
 // Stand-in for Unity's asset types: ScriptableObject, TextAsset, and Resources.Load reading
-// src/Resources/<path>.* (copied beside the program): text as a TextAsset, JSON into a ScriptableObject.
+// src/Resources/<path>.* (copied beside the program): text as a TextAsset, JSON into a ScriptableObject;
+// a Sprite, Texture2D or AudioClip is a blank placeholder.
 using System;
 using System.IO;
 using System.Linq;
@@ -33,8 +34,15 @@ namespace UnityEngine
 
         public static T Load<T>(string path) where T : Object => (T)Load(path, typeof(T));
 
+        /// <summary>Text and data from the file; art and sound are blank placeholders named after the path.</summary>
         public static Object Load(string path, Type type)
         {
+            if (type == typeof(Sprite) || type == typeof(Texture2D) || type == typeof(AudioClip))
+            {
+                var art = (Object)Activator.CreateInstance(type);
+                art.name = Path.GetFileName(path);
+                return art;
+            }
             string dir = Path.Combine(Root, Path.GetDirectoryName(path) ?? "");
             string file = Directory.Exists(dir) ? Directory.GetFiles(dir, Path.GetFileName(path) + ".*").FirstOrDefault() : null;
             if (file == null) return null;

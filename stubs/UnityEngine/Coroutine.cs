@@ -32,7 +32,7 @@ namespace UnityEngine
             float time = Time.time;
             switch (instruction)
             {
-                case WaitForSeconds w: ready = () => Time.time >= time + w.seconds; break;
+                case WaitForSeconds w: ready = () => Time.time + 1e-4f >= time + w.seconds; break;
                 case CustomYieldInstruction w: ready = () => !w.keepWaiting; break;
                 case Coroutine c: ready = () => c.done; break;
                 case AsyncOperation a: ready = () => a.isDone; break;

@@ -18,6 +18,9 @@ namespace UnityEngine
         static readonly List<(Object target, float due)> pendingDestroys = new List<(Object, float)>();
         static readonly Dictionary<(Type, string, int), MethodInfo> messages = new Dictionary<(Type, string, int), MethodInfo>();
 
+        /// <summary>What other stand-ins run each frame after Update and the coroutines (tweens, timers), and clear on Reset.</summary>
+        internal static event Action Updating, Resetting;
+
         internal sealed class Invocation
         {
             public readonly MonoBehaviour target;
@@ -35,11 +38,12 @@ namespace UnityEngine
             Broadcast("FixedUpdate", true);
             Broadcast("Update", true);
             foreach (Coroutine c in coroutines.ToList()) if (!c.waitEndOfFrame && c.Ready()) Resume(c);
-            foreach (Invocation i in invokes.Where(i => i.due <= Time.time).ToList())
+            foreach (Invocation i in invokes.Where(i => i.due <= Time.time + 1e-4f).ToList())
             {
                 if (i.repeat > 0f) i.due += i.repeat; else invokes.Remove(i);
                 if (i.target) Send(i.target, i.method);
             }
+            Updating?.Invoke();
             Broadcast("LateUpdate", true);
             foreach (Coroutine c in coroutines.Where(c => c.waitEndOfFrame).ToList()) Resume(c);
             RunDestroys();
@@ -61,6 +65,7 @@ namespace UnityEngine
             coroutines.Clear();
             invokes.Clear();
             pendingDestroys.Clear();
+            Resetting?.Invoke();
             Time.Reset();
             SceneManagement.SceneManager.Reset();
             PlayerPrefs.Unload();
@@ -128,7 +133,7 @@ namespace UnityEngine
 
         static void RunDestroys()
         {
-            var due = pendingDestroys.Where(p => p.due <= Time.time).ToList();
+            var due = pendingDestroys.Where(p => p.due <= Time.time + 1e-4f).ToList();
             pendingDestroys.RemoveAll(due.Contains);
             foreach (var p in due) DestroyNow(p.target);
         }

@@ -26,7 +26,7 @@ namespace UnityEngine
         public GameObject(string name, params Type[] components)
         {
             this.name = name;
-            transform = new Transform();
+            transform = new RectTransform();
             Engine.Attach(transform, this);
             Engine.objects.Add(this);
             foreach (Type type in components) AddComponent(type);
@@ -41,6 +41,8 @@ namespace UnityEngine
 
         public Component AddComponent(Type type)
         {
+            foreach (RequireComponent required in type.GetCustomAttributes(typeof(RequireComponent), true))
+                foreach (Type needed in required.types.Where(t => GetComponent(t) == null)) AddComponent(needed);
             var component = (Component)Activator.CreateInstance(type, true);
             Engine.Attach(component, this);
             if (component is Behaviour behaviour && activeInHierarchy) Engine.Activate(behaviour);

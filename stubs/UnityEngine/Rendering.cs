@@ -35,8 +35,13 @@ namespace UnityEngine
     public enum ParticleSystemInheritVelocityMode { Initial, Current }
     public enum ParticleSystemCurveMode { Constant, Curve, TwoCurves, TwoConstants }
 
+    /// <summary>Emits nothing: Play and Stop set isPlaying.</summary>
     public class ParticleSystem : Component
     {
+        public bool isPlaying { get; private set; }
+        public void Play(bool withChildren = true) => isPlaying = true;
+        public void Stop(bool withChildren = true) => isPlaying = false;
+
         [Serializable]
         public struct MinMaxCurve
         {

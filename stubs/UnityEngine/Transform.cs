@@ -102,4 +102,57 @@ namespace UnityEngine
         public void SetAsFirstSibling() => SetSiblingIndex(0);
         public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
     }
+
+    /// <summary>
+    /// Every object's transform here is a RectTransform. The anchored position is the local x and y
+    /// (anchors taken at the parent's centre); rect is sizeDelta about the pivot.
+    /// </summary>
+    public class RectTransform : Transform
+    {
+        public Vector2 sizeDelta { get; set; }
+        public Vector2 pivot { get; set; } = new Vector2(0.5f, 0.5f);
+        public Vector2 anchorMin { get; set; } = new Vector2(0.5f, 0.5f);
+        public Vector2 anchorMax { get; set; } = new Vector2(0.5f, 0.5f);
+
+        public Vector2 anchoredPosition
+        {
+            get => new Vector2(localPosition.x, localPosition.y);
+            set => localPosition = new Vector3(value.x, value.y, localPosition.z);
+        }
+
+        public Vector3 anchoredPosition3D { get => localPosition; set => localPosition = value; }
+
+        /// <summary>The size: the anchors' share of the parent's size plus sizeDelta.</summary>
+        public Rect rect
+        {
+            get
+            {
+                Vector2 parentSize = parent is RectTransform p ? new Vector2(p.rect.width, p.rect.height) : Vector2.zero;
+                float width = (anchorMax.x - anchorMin.x) * parentSize.x + sizeDelta.x, height = (anchorMax.y - anchorMin.y) * parentSize.y + sizeDelta.y;
+                return new Rect(-width * pivot.x, -height * pivot.y, width, height);
+            }
+        }
+
+        public Vector2 offsetMin
+        {
+            get => anchoredPosition - Vector2.Scale(sizeDelta, pivot);
+            set
+            {
+                Vector2 max = offsetMax;
+                sizeDelta = max - value;
+                anchoredPosition = value + Vector2.Scale(sizeDelta, pivot);
+            }
+        }
+
+        public Vector2 offsetMax
+        {
+            get => anchoredPosition + Vector2.Scale(sizeDelta, Vector2.one - pivot);
+            set
+            {
+                Vector2 min = offsetMin;
+                sizeDelta = value - min;
+                anchoredPosition = min + Vector2.Scale(sizeDelta, pivot);
+            }
+        }
+    }
 }

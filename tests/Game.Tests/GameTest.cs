@@ -48,6 +48,26 @@ namespace Game.Tests
             return log;
         }
 
+        /// <summary>Sets a field as the inspector or a scene would, private ones too (static when target is a Type).</summary>
+        protected static void Set(object target, string field, object value)
+        {
+            var type = target as Type ?? target.GetType();
+            for (; type.GetField(field, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static | BindingFlags.DeclaredOnly) == null; type = type.BaseType) { }
+            type.GetField(field, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static | BindingFlags.DeclaredOnly).SetValue(target is Type ? null : target, value);
+        }
+
+        /// <summary>A new object under parent, its component added while inactive (so Awake sees the fields set by init), then activated.</summary>
+        protected static T Make<T>(string name, Transform parent = null, Action<T> init = null, bool active = true) where T : Component
+        {
+            var o = new GameObject(name);
+            o.SetActive(false);
+            if (parent != null) o.transform.SetParent(parent, false);
+            var component = typeof(Transform).IsAssignableFrom(typeof(T)) ? (T)(Component)o.transform : o.AddComponent<T>();
+            init?.Invoke(component);
+            o.SetActive(active);
+            return component;
+        }
+
         /// <summary>A new engine on the same data folder, as when the game is started again.</summary>
         protected static void Restart() => Engine.Reset();
 

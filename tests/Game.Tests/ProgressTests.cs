@@ -209,6 +209,19 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheTestToolOpensEverything()
+        {
+            var tool = new GameObject("Tool").AddComponent<OpenAllDataToTest>();
+
+            tool.CompleteAllAchiement();
+            tool.OpenModeHard();
+
+            Assert.All(Enum.GetValues<AchievementType>(), type => Assert.True(AchievementHandler.Instance.achievements[(int)type].numberCurrentOfAchievement >= AchievementHandler.Instance.GetNumberOfMission(type)));
+            Assert.True(AchievementHandler.Instance.CheckCanClaim());
+            Assert.Equal((3, 3, 0, 0), (ClientDataCache.GetLevelStarCountXY(1, 1), ClientDataCache.GetLevelStarCountXY(11, 1), ClientDataCache.GetLevelStarCountXY(12, 1), ClientDataCache.GetLevelStarCountXY(1, 0)));
+        }
+
+        [Fact]
         public void AClaimedLastTierStaysDone()
         {
             var handler = AchievementHandler.Instance;

@@ -4,7 +4,6 @@ using ZenveZa;
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.SocialPlatforms;
 
 namespace Squadron1943.Network
 {

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class EventItemUI : MonoBehaviour
+{
+    public static bool IsOnUIEvent;
+}

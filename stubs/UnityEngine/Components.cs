@@ -1,0 +1,60 @@
+// Stand-in for the engine's scene components: they hold their values; nothing is drawn or heard.
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine
+{
+    public class Sprite : Object { }
+    public class Texture2D : Object { }
+    public class AudioClip : Object { }
+
+    public class Canvas : Behaviour { }
+
+    public class CanvasGroup : Behaviour
+    {
+        public float alpha { get; set; } = 1f;
+        public bool interactable { get; set; } = true;
+        public bool blocksRaycasts { get; set; } = true;
+    }
+
+    public class Renderer : Component
+    {
+        public bool enabled { get; set; } = true;
+    }
+
+    public class SpriteRenderer : Renderer
+    {
+        public Sprite sprite { get; set; }
+        public Color color { get; set; } = Color.white;
+    }
+
+    /// <summary>Main is the active camera tagged "MainCamera"; aspect is width over height.</summary>
+    public class Camera : Behaviour
+    {
+        public static Camera main => GameObject.FindGameObjectsWithTag("MainCamera").Select(o => o.GetComponent<Camera>()).FirstOrDefault(c => c != null);
+        public float orthographicSize { get; set; } = 5f;
+        public float aspect { get; set; } = 9f / 16f;
+    }
+
+    /// <summary>Plays nothing: holds its clip, volume and state; Play and Stop set isPlaying.</summary>
+    public class AudioSource : Behaviour
+    {
+        public AudioClip clip { get; set; }
+        public float volume { get; set; } = 1f;
+        public bool loop { get; set; }
+        public bool mute { get; set; }
+        public bool isPlaying { get; private set; }
+        public void Play() => isPlaying = true;
+        public void Stop() => isPlaying = false;
+        public void PlayOneShot(AudioClip clip, float volumeScale = 1f) { }
+    }
+
+    /// <summary>No state machine: Play makes a state the current one; parameters are held by name.</summary>
+    public class Animator : Behaviour
+    {
+        internal readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
+        public string currentState { get; private set; }
+        public RuntimeAnimatorController runtimeAnimatorController { get; set; }
+        public void Play(string stateName) => currentState = stateName;
+    }
+}
