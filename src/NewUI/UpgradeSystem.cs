@@ -4,7 +4,6 @@ using MEC;
 using ZenveZa;
 using System;
 using System.Collections;
-using UI.UpgradePlane;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -32,6 +31,16 @@ namespace NewUI
         public Text txtTitlePopupUpgrade;
 
         public Text txtDescriptPopupUpgrade;
+
+        public Image imgIconPopupUpgrade;
+
+        public Popup popupBuyItem;
+
+        public Text txtDescriptionItem;
+
+        private int itemPrice;
+
+        private Action onItemBought;
 
         private string titleNotGem;
 
@@ -156,6 +165,36 @@ namespace NewUI
         public void PlaySoundClick()
         {
             SoundBase._instance.PlayOne(SoundBase._instance.Click, 1f);
+        }
+
+        /// <summary>
+        /// Fills and opens the buy popup of a power-up, priced in gold.
+        /// </summary>
+        public void ActivePopupItem(string name, Sprite icon, int starPrice, Action onBought)
+        {
+            txtTitlePopupUpgrade.text = name;
+            txtDescriptPopupUpgrade.text = starPrice.ToString();
+            imgIconPopupUpgrade.sprite = icon;
+            itemPrice = starPrice;
+            onItemBought = onBought;
+            ZUIManager.Instance.OpenPopup(popupBuyItem);
+        }
+
+        /// <summary>
+        /// The buy popup's button.
+        /// </summary>
+        public void OnClickBuyItem()
+        {
+            if (GameUnit.Instance.StarNumber >= itemPrice)
+            {
+                GameUnit.Instance.MinusStar(itemPrice);
+                ZUIManager.Instance.ClosePopup(popupBuyItem);
+                onItemBought();
+            }
+            else
+            {
+                ActivePopUpNotEnoughMoney(0);
+            }
         }
 
         #region FirstTimeReward

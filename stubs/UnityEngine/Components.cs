@@ -49,12 +49,25 @@ namespace UnityEngine
         public void PlayOneShot(AudioClip clip, float volumeScale = 1f) { }
     }
 
-    /// <summary>No state machine: Play makes a state the current one; parameters are held by name.</summary>
+    /// <summary>No state machine: Play makes a state the current one; parameters (and triggers) are held by name.</summary>
     public class Animator : Behaviour
     {
-        internal readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
+        readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
         public string currentState { get; private set; }
         public RuntimeAnimatorController runtimeAnimatorController { get; set; }
         public void Play(string stateName) => currentState = stateName;
+        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) => new AnimatorStateInfo(currentState);
+        public void SetTrigger(string name) => parameters[name] = true;
+        public void ResetTrigger(string name) => parameters[name] = false;
+        public bool GetBool(string name) => parameters.TryGetValue(name, out object value) && value is bool set && set;
+        public void SetInteger(string name, int value) => parameters[name] = value;
+        public int GetInteger(string name) => parameters.TryGetValue(name, out object value) && value is int number ? number : 0;
+    }
+
+    public struct AnimatorStateInfo
+    {
+        readonly string state;
+        internal AnimatorStateInfo(string state) { this.state = state; }
+        public bool IsName(string name) => state == name;
     }
 }

@@ -71,6 +71,12 @@ namespace UnityEngine.UI
         public SubmitEvent onEndEdit { get; set; } = new SubmitEvent();
     }
 
+    /// <summary>Nothing is laid out here.</summary>
+    public static class LayoutRebuilder
+    {
+        public static void ForceRebuildLayoutImmediate(RectTransform layoutRoot) { }
+    }
+
     public class CanvasScaler : Behaviour
     {
         public float matchWidthOrHeight { get; set; }

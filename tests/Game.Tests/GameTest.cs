@@ -49,7 +49,7 @@ namespace Game.Tests
         }
 
         /// <summary>Sets a field as the inspector or a scene would, private ones too (static when target is a Type).</summary>
-        protected static void Set(object target, string field, object value)
+        public static void Set(object target, string field, object value)
         {
             var type = target as Type ?? target.GetType();
             for (; type.GetField(field, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static | BindingFlags.DeclaredOnly) == null; type = type.BaseType) { }
@@ -57,7 +57,7 @@ namespace Game.Tests
         }
 
         /// <summary>A new object under parent, its component added while inactive (so Awake sees the fields set by init), then activated.</summary>
-        protected static T Make<T>(string name, Transform parent = null, Action<T> init = null, bool active = true) where T : Component
+        public static T Make<T>(string name, Transform parent = null, Action<T> init = null, bool active = true) where T : Component
         {
             var o = new GameObject(name);
             o.SetActive(false);

@@ -13,63 +13,21 @@ namespace Game.Tests
 {
     public class MenuTests : GameTest
     {
-        ZUIManager zui;
-        ShowPopUpChoose hub;
-        LevelsMap map;
-        SetLastLevelUnlock labels;
-        Transform[] lines;
-        readonly Sprite dot = new Sprite(), grey = new Sprite();
+        MenuScene scene;
+        ZUIManager zui => scene.zui;
+        ShowPopUpChoose hub => scene.hub;
+        LevelsMap map => scene.map;
+        SetLastLevelUnlock labels => scene.labels;
+        Transform[] lines => scene.lines;
+        Sprite dot => scene.dot;
+        Sprite grey => scene.grey;
 
-        public MenuTests()
-        {
-            foreach (string flag in new[] { "checkGoUIUpgrade", "checkGoUISelectLevel", "checkGoUISelectMap", "isFightEndLess", "isFightBoss", "isWin" })
-                Set(typeof(ShowPopUpChoose), flag, false);
-            Set(typeof(ShowPopUpChoose), "firstInGame", true);
-            ShowPopUpChoose.modePlay = ShowPopUpChoose.openLevel = 0;
-            StepBarSelectPlane.isTryPlayGame = Helper.isDemo = Helper.isAssaultMode = false;
-        }
+        public MenuTests() => MenuScene.ResetStatics();
 
-        Popup P(string name) => zui.GetComponentsInChildren<Popup>(true).First(p => p.name == name);
-        bool Shown(string name) => P(name).gameObject.activeSelf;
-        static GameObject[] Objects(int count) => Enumerable.Range(0, count).Select(i => new GameObject("Object" + i)).ToArray();
+        void BuildMenu() => scene = new MenuScene();
+        Popup P(string name) => scene.P(name);
+        bool Shown(string name) => scene.Shown(name);
         float CharacterAt => map.character.position.x;
-
-        /// <summary>What the menu scene holds: camera, sound, music, ZUI with menus and popups, the level map with its labels and paths, the hub.</summary>
-        void BuildMenu()
-        {
-            Make<Camera>("Main Camera").tag = "MainCamera";
-            Make<SoundBase>("SoundBase");
-            Make<MusicBase>("Music", init: m => m.music = new[] { new AudioClip(), new AudioClip() });
-            zui = Make<ZUIManager>("ZUI");
-            Make<Menu>("MenuHome", zui.transform);
-            Make<Menu>("MenuShop", zui.transform, active: false);
-            foreach (string name in new[] { "UISelectMap", "UISelectLevel", "UIUpgrade", "ModeAssault", "ModeIntercept", "UIRegister", "UILocalRanking", "PanelOnlineReward", "DogTagCharger", "Setting" })
-                Make<Popup>(name, zui.transform, active: false);
-            map = Make<LevelsMap>("LevelsMap", init: m =>
-            {
-                m.levels = Enumerable.Range(1, 50).Select(i => Make<Transform>("Level" + i, m.transform, t => t.position = new Vector3(i, 0, 0))).ToArray();
-                m.character = Make<Transform>("Character");
-            });
-            lines = Enumerable.Range(0, 49).Select(i => Make<Transform>("Line" + i, null, t => Make<SpriteRenderer>("Dot", t))).ToArray();
-            var linesController = Make<LinesController>("Lines", init: c => { Set(c, "lines", lines); Set(c, "spriteDot", dot); Set(c, "spriteDotGrey", grey); });
-            labels = Make<SetLastLevelUnlock>("Labels", init: l =>
-            {
-                l.linesController = linesController;
-                for (int i = 1; i <= 50; i++)
-                {
-                    var node = Make<Transform>("Node" + i, l.transform);
-                    for (int j = 0; j < 5; j++) Make<Transform>("Part" + j, node);
-                }
-            });
-            hub = Make<ShowPopUpChoose>("Hub", init: h =>
-            {
-                (h.textStar, h.textGem, h.textModule, h.textDogtag) = (Make<Text>("Star", h.transform), Make<Text>("Gem", h.transform), Make<Text>("Module", h.transform), Make<Text>("DogTag", h.transform));
-                h.setLastLevelUnlock = labels;
-                (h.uiUpgrade, h.uiselectMap, h.uiselectLevel, h.modeAssault, h.modeIntercept) = (P("UIUpgrade"), P("UISelectMap"), P("UISelectLevel"), P("ModeAssault"), P("ModeIntercept"));
-                h.arrayStringPopUp = new[] { "Setting" };
-                (h.TypesPackShop, h.LightTypesPackShop, h.ChestWheel, h.LightChestWheel) = (Objects(4), Objects(4), Objects(2), Objects(2));
-            });
-        }
 
         [Fact]
         public void TheHubShowsTheBalancesUntilItIsGone()
@@ -241,38 +199,12 @@ namespace Game.Tests
             Assert.Equal(1, quits);
         }
 
-        ScrollMenuManager BuildScroll(out HorizontalScrollSnap snap, out UISupplies supplies)
-        {
-            Menu shop = zui.GetComponentsInChildren<Menu>(true).First(m => m.name == "MenuShop"), home = zui.CurActiveMenu;
-            Menu supply = Make<Menu>("MenuSupplies", zui.transform, active: false), upgrade = Make<Menu>("MenuUpgrade", zui.transform, active: false);
-            Make<NavManager>("Nav", init: n => n.selectedItems = Objects(4));
-            snap = Make<HorizontalScrollSnap>("Snap");
-            supplies = Make<UISupplies>("Supplies", active: false, init: s =>
-                (s.lightButtonSupplies, s.lightButtonFreeGift, s.suppliesTab, s.freeGiftTab, s.panelLuckyWheel) = (new GameObject(), new GameObject(), new GameObject(), new GameObject(), P("Setting")));
-            var preview = new GameObject("Preview");
-            Make<Animator>("Plane", preview.transform);
-            var advanced = Make<MenuAdvancedUpgrade>("Advanced", init: a =>
-            {
-                (a.previewWeapons, a.animators) = (new[] { preview }, new[] { new RuntimeAnimatorController() });
-                (a.textRewardGem, a.textRewardModule, a.popupRewardFirstTimeAdvanced) = (Make<Text>("Gem"), Make<Text>("Module"), P("UIUpgrade"));
-            });
-            var view = new GameObject("ScrollView");
-            view.AddComponent<ScrollRect>();
-            var (snapRef, suppliesRef) = (snap, supplies);
-            var scroll = Make<ScrollMenuManager>("Scroll", init: s =>
-            {
-                (s.horizontalScrollSnap, s.scrollViewMenu, s.contentScrollViewRectTransform) = (snapRef, view, Make<RectTransform>("Content"));
-                (s.menus, s.showPopupChoose, s.uiSupplies, s.menuAdvancedUpgrade) = (new[] { shop, supply, home, upgrade }, hub, suppliesRef, advanced);
-            });
-            snap.OnSelectionPageChangedEvent.AddListener(page => scroll.ChangeNavItemByHorizontalSnap());
-            return scroll;
-        }
-
         [Fact]
         public void ScrollPagesFollowTheNavBar()
         {
             BuildMenu();
-            var scroll = BuildScroll(out var snap, out var supplies);
+            var scroll = scene.AddScroll();
+            var (snap, supplies) = (scroll.horizontalScrollSnap, scroll.uiSupplies);
             Engine.Step();
 
             NavManager.Instance.BtnFuncItemClicked(3);
