@@ -4,9 +4,9 @@ using UnityEngine;
 public class ItemRow2 : MonoBehaviour
 {
     /// <summary>
-    /// Serialized list of ItemRankingLocal entries.
+    /// Serialized list of the local ranking rows.
     /// </summary>
-    public List<ItemRankingLocal> mItemList;
+    public List<Ranking> mItemList;
 
 
 

@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using ZenveZa;
-using SGame.Game;
 using UnityEngine;
 using UnityEngine.UI;
 

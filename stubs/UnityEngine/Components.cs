@@ -4,8 +4,17 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public class Sprite : Object { }
-    public class Texture2D : Object { }
+    public class Sprite : Object
+    {
+        public Texture2D texture { get; private set; }
+        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) => new Sprite { texture = texture, name = texture.name };
+    }
+
+    public class Texture2D : Object
+    {
+        public int width { get; }
+        public int height { get; }
+    }
     public class AudioClip : Object { }
 
     public class Canvas : Behaviour { }

@@ -206,6 +206,17 @@ namespace UnityEngine
             return true;
         }
 
+        /// <summary>Runs action once, in the next frame's Updating phase.</summary>
+        internal static void NextFrame(Action action)
+        {
+            void Once()
+            {
+                Updating -= Once;
+                action();
+            }
+            Updating += Once;
+        }
+
         internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string method, Coroutine parent = null)
         {
             var coroutine = new Coroutine(owner, routine, method, parent);

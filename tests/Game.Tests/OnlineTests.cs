@@ -14,11 +14,12 @@ using Xunit;
 
 namespace Game.Tests
 {
-    public class OnlineTests : GameTest
+    /// <summary>Tests against the game server's stand-in, started in-process on a free port.</summary>
+    public abstract class OnlineTest : GameTest
     {
-        readonly Server server = new Server();
+        protected readonly Server server = new Server();
 
-        LanleFenMain Connect(string token = "", string code = "", int? port = null)
+        protected LanleFenMain Connect(string token = "", string code = "", int? port = null)
         {
             OnlineCache.Token = token;
             OnlineCache.Code = code;
@@ -27,10 +28,33 @@ namespace Game.Tests
             return main;
         }
 
-        string[] Events() => server.Received.Select(m => m.evt).ToArray();
+        protected string[] Events() => server.Received.Select(m => m.evt).ToArray();
 
-        bool Got(string evt, int count = 1) => server.Received.Count(m => m.evt == evt) >= count;
+        protected bool Got(string evt, int count = 1) => server.Received.Count(m => m.evt == evt) >= count;
 
+        /// <summary>Another player's account, made by a plain client: get_token, then update_player with these fields.</summary>
+        protected void OtherPlayer(string playerJson)
+        {
+            int updates = server.Received.Count(m => m.evt == "update_player");
+            using var other = new TcpClient("127.0.0.1", server.Port);
+            var read = new StreamReader(other.GetStream());
+            var write = new StreamWriter(other.GetStream()) { AutoFlush = true };
+            read.ReadLine();
+            write.WriteLine("{\"event\":\"get_token\",\"data\":{}}");
+            read.ReadLine();
+            write.WriteLine("{\"event\":\"update_player\",\"data\":{\"player\":" + playerJson + "}}");
+            Assert.True(StepUntil(() => Got("update_player", updates + 1)));
+        }
+
+        public override void Dispose()
+        {
+            server.Stop();
+            base.Dispose();
+        }
+    }
+
+    public class OnlineTests : OnlineTest
+    {
         [Fact]
         public void AFirstSessionGetsATokenAndSendsThePlayer()
         {
@@ -108,16 +132,7 @@ namespace Game.Tests
         [Fact]
         public void RanksFollowTheScoresSent()
         {
-            using (var other = new TcpClient("127.0.0.1", server.Port))
-            {
-                var read = new StreamReader(other.GetStream());
-                var write = new StreamWriter(other.GetStream()) { AutoFlush = true };
-                read.ReadLine();
-                write.WriteLine("{\"event\":\"get_token\",\"data\":{}}");
-                read.ReadLine();
-                write.WriteLine("{\"event\":\"update_player\",\"data\":{\"player\":{\"endlessScore\":900}}}");
-                Assert.True(StepUntil(() => Got("update_player")));
-            }
+            OtherPlayer("{\"endlessScore\":900}");
             var ranks = Listen(typeof(SCGetRank), nameof(SCGetRank.OnRanking));
             Connect();
             Assert.True(StepUntil(() => Got("update_player", 2)));
@@ -151,10 +166,5 @@ namespace Game.Tests
             Assert.True(StepUntil(() => replies.All(log.ToString().Contains)));
         }
 
-        public override void Dispose()
-        {
-            server.Stop();
-            base.Dispose();
-        }
     }
 }

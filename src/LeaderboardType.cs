@@ -1,0 +1,7 @@
+/// <summary>
+/// The kind of board a list shows.
+/// </summary>
+public enum LeaderboardType
+{
+    Normal
+}
