@@ -8,6 +8,7 @@ using System.Threading;
 using Elite.Data;
 using UnityEngine;
 using Debug = UnityEngine.Debug;
+using Object = UnityEngine.Object;
 
 public static class Program
 {
@@ -38,6 +39,16 @@ public static class Program
         foreach (Type handler in new[] { typeof(DogTagHandler), typeof(SettingHandler), typeof(PowerUpHandler), typeof(AirCraftHandler),
                      typeof(DailyQuestHandler), typeof(AchievementHandler), typeof(EndlessQuestHandler) })
             new GameObject(handler.Name, handler);
+        // the store's boot objects and the live event (its dropped item a prefab kept off-scene)
+        new GameObject("InitFirebase").AddComponent<InitFirebase>();
+        new GameObject("InitIronSource").AddComponent<InitIronSource>();
+        var eventItem = new GameObject("EventItem");
+        eventItem.SetActive(false);
+        Object.DontDestroyOnLoad(eventItem);
+        var live = new GameObject("EventInit");
+        live.SetActive(false);
+        live.AddComponent<EventInit>().eventItemPrefab = eventItem.transform;
+        live.SetActive(true);
         // sound and music, kept across scenes
         new GameObject("SoundBase").AddComponent<SoundBase>();
         var music = new GameObject("Music");

@@ -2,18 +2,10 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Events;
 using JsonFx.Json;
-using War.Event;
 using UniRx;
-using Elite.Design;
 using Elite.Data;
-using Elite.Data.ScriptObj;
-using Elite.IO;
-using Elite.IO.Performer;
-using Elite.IO.Request;
-using ZenveZa.QuickAccess;
 using ZenveZa;
 using Firebase.Analytics;
-using Lean;
 using Sirenix.OdinInspector;
 
 /// <summary>

@@ -1,12 +1,14 @@
 using System.Collections.Generic;
 
 /// <summary>
-/// One event mode row, keyed by id.
+/// One event mode row, keyed by id: the event runs from startTime to endTime (ISO local time).
 /// </summary>
 [System.Serializable]
 public class EventModeConfigSheet
 {
     public int id;
+    public string startTime;
+    public string endTime;
 
     static Dictionary<int, EventModeConfigSheet> dictionary = new Dictionary<int, EventModeConfigSheet>();
 

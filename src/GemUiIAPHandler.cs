@@ -110,7 +110,7 @@ public class GemUiIAPHandler : MonoBehaviour
         else
         {
             SaveGame.LoadInto("GemDictionary", _savedStateBuyDictionary);
-            if (_savedStateBuyDictionary == null)
+            if (_savedStateBuyDictionary.Count == 0)
             {
                 GenerateDictionary(true);
             }

@@ -3,7 +3,6 @@ using System.Globalization;
 using BayatGames.SaveGamePro;
 using Sirenix.OdinInspector;
 using UnityEngine;
-using UnityEngine.Serialization;
 using UnityEngine.UI;
 
 /// <summary>
@@ -106,10 +105,10 @@ public class IAPTimeManager : MonoBehaviour
         }
         else
         {
+            timer = TimeSpan.FromSeconds(maxTime);
             string val = (now.Add(timer - TimeSpan.FromSeconds(maxTime))).ToString("O");
             ClientDataCache.SetLastTimeWithId(uniqueID,val);
             
-            timer = TimeSpan.FromSeconds(maxTime);
         }
 
         // In day-cycle mode, the stored start time decides whether today falls inside an active
@@ -242,9 +241,9 @@ public class IAPTimeManager : MonoBehaviour
                 if (days > 1)
                 {
                     maxTime = Helper.CalculateTimeForSpecificDay(DayOfWeek.Saturday);;
+                    timer = TimeSpan.FromSeconds(maxTime);
                     string val = (now.Add(timer - TimeSpan.FromSeconds(maxTime))).ToString("O");
                     ClientDataCache.SetLastTimeWithId(_uniqueIDBigSale,val);
-                    timer = TimeSpan.FromSeconds(maxTime);
                     
                     TimeBeginBigSale?.Invoke();
                     
@@ -284,9 +283,9 @@ public class IAPTimeManager : MonoBehaviour
         }
         else
         {
+            timer = TimeSpan.FromSeconds(maxTime);
             string val = (now.Add(timer - TimeSpan.FromSeconds(maxTime))).ToString("O");
             ClientDataCache.SetLastTimeWithId(_uniqueIDBigSale,val);
-            timer = TimeSpan.FromSeconds(maxTime);
             
             TimeBeginBigSale?.Invoke();
             
@@ -330,9 +329,9 @@ public class IAPTimeManager : MonoBehaviour
                 if (days > 2)
                 {
                     maxTime = Helper.CalculateTimeUntilTheDay(DayOfWeek.Sunday,23,59);
+                    timer = TimeSpan.FromSeconds(maxTime);
                     string val = (now.Add(timer - TimeSpan.FromSeconds(maxTime))).ToString("O");
                     ClientDataCache.SetLastTimeWithId(_uniqueIDBigSale,val);
-                    timer = TimeSpan.FromSeconds(maxTime);
                 }
                 else
                 {
@@ -348,9 +347,9 @@ public class IAPTimeManager : MonoBehaviour
         }
         else
         {
+            timer = TimeSpan.FromSeconds(maxTime);
             string val = (now.Add(timer - TimeSpan.FromSeconds(maxTime))).ToString("O");
             ClientDataCache.SetLastTimeWithId(_uniqueIDBigSale,val);
-            timer = TimeSpan.FromSeconds(maxTime);
         }
 
         _initialized = true;
@@ -653,7 +652,7 @@ public class IAPTimeManager : MonoBehaviour
                 // so an expired or unset state is never written over a valid start.
                 if (!_initialized || now.Year < 69) return;
                 {
-                    string val = (now.Add(timer - TimeSpan.FromSeconds(maxTime))).ToString("O");
+                    string val = (DateTime.Now.Add(timer - TimeSpan.FromSeconds(maxTime))).ToString("O");
                     ClientDataCache.SetLastTimeWithId(_uniqueIDBigSale, val);
                 }
             }
@@ -663,7 +662,7 @@ public class IAPTimeManager : MonoBehaviour
         {
             if (!_initialized || now.Year < 69) return;
             {
-                string val = (now.Add(timer - TimeSpan.FromSeconds(maxTime))).ToString("O");
+                string val = (DateTime.Now.Add(timer - TimeSpan.FromSeconds(maxTime))).ToString("O");
                 ClientDataCache.SetLastTimeWithId(uniqueID,val);
             }
         }

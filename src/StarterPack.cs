@@ -1,7 +1,6 @@
 using ZenveZa;
 using System;
 using System.Globalization;
-using UI;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -89,12 +88,12 @@ public class StarterPack : ZenveZa.SgkSingleton<StarterPack>
         // Stores now + timer − 12h. InitTime adds the 12h back, so with 3h left the stored value
         // is now − 9h.
         if (pauseStatus)
-            ClientDataCache.ResetTimeStarterPack = now.Add(timer - TimeSpan.FromSeconds(43200)).ToString("O");
+            ClientDataCache.ResetTimeStarterPack = DateTime.Now.Add(timer - TimeSpan.FromSeconds(43200)).ToString("O");
     }
 
     void OnApplicationQuit()
     {
-        ClientDataCache.ResetTimeStarterPack = now.Add(timer - TimeSpan.FromSeconds(43200)).ToString("O");
+        ClientDataCache.ResetTimeStarterPack = DateTime.Now.Add(timer - TimeSpan.FromSeconds(43200)).ToString("O");
     }
 
     private void InitTime()
@@ -220,5 +219,6 @@ public class StarterPack : ZenveZa.SgkSingleton<StarterPack>
         base.Awake();
         // Restores the countdown before the first Update.
         InitTime();
+        AutoOpenStartPack();
     }
 }

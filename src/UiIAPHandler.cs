@@ -1,11 +1,9 @@
 using System;
 using System.Runtime.CompilerServices;
 using DG.Tweening;
-using DG.Tweening.CustomPlugins;
 using Elite.Data;
 using Sirenix.OdinInspector;
 using ZenveZa;
-using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
 using War;

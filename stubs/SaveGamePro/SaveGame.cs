@@ -24,6 +24,15 @@ namespace BayatGames.SaveGamePro
         public static void Save<T>(string identifier, T value) => File.WriteAllText(PathOf(identifier), ToToken(value).ToString(Formatting.None));
         public static T Load<T>(string identifier) => Load(identifier, default(T));
         public static T Load<T>(string identifier, T defaultValue) => Exists(identifier) ? (T)FromToken(JsonUtility.Parse(File.ReadAllText(PathOf(identifier))), typeof(T)) : defaultValue;
+        /// <summary>Replaces the entries of a dictionary with the stored ones; an absent key changes nothing.</summary>
+        public static void LoadInto(string identifier, object value)
+        {
+            if (!Exists(identifier)) return;
+            (value as System.Collections.IDictionary)?.Clear();
+            using var reader = new JsonTextReader(new StringReader(File.ReadAllText(PathOf(identifier))));
+            serializer.Populate(reader, value);
+        }
+
         public static bool Exists(string identifier) => File.Exists(PathOf(identifier));
         public static void Delete(string identifier) => File.Delete(PathOf(identifier));
 

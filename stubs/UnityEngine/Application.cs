@@ -13,6 +13,7 @@ namespace UnityEngine
 
         /// <summary>Raised by Quit: the host stops stepping; a test goes on.</summary>
         public static event Action quitting;
+        static Application() => Engine.Resetting += () => quitting = null;
         public static void Quit() => quitting?.Invoke();
 
         public static string persistentDataPath

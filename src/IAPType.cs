@@ -1,0 +1,9 @@
+/// <summary>
+/// What an offer card sells.
+/// </summary>
+public enum IAPType
+{
+    AirCaft,
+    StarterPack,
+    Other
+}
