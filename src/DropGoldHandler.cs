@@ -110,6 +110,7 @@ public class DropGoldHandler : PersistentSingleton<DropGoldHandler>
 
     private void Start()
     {
+        Starting();
     }
 
     private void Update()

@@ -1,6 +1,7 @@
 using DG.Tweening;
 using PathologicalGames;
 using ZenveZa;
+using QuickAccess = ZenveZa.QuickAccess;
 using System;
 using UniRx;
 using UnityEngine;

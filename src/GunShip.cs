@@ -1,4 +1,5 @@
 using ZenveZa;
+using QuickAccess = ZenveZa.QuickAccess;
 using UnityEngine;
 
 public class GunShip : BaseEnemy1943

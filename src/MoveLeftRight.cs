@@ -1,4 +1,5 @@
 using UnityEngine;
+using ZenveZa;
 
 /// <summary>
 /// Moves steadily in one direction and flips when it touches a trigger tagged CheckRayCang.

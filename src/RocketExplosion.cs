@@ -33,7 +33,7 @@ public class RocketExplosion : MonoBehaviour
 
             int indexLevelUpgradeRocket = DataUpgradeAdvanced.GetLevelDataUpgrade(AdvancedKind.Rocket);
 
-            RocketWeaponData itemdata = RocketWeaponSheet.Get(indexLevelUpgradeRocket);
+            RocketWeaponSheet itemdata = RocketWeaponSheet.Get(indexLevelUpgradeRocket);
 
             // Blast radius from the rocket level sheet is applied as uniform scale; 1 leaves the
             // prefab scale as is.

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using PathologicalGames;
 using ZenveZa;
+using QuickAccess = ZenveZa.QuickAccess;
 
 /// <summary>
 /// Follows the player on x only, keeping its own height and depth.

@@ -1,4 +1,5 @@
 using System;
+using PathologicalGames;
 using UniRx;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -6,7 +7,8 @@ using UnityEngine.EventSystems;
 namespace ZenveZa
 {
     /// <summary>
-    /// Timers owned by a component: each ends when its owner is disabled or destroyed.
+    /// Timers owned by a component (each ends when its owner is disabled or destroyed), and
+    /// explosions from the pool.
     /// </summary>
     public static class Fu
     {
@@ -47,6 +49,23 @@ namespace ZenveZa
         public static IDisposable DoActionEveryTime(float timeSec, int count, Action action, Component owner, bool doOnStart)
         {
             return DoActionEveryTime(timeSec, count, action, null, owner, doOnStart);
+        }
+
+        /// <summary>
+        /// Spawns an explosion from "ExplosionPool"; a null prefab spawns nothing.
+        /// </summary>
+        public static void SpawnExplosion(GameObject prefab, Vector3 position, Quaternion rotation)
+        {
+            if (prefab == null)
+            {
+                return;
+            }
+            PoolManager.Pools["ExplosionPool"].Spawn(prefab.transform, position, rotation, null);
+        }
+
+        public static void SpawnExplosion(GameObject prefab, Vector3 position)
+        {
+            SpawnExplosion(prefab, position, Quaternion.identity);
         }
 
         public static bool IsPointerOverUIObject()

@@ -4,7 +4,6 @@ using DG.Tweening;
 using UniRx;
 using System;
 using Sirenix.OdinInspector;
-using Sirenix.Serialization;
 
 namespace ZenveZa
 {

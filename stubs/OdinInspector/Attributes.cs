@@ -3,7 +3,14 @@ using System;
 
 namespace Sirenix.OdinInspector
 {
-    public sealed class ButtonAttribute : Attribute { }
+    public sealed class ButtonAttribute : Attribute { public ButtonAttribute() { } public ButtonAttribute(ButtonSizes size) { } }
+    public enum ButtonSizes { Small, Medium, Large }
+    public sealed class DisplayAsStringAttribute : Attribute { }
+    public sealed class ValueDropdownAttribute : Attribute { public ValueDropdownAttribute(string memberName) { } }
+    public sealed class GUIColorAttribute : Attribute { public GUIColorAttribute(float r, float g, float b, float a = 1f) { } }
+
+    /// <summary>A MonoBehaviour whose inspector Odin serializes; here a plain MonoBehaviour.</summary>
+    public class SerializedMonoBehaviour : UnityEngine.MonoBehaviour { }
     public sealed class ShowIfAttribute : Attribute { public ShowIfAttribute(string condition, object optionalValue = null) { } }
     public sealed class HideIfAttribute : Attribute { public HideIfAttribute(string condition, object optionalValue = null) { } }
     public sealed class PropertyTooltipAttribute : Attribute { public PropertyTooltipAttribute(string tooltip) { } }

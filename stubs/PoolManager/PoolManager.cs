@@ -46,6 +46,10 @@ namespace PathologicalGames
             return instance;
         }
 
+        public Transform Spawn(Transform prefab, Vector3 position, Quaternion rotation) => Spawn(prefab, position, rotation, null);
+        public Transform Spawn(GameObject prefab, Vector3 position, Quaternion rotation, Transform parent) => Spawn(prefab.transform, position, rotation, parent);
+        public Transform Spawn(GameObject prefab, Vector3 position, Quaternion rotation) => Spawn(prefab.transform, position, rotation, null);
+        public ParticleSystem Spawn(ParticleSystem prefab, Vector3 position, Quaternion rotation) => Spawn(prefab.transform, position, rotation, null).GetComponent<ParticleSystem>();
         public Transform Spawn(Transform prefab) => Spawn(prefab, Vector3.zero, Quaternion.identity, null);
         public Transform Spawn(Transform prefab, Transform parent) => Spawn(prefab, Vector3.zero, Quaternion.identity, parent);
 

@@ -1,5 +1,5 @@
 // Stand-in for Object.Instantiate: clones a GameObject tree and its components' fields the way
-// Unity serializes them. Lists, arrays, [Serializable] classes and UnityEvents are copied per clone;
+// Unity serializes them. Lists, arrays, [Serializable] classes and UnityEvents (their persistent calls) are copied per clone;
 // references into the cloned tree point at the copies, others stay. The stand-in's own components
 // copy all their state. The clone wakes (Awake, OnEnable) once built, if active.
 using System;
@@ -99,7 +99,7 @@ namespace UnityEngine
                 case Delegate d: return Rebind(d, map);
                 case UnityEventBase e:
                     var events = (UnityEventBase)Activator.CreateInstance(e.GetType(), true);
-                    events.listeners.AddRange(e.listeners.Select(l => Rebind(l, map)));
+                    events.persistentCalls.AddRange(e.persistentCalls.Select(p => (Rebind(p.call, map), p.argument)));
                     return events;
                 case Array a:
                     var array = Array.CreateInstance(a.GetType().GetElementType(), a.Length);

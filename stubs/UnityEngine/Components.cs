@@ -26,9 +26,19 @@ namespace UnityEngine
         public bool blocksRaycasts { get; set; } = true;
     }
 
+    public class Material : Object
+    {
+        public Vector2 mainTextureOffset { get; set; }
+    }
+
+    /// <summary>Draws nothing: holds its material (one copy per renderer) and sorting.</summary>
     public class Renderer : Component
     {
+        Material instance;
         public bool enabled { get; set; } = true;
+        public Material material { get => instance ??= new Material(); set => instance = value; }
+        public string sortingLayerName { get; set; } = "Default";
+        public int sortingOrder { get; set; }
     }
 
     public class SpriteRenderer : Renderer
@@ -45,7 +55,7 @@ namespace UnityEngine
         public float aspect { get; set; } = 9f / 16f;
     }
 
-    /// <summary>Plays nothing: holds its clip, volume and state; Play and Stop set isPlaying.</summary>
+    /// <summary>Plays nothing: holds its clip, volume and state; Play and Stop set isPlaying; oneShots lists the clips PlayOneShot was given.</summary>
     public class AudioSource : Behaviour
     {
         public AudioClip clip { get; set; }
@@ -55,7 +65,8 @@ namespace UnityEngine
         public bool isPlaying { get; private set; }
         public void Play() => isPlaying = true;
         public void Stop() => isPlaying = false;
-        public void PlayOneShot(AudioClip clip, float volumeScale = 1f) { }
+        public readonly List<AudioClip> oneShots = new List<AudioClip>();
+        public void PlayOneShot(AudioClip clip, float volumeScale = 1f) => oneShots.Add(clip);
     }
 
     /// <summary>No state machine: Play makes a state the current one; parameters (and triggers) are held by name.</summary>

@@ -1,5 +1,7 @@
 // Stand-in for UnityEngine.Events: callbacks and the inspector-wired events; Invoke calls each
-// listener in the order added (a click is Button.onClick.Invoke()).
+// persistent call (set in the inspector, here by the editor's UnityEventTools) and then each runtime
+// listener, in the order added (a click is Button.onClick.Invoke()). Instantiate copies only the
+// persistent calls.
 using System;
 using System.Collections.Generic;
 
@@ -13,10 +15,13 @@ namespace UnityEngine.Events
     public abstract class UnityEventBase
     {
         internal readonly List<Delegate> listeners = new List<Delegate>();
+        // Each persistent call with its inspector argument, or null to pass on the event's own.
+        internal readonly List<(Delegate call, object[] argument)> persistentCalls = new List<(Delegate, object[])>();
 
         public void RemoveAllListeners() => listeners.Clear();
         protected void Call(params object[] args)
         {
+            foreach (var (call, argument) in persistentCalls.ToArray()) call.DynamicInvoke(argument ?? args);
             foreach (Delegate listener in listeners.ToArray()) listener.DynamicInvoke(args);
         }
     }

@@ -1,0 +1,8 @@
+namespace ZenveZa
+{
+    public enum GameStateType
+    {
+        Playing,
+        Victory
+    }
+}

@@ -1,0 +1,7 @@
+namespace ZenveZa
+{
+    public interface IWaveManager
+    {
+        void StartWave();
+    }
+}
