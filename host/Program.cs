@@ -44,6 +44,7 @@ public static class Program
         new GameObject("InitIronSource").AddComponent<InitIronSource>();
         var eventItem = new GameObject("EventItem");
         eventItem.SetActive(false);
+        eventItem.AddComponent<EventItemInGame>();
         Object.DontDestroyOnLoad(eventItem);
         var live = new GameObject("EventInit");
         live.SetActive(false);

@@ -7,13 +7,13 @@ public class DestroyBulletPlayer : MonoBehaviour
     
     /// <summary>
     /// Bullets are deactivated rather than destroyed, and only colliders with the player bullet tag
-    /// and a Bullet component are affected.
+    /// and an SgkBullet component are affected.
     /// </summary>
     private void OnTriggerEnter2D(Collider2D col)
     {
         if (col.CompareTag(tagBulletPlayer))
         {
-            var bullet = col.GetComponent<Bullet>();
+            var bullet = col.GetComponent<ZenveZa.SgkBullet>();
             if (bullet != null)
             {
                 bullet.gameObject.SetActive(false);

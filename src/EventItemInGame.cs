@@ -2,7 +2,6 @@ using DG.Tweening;
 using UnityEngine;
 using ZenveZa;
 using Elite.Data;
-using War.Event;
 using UnityEngine.Events;
 using Sirenix.OdinInspector;
 using ZenveZa.QuickAccess;

@@ -1,5 +1,6 @@
 using DG.Tweening;
 using ZenveZa;
+using QuickAccess = ZenveZa.QuickAccess;
 using System.Collections;
 using UnityEngine;
 

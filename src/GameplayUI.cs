@@ -3,6 +3,7 @@ using UnityEngine.UI;
 using DG.Tweening;
 using UnityEngine.SceneManagement;
 using ZenveZa;
+using QuickAccess = ZenveZa.QuickAccess;
 using Elite.Data;
 using I2.Loc;
 

@@ -2,7 +2,6 @@ using UnityEngine;
 using PathologicalGames;
 using ZenveZa;
 using ZenveZa.Demo;
-using UnityEngine.Rendering;
 
 public class PlaneFather : BattleShip
 {

@@ -47,9 +47,9 @@ public class PlayerAttackPreview : MonoBehaviour {
 
     public void UpgradeBullet() {
         if(type == AdvancedKind.Rocket) {
-            int lvl             = DataUpgradeAdvanced.GetCurrentRank(AdvancedKind.Rocket);
+            int lvl             = DataUpgradeAdvanced.GetLevelDataUpgrade(AdvancedKind.Rocket);
             var data            = RocketWeaponSheet.Get(lvl);
-            // Listeners of OnChange receive the rocket sheet's radius for the current rank.
+            // Listeners of OnChange receive the rocket sheet's radius for the current level.
             var delayExplose    = data.radius;
             OnChange?.Invoke(delayExplose);
         }

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using DG.Tweening;
 using Sirenix.OdinInspector;
 using ZenveZa;
+using QuickAccess = ZenveZa.QuickAccess;
 using UnityEngine;
 using War;
 using Logger = War.Logger;

@@ -5,7 +5,6 @@ using Elite.Data;
 using Sirenix.OdinInspector;
 using ZenveZa;
 using ZenveZa.QuickAccess;
-using TMPro;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.SceneManagement;

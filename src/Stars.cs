@@ -1,6 +1,7 @@
 using UnityEngine;
 using PathologicalGames;
 using ZenveZa;
+using QuickAccess = ZenveZa.QuickAccess;
 using Random = UnityEngine.Random;
 
 /// <summary>

@@ -1,6 +1,5 @@
 using ZenveZa;
 using System.Collections;
-using UI;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -6,6 +6,7 @@ namespace Sirenix.OdinInspector
     public sealed class ButtonAttribute : Attribute { public ButtonAttribute() { } public ButtonAttribute(ButtonSizes size) { } }
     public enum ButtonSizes { Small, Medium, Large }
     public sealed class DisplayAsStringAttribute : Attribute { }
+    public sealed class ShowInInspectorAttribute : Attribute { }
     public sealed class ValueDropdownAttribute : Attribute { public ValueDropdownAttribute(string memberName) { } }
     public sealed class GUIColorAttribute : Attribute { public GUIColorAttribute(float r, float g, float b, float a = 1f) { } }
 

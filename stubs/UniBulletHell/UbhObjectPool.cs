@@ -26,6 +26,7 @@ public class UbhObjectPool : UbhSingletonMonoBehavior<UbhObjectPool>
         bullet = copy.GetComponent<UbhBullet>();
         if (bullet == null) bullet = copy.AddComponent<UbhBullet>();
         prefabOf[bullet] = goPrefab;
+        copy.SetActive(true);
         return bullet;
     }
 

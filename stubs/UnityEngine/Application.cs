@@ -10,6 +10,7 @@ namespace UnityEngine
         static string dataPath;
 
         public static bool isPlaying => true;
+        public static int targetFrameRate { get; set; } = -1;
 
         /// <summary>Raised by Quit: the host stops stepping; a test goes on.</summary>
         public static event Action quitting;

@@ -53,6 +53,29 @@ namespace UnityEngine
         public static Camera main => GameObject.FindGameObjectsWithTag("MainCamera").Select(o => o.GetComponent<Camera>()).FirstOrDefault(c => c != null);
         public float orthographicSize { get; set; } = 5f;
         public float aspect { get; set; } = 9f / 16f;
+        public float nearClipPlane { get; set; } = 0.3f;
+
+        /// <summary>Orthographic: the view spans x ± orthographicSize·aspect and y ± orthographicSize around the camera; z is a distance from it.</summary>
+        public Vector3 ViewportToWorldPoint(Vector3 position)
+        {
+            Vector3 center = transform.position;
+            return new Vector3(center.x + (position.x * 2f - 1f) * orthographicSize * aspect, center.y + (position.y * 2f - 1f) * orthographicSize, center.z + position.z);
+        }
+
+        public Vector3 ScreenToWorldPoint(Vector3 position) => ViewportToWorldPoint(new Vector3(position.x / Screen.width, position.y / Screen.height, position.z));
+    }
+
+    /// <summary>A 1080×1920 portrait screen unless SetResolution says otherwise.</summary>
+    public static class Screen
+    {
+        public static int width { get; private set; } = 1080;
+        public static int height { get; private set; } = 1920;
+
+        public static void SetResolution(int width, int height, bool fullscreen)
+        {
+            Screen.width = width;
+            Screen.height = height;
+        }
     }
 
     /// <summary>Plays nothing: holds its clip, volume and state; Play and Stop set isPlaying; oneShots lists the clips PlayOneShot was given.</summary>

@@ -9,7 +9,7 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-    public static class Engine
+    public static partial class Engine
     {
         internal static readonly List<GameObject> objects = new List<GameObject>();
         internal static readonly List<Behaviour> behaviours = new List<Behaviour>();
@@ -33,6 +33,7 @@ namespace UnityEngine
         public static void Step(float deltaTime = 1f / 60f)
         {
             Time.Advance(deltaTime);
+            Input.NextFrame();
             RunDestroys();
             Broadcast("Start", false);
             Broadcast("FixedUpdate", true);
@@ -67,6 +68,7 @@ namespace UnityEngine
             pendingDestroys.Clear();
             Resetting?.Invoke();
             Time.Reset();
+            Input.Reset();
             SceneManagement.SceneManager.Reset();
             PlayerPrefs.Unload();
             RemoteSettings.Clear();
@@ -122,8 +124,8 @@ namespace UnityEngine
             }
         }
 
-        internal static IEnumerable<Object> FindObjects(Type type) =>
-            objects.Where(o => !o.destroyed && o.activeInHierarchy)
+        internal static IEnumerable<Object> FindObjects(Type type, bool includeInactive = false) =>
+            objects.Where(o => !o.destroyed && (includeInactive || o.activeInHierarchy))
                 .SelectMany(o => type == typeof(GameObject) ? new Object[] { o } : o.components.Where(c => !c.destroyed && type.IsInstanceOfType(c)).Cast<Object>());
 
         internal static void Destroy(Object target, float delay)

@@ -20,6 +20,12 @@ namespace UnityEngine
 
     public class PolygonCollider2D : Collider2D { }
 
+    /// <summary>What a cast hit; the stand-ins that cast fill it in.</summary>
+    public struct RaycastHit2D
+    {
+        public Collider2D collider { get; internal set; }
+    }
+
     public enum RigidbodyConstraints2D { None = 0, FreezePositionX = 1, FreezePositionY = 2, FreezeRotation = 4, FreezePosition = 3, FreezeAll = 7 }
 
     public class Rigidbody2D : Component

@@ -56,6 +56,14 @@ namespace Game.Tests
             type.GetField(field, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static | BindingFlags.DeclaredOnly).SetValue(target is Type ? null : target, value);
         }
 
+        /// <summary>Reads a field, private ones too.</summary>
+        public static object Get(object target, string field)
+        {
+            var type = target.GetType();
+            for (; type.GetField(field, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.DeclaredOnly) == null; type = type.BaseType) { }
+            return type.GetField(field, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.DeclaredOnly).GetValue(target);
+        }
+
         /// <summary>A new object under parent, its component added while inactive (so Awake sees the fields set by init), then activated.</summary>
         public static T Make<T>(string name, Transform parent = null, Action<T> init = null, bool active = true) where T : Component
         {

@@ -19,7 +19,7 @@ namespace Game.Tests
         public void Record() => Calls.Add($"{GetComponent<BaseEnemy>().index}:{Math.Abs(Math.Round(transform.position.y, 1))}");
     }
 
-    /// <summary>A level scene ("Level1") built as a scene load would: the four pools, the HUD, sound, a path of four waypoints 1 apart going down, and the level manager with the waves the test adds.</summary>
+    /// <summary>A level scene (by default "Level1") built as a scene load would: the four pools, the HUD, sound, a path of four waypoints 1 apart going down, and the level manager with the waves the test adds.</summary>
     public class LevelScene
     {
         public readonly PathManager path;
@@ -27,11 +27,11 @@ namespace Game.Tests
         public readonly SoundBase sound;
         public readonly LevelManager level;
 
-        public LevelScene(Action<LevelScene, Transform> waves = null)
+        public LevelScene(Action<LevelScene, Transform> waves = null, string scene = "Level1")
         {
             MenuScene.ResetStatics();
             Recorder.Calls.Clear();
-            SceneManager.LoadScene("Level1");
+            SceneManager.LoadScene(scene);
             Engine.Step();
             foreach (string pool in new[] { "EnemyPool", "PathPool", "ItemPool", "ExplosionPool" }) Make<SpawnPool>(pool, init: p => p.poolName = pool);
             hud = Make<UIManager>("UIManager");
