@@ -1,5 +1,6 @@
 using PathologicalGames;
 using ZenveZa;
+using QuickAccess = ZenveZa.QuickAccess;
 using UnityEngine;
 
 public class EnemyChildBoss5 : BaseEnemy1943

@@ -1,5 +1,6 @@
 using PathologicalGames;
 using ZenveZa;
+using QuickAccess = ZenveZa.QuickAccess;
 using System.Collections;
 using System.Collections.Generic;
 using UniRx;

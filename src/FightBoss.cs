@@ -49,7 +49,7 @@ public class FightBoss : BaseEnemy
         StartCoroutine(WaitWarning());
         // InvokeRepeating finds these methods by name, so renaming them silently stops the drops.
         InvokeRepeating("RewardFightBoss", timeStartLoopStar, timeLoopDropStar);
-        InvokeRepeating("DropItem", timeLoopDropItem, timeLoopDropItem);
+        InvokeRepeating("DropItem", timeStartLoopItem, timeLoopDropItem);
     }
     
     IEnumerator WaitWarning()

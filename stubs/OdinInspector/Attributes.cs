@@ -15,5 +15,11 @@ namespace Sirenix.OdinInspector
     public sealed class ShowIfAttribute : Attribute { public ShowIfAttribute(string condition, object optionalValue = null) { } }
     public sealed class HideIfAttribute : Attribute { public HideIfAttribute(string condition, object optionalValue = null) { } }
     public sealed class PropertyTooltipAttribute : Attribute { public PropertyTooltipAttribute(string tooltip) { } }
+    public sealed class BoxGroupAttribute : Attribute { public BoxGroupAttribute(string group, bool showLabel = true, bool centerLabel = false) { } }
+    public sealed class ToggleGroupAttribute : Attribute { public ToggleGroupAttribute(string toggleMemberName, string groupTitle = null) { } }
+    public enum InfoMessageType { None, Info, Warning, Error }
+    public sealed class InfoBoxAttribute : Attribute { public InfoBoxAttribute(string message, InfoMessageType infoMessageType = InfoMessageType.Info) { } }
+    public sealed class MinMaxSliderAttribute : Attribute { public MinMaxSliderAttribute(float minValue, float maxValue, bool showFields = false) { } }
+    public sealed class LabelTextAttribute : Attribute { public LabelTextAttribute(string text) { } }
     public sealed class ListDrawerSettingsAttribute : Attribute { public bool HideAddButton { get; set; } public bool HideRemoveButton { get; set; } }
 }

@@ -92,6 +92,17 @@ namespace UnityEngine
         public void PlayOneShot(AudioClip clip, float volumeScale = 1f) => oneShots.Add(clip);
     }
 
+    /// <summary>The legacy animation component: Play only counts the plays.</summary>
+    public class Animation : Behaviour
+    {
+        public int timesPlayed { get; private set; }
+        public bool Play()
+        {
+            timesPlayed++;
+            return true;
+        }
+    }
+
     /// <summary>No state machine: Play makes a state the current one; parameters (and triggers) are held by name.</summary>
     public class Animator : Behaviour
     {

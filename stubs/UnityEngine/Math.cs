@@ -63,6 +63,12 @@ namespace UnityEngine
 
         public float magnitude => (float)Math.Sqrt(x * x + y * y);
 
+        public void Normalize()
+        {
+            float length = magnitude;
+            this = length > 1e-5f ? new Vector2(x / length, y / length) : zero;
+        }
+
         public static Vector2 Scale(Vector2 a, Vector2 b) => new Vector2(a.x * b.x, a.y * b.y);
 
         public static implicit operator Vector3(Vector2 v) => new Vector3(v.x, v.y, 0f);
@@ -172,6 +178,7 @@ namespace UnityEngine
 
         public static int Min(int a, int b) => Math.Min(a, b);
         public static float Clamp01(float value) => Math.Clamp(value, 0f, 1f);
+        public static float Atan2(float y, float x) => (float)Math.Atan2(y, x);
         public static float Clamp(float value, float min, float max) => value < min ? min : value > max ? max : value;
         public static int Clamp(int value, int min, int max) => value < min ? min : value > max ? max : value;
         public static int RoundToInt(float f) => (int)Math.Round(f, MidpointRounding.ToEven);

@@ -83,6 +83,16 @@ namespace Game.Tests
         /// <summary>A "PlayerBullet" collider with an SgkBullet of that power, exploding into "Spark".</summary>
         public static Collider2D Bullet(float power) => Collider("PlayerBullet", o => { var b = o.AddComponent<SgkBullet>(); b.power = power; b.explosionPrefab = Prefab("Spark"); });
 
+        /// <summary>An enemy bullet of that power from the bullet pool (SgkBullet beside its UbhBullet), exploding into "Spark".</summary>
+        public static SgkBullet EnemyBullet(float power)
+        {
+            var prefab = Prefab("EnemyBullet");
+            prefab.AddComponent<BoxCollider2D>();
+            var bullet = prefab.AddComponent<SgkBullet>();
+            (bullet.power, bullet.explosionPrefab) = (power, Prefab("Spark"));
+            return UbhObjectPool.instance.GetBullet(prefab, Vector3.zero).GetComponent<SgkBullet>();
+        }
+
         public static void Hit(Component enemy, Collider2D collider) => enemy.GetComponentInChildren<EnemyHit>().SendMessage("OnTriggerEnter2D", collider);
 
         public static void KillAll()

@@ -25,16 +25,6 @@ namespace Game.Tests
             Engine.Step();
         }
 
-        /// <summary>An enemy bullet of that power from the bullet pool (SgkBullet beside its UbhBullet), exploding into "Spark".</summary>
-        static SgkBullet EnemyBullet(float power)
-        {
-            var prefab = Prefab("EnemyBullet");
-            prefab.AddComponent<BoxCollider2D>();
-            var bullet = prefab.AddComponent<SgkBullet>();
-            (bullet.power, bullet.explosionPrefab) = (power, Prefab("Spark"));
-            return UbhObjectPool.instance.GetBullet(prefab, Vector3.zero).GetComponent<SgkBullet>();
-        }
-
         static BaseEnemy1943 AliveEnemy(int hp)
         {
             var enemy = Make<BaseEnemy1943>("Enemy", init: e => e.currentHP = e.maxHP = hp);
