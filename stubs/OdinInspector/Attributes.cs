@@ -15,6 +15,7 @@ namespace Sirenix.OdinInspector
     public sealed class ShowIfAttribute : Attribute { public ShowIfAttribute(string condition, object optionalValue = null) { } }
     public sealed class HideIfAttribute : Attribute { public HideIfAttribute(string condition, object optionalValue = null) { } }
     public sealed class PropertyTooltipAttribute : Attribute { public PropertyTooltipAttribute(string tooltip) { } }
+    public sealed class TabGroupAttribute : Attribute { public TabGroupAttribute(string tab) { } }
     public sealed class BoxGroupAttribute : Attribute { public BoxGroupAttribute(string group, bool showLabel = true, bool centerLabel = false) { } }
     public sealed class ToggleGroupAttribute : Attribute { public ToggleGroupAttribute(string toggleMemberName, string groupTitle = null) { } }
     public enum InfoMessageType { None, Info, Warning, Error }

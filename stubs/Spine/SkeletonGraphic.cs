@@ -1,30 +1,25 @@
-// Stand-in for Spine's runtime: a UI skeleton whose animation state keeps one entry a track.
-using System.Collections.Generic;
+// Stand-in for Spine-Unity's SkeletonGraphic (a skeleton drawn in UI): holds a skeleton (its data
+// starts empty, see AnimationState.cs) and an AnimationState that its Update advances by
+// Time.deltaTime; Initialize(true) starts both afresh, Initialize(false) keeps them. Nothing is drawn.
 using UnityEngine;
-
-namespace Spine
-{
-    public class TrackEntry
-    {
-        public string AnimationName { get; internal set; }
-        public bool Loop { get; internal set; }
-    }
-
-    public class AnimationState
-    {
-        readonly Dictionary<int, TrackEntry> tracks = new Dictionary<int, TrackEntry>();
-
-        public TrackEntry GetCurrent(int trackIndex) => tracks.TryGetValue(trackIndex, out TrackEntry entry) ? entry : null;
-        public TrackEntry SetAnimation(int trackIndex, string animationName, bool loop) => tracks[trackIndex] = new TrackEntry { AnimationName = animationName, Loop = loop };
-        public TrackEntry AddAnimation(int trackIndex, string animationName, bool loop, float delay) => new TrackEntry { AnimationName = animationName, Loop = loop };
-    }
-}
 
 namespace Spine.Unity
 {
     public class SkeletonGraphic : MonoBehaviour
     {
+        Skeleton skeleton;
+
         public AnimationState AnimationState { get; private set; }
-        public void Initialize(bool overwrite) => AnimationState = new AnimationState();
+
+        public SkeletonGraphic() => Initialize(true);
+
+        public void Initialize(bool overwrite)
+        {
+            if (!overwrite && AnimationState != null) return;
+            skeleton = new Skeleton();
+            AnimationState = new AnimationState(skeleton.data);
+        }
+
+        void Update() => AnimationState.Update(Time.deltaTime);
     }
 }

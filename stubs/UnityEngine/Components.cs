@@ -1,4 +1,5 @@
 // Stand-in for the engine's scene components: they hold their values; nothing is drawn or heard.
+using System;
 using System.Collections.Generic;
 using System.Linq;
 
@@ -39,6 +40,43 @@ namespace UnityEngine
         public Material material { get => instance ??= new Material(); set => instance = value; }
         public string sortingLayerName { get; set; } = "Default";
         public int sortingOrder { get; set; }
+        public Bounds bounds { get; set; }
+    }
+
+    public class MeshRenderer : Renderer { }
+
+    public class ParticleSystemRenderer : Renderer { }
+
+    /// <summary>Holds its points, two at the origin by default.</summary>
+    public class LineRenderer : Renderer
+    {
+        Vector3[] points = new Vector3[2];
+        public int positionCount { get => points.Length; set => Array.Resize(ref points, value); }
+        public Vector3 GetPosition(int index) => points[index];
+        public void SetPosition(int index, Vector3 position) => points[index] = position;
+    }
+
+    /// <summary>Holds the points added since the last Clear.</summary>
+    public class TrailRenderer : Renderer
+    {
+        readonly List<Vector3> points = new List<Vector3>();
+        public int positionCount => points.Count;
+        public void AddPosition(Vector3 position) => points.Add(position);
+        public void Clear() => points.Clear();
+    }
+
+    /// <summary>The legacy particle emitter: emits nothing, holds emit.</summary>
+    public class ParticleEmitter : Component
+    {
+        public bool emit { get; set; }
+    }
+
+    [Serializable]
+    public struct Bounds
+    {
+        public Vector3 center, size;
+        public Bounds(Vector3 center, Vector3 size) { this.center = center; this.size = size; }
+        public Vector3 extents => size * 0.5f;
     }
 
     public class SpriteRenderer : Renderer
@@ -61,6 +99,9 @@ namespace UnityEngine
             Vector3 center = transform.position;
             return new Vector3(center.x + (position.x * 2f - 1f) * orthographicSize * aspect, center.y + (position.y * 2f - 1f) * orthographicSize, center.z + position.z);
         }
+
+        /// <summary>A ray from the screen point straight along the camera's forward.</summary>
+        public Ray ScreenPointToRay(Vector3 position) => new Ray(ScreenToWorldPoint(new Vector3(position.x, position.y, 0f)), transform.forward);
 
         public Vector3 ScreenToWorldPoint(Vector3 position) => ViewportToWorldPoint(new Vector3(position.x / Screen.width, position.y / Screen.height, position.z));
     }

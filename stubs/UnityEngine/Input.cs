@@ -76,5 +76,6 @@ namespace UnityEngine.EventSystems
         /// <summary>The active event system of the scene, if any.</summary>
         public static EventSystem current => FindObjectsOfType<EventSystem>().FirstOrDefault();
         public bool IsPointerOverGameObject() => Engine.pointerOverUI;
+        public GameObject currentSelectedGameObject { get; set; }
     }
 }

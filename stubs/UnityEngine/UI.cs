@@ -36,6 +36,25 @@ namespace UnityEngine.UI
         public ButtonClickedEvent onClick { get; set; } = new ButtonClickedEvent();
     }
 
+    public class Toggle : Selectable
+    {
+        [Serializable] public class ToggleEvent : UnityEvent<bool> { }
+        bool current;
+        public ToggleEvent onValueChanged { get; set; } = new ToggleEvent();
+
+        /// <summary>A change raises onValueChanged.</summary>
+        public bool isOn
+        {
+            get => current;
+            set
+            {
+                if (value == current) return;
+                current = value;
+                onValueChanged.Invoke(current);
+            }
+        }
+    }
+
     public class Slider : Selectable
     {
         [Serializable] public class SliderEvent : UnityEvent<float> { }

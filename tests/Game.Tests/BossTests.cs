@@ -80,7 +80,7 @@ namespace Game.Tests
             Hit(guns[1], Bullet(5));
             Vector3 stopped = ship.transform.position;
             Assert.Equal((false, 2, credit, credit, true), (bullet.gameObject.activeSelf, Fires(), BossQuest, BossAchievement, scene.sound.GetComponent<AudioSource>().oneShots.Contains(scene.sound.ExploseBoss)));
-            Assert.Equal(1, Spawned("ExplosionPool", "BossBoom").Count());
+            Assert.Single(Spawned("ExplosionPool", "BossBoom"));
             Engine.Run(0.3f);
             Assert.Equal((2, stopped), (Spawned("ExplosionPool", "BossBoom").Count(), ship.transform.position));
             Engine.Run(0.5f);
@@ -109,7 +109,7 @@ namespace Game.Tests
                 Set(template, "timeLoopDropItem", 2f);
                 turn = s.Turn(Wave(level), template.gameObject, 1, hp: 10);
             });
-            (scene.hud.BarBoss, scene.hud.HpBarBoss) = (Make<Transform>("BossBar", active: false).gameObject, Make<Image>("BossHp"));
+            (scene.uiManager.BarBoss, scene.uiManager.HpBarBoss) = (Make<Transform>("BossBar", active: false).gameObject, Make<Image>("BossHp"));
             var clouds = Make<PoolCloud>("Clouds");
             Gold(1, 3);
             Engine.Run(1.1f);
@@ -120,11 +120,11 @@ namespace Game.Tests
             Engine.Run(2f);
             Assert.Equal(2, Spawned("ItemPool", "Item").Count());
             Engine.Run(1f);
-            Assert.True(scene.hud.BarBoss.activeSelf);
+            Assert.True(scene.uiManager.BarBoss.activeSelf);
 
             Hit(plane, Bullet(4));
             plane.SendMessage("OnTriggerEnter2D", Bullet(1));
-            Assert.Equal(0.6f, scene.hud.HpBarBoss.fillAmount, 3);
+            Assert.Equal(0.6f, scene.uiManager.HpBarBoss.fillAmount, 3);
             plane.SetSpeed(3);
             plane.SetBox();
             plane.DropStar();
@@ -137,7 +137,7 @@ namespace Game.Tests
             var bullet = EnemyBullet(1);
             plane.currentHP = 0;
             plane.SendMessage("OnTriggerEnter2D", Bullet(1));
-            Assert.Equal((false, false, 1, 1), (scene.hud.BarBoss.activeSelf, bullet.gameObject.activeSelf, BossQuest, BossAchievement));
+            Assert.Equal((false, false, 1, 1), (scene.uiManager.BarBoss.activeSelf, bullet.gameObject.activeSelf, BossQuest, BossAchievement));
             plane.gameObject.SetActive(false);
             Engine.Run(4f);
             Assert.Equal(2, Spawned("ItemPool", "Item").Count());

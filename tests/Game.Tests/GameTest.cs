@@ -85,11 +85,7 @@ namespace Game.Tests
             var calls = new List<object[]>();
             var e = type.GetEvent(name);
             var field = type.GetField(name, BindingFlags.Public | BindingFlags.Static);
-            Type delegateType = e?.EventHandlerType ?? field.FieldType;
-            var args = delegateType.GetMethod("Invoke").GetParameters().Select(p => Expression.Parameter(p.ParameterType)).ToArray();
-            var record = Expression.Call(Expression.Constant(calls), typeof(List<object[]>).GetMethod("Add"),
-                Expression.NewArrayInit(typeof(object), args.Select(a => Expression.Convert(a, typeof(object)))));
-            Delegate handler = Expression.Lambda(delegateType, record, args).Compile();
+            Delegate handler = Recording(e?.EventHandlerType ?? field.FieldType, calls);
             if (e != null)
             {
                 e.AddEventHandler(null, handler);
@@ -101,6 +97,16 @@ namespace Game.Tests
                 unsubscribe.Add(() => field.SetValue(null, Delegate.Remove((Delegate)field.GetValue(null), handler)));
             }
             return calls;
+        }
+
+        /// <summary>A handler of the delegate type that adds its arguments to calls, after name when one is given.</summary>
+        public static Delegate Recording(Type delegateType, List<object[]> calls, string name = null)
+        {
+            var args = delegateType.GetMethod("Invoke").GetParameters().Select(p => Expression.Parameter(p.ParameterType)).ToArray();
+            var items = args.Select(a => (Expression)Expression.Convert(a, typeof(object)));
+            if (name != null) items = items.Prepend(Expression.Constant(name, typeof(object)));
+            var record = Expression.Call(Expression.Constant(calls), typeof(List<object[]>).GetMethod("Add"), Expression.NewArrayInit(typeof(object), items));
+            return Expression.Lambda(delegateType, record, args).Compile();
         }
 
         public virtual void Dispose()

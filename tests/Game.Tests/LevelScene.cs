@@ -23,7 +23,7 @@ namespace Game.Tests
     public class LevelScene
     {
         public readonly PathManager path;
-        public readonly UIManager hud;
+        public readonly UIManager uiManager;
         public readonly SoundBase sound;
         public readonly LevelManager level;
 
@@ -34,7 +34,7 @@ namespace Game.Tests
             SceneManager.LoadScene(scene);
             Engine.Step();
             foreach (string pool in new[] { "EnemyPool", "PathPool", "ItemPool", "ExplosionPool" }) Make<SpawnPool>(pool, init: p => p.poolName = pool);
-            hud = Make<UIManager>("UIManager");
+            uiManager = Make<UIManager>("UIManager");
             sound = Make<SoundBase>("SoundBase", init: s => { s.vacham = new AudioClip(); s.Explose = new AudioClip(); });
             path = Make<PathManager>("Path", init: p => { for (int i = 0; i < 4; i++) Make<Transform>("P" + i, p.transform, t => t.localPosition = new Vector3(0, -i, 0)); });
             level = Make<LevelManager>("LevelManager", init: l => waves?.Invoke(this, l.transform));

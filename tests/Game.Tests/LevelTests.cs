@@ -53,18 +53,18 @@ namespace Game.Tests
             Assert.Equal((3 - (int)rocket.Power, scene.sound.Explose), (enemy.currentHP, scene.LastSound));
             Assert.False(enemy.gameObject.activeSelf);
             Assert.Equal((Const.EnemyPoolTransform, false, 1), (enemy.transform.parent, Pool("PathPool").IsSpawned(path), Spawned("ExplosionPool", "Boom").Count()));
-            Assert.Equal((1, 7, 1, Time.time, 1), (turn.enemyRemain, LevelManagerCore.Score, LevelManagerCore.enemyKilled["E1"], LevelManagerCore.lastTimeEnemyDie, scene.hud.numberEnemy));
+            Assert.Equal((1, 7, 1, Time.time, 1), (turn.enemyRemain, LevelManagerCore.Score, LevelManagerCore.enemyKilled["E1"], LevelManagerCore.lastTimeEnemyDie, scene.uiManager.numberEnemy));
             Assert.Empty(LevelManager.aliveEnemy);
             Assert.Single(Recorder.Calls);
 
             enemy.Die();
-            Assert.Equal((1, 7, 1), (turn.enemyRemain, LevelManagerCore.Score, scene.hud.numberEnemy));
+            Assert.Equal((1, 7, 1), (turn.enemyRemain, LevelManagerCore.Score, scene.uiManager.numberEnemy));
 
             Engine.Run(1f);
             var second = LevelManager.aliveEnemy.Single();
             Hit(second, Collider("DeadZone"));
             Assert.Equal((false, 0, 2), (second.gameObject.activeSelf, turn.enemyRemain, Spawned("ExplosionPool", "Boom").Count()));
-            Assert.Equal((7, 1, 1), (LevelManagerCore.Score, LevelManagerCore.enemyKilled["E1"], scene.hud.numberEnemy));
+            Assert.Equal((7, 1, 1), (LevelManagerCore.Score, LevelManagerCore.enemyKilled["E1"], scene.uiManager.numberEnemy));
             Assert.Single(Recorder.Calls);
         }
 

@@ -433,7 +433,7 @@ namespace Game.Tests
             Assert.Equal((true, -11f), (sweeper.gameObject.activeSelf, sweeper.localPosition.y));
             Engine.Run(2f);
             Player.Attack.UseSkill(500);
-            Assert.Equal(false, bullet.gameObject.activeSelf);
+            Assert.False(bullet.gameObject.activeSelf);
             Assert.True(Spawned("ExplosionPool", "Blast").Count() > 5);
             Engine.Run(3.45f);
             Assert.Equal((true, 6000), (sweeper.gameObject.activeSelf, enemy.currentHP));
