@@ -37,7 +37,7 @@ public static class Program
         boot.SetActive(true);
         // the persistent handlers, which read the sheets as they wake
         foreach (Type handler in new[] { typeof(DogTagHandler), typeof(SettingHandler), typeof(PowerUpHandler), typeof(AirCraftHandler),
-                     typeof(DailyQuestHandler), typeof(AchievementHandler), typeof(EndlessQuestHandler) })
+                     typeof(DailyQuestHandler), typeof(AchievementHandler), typeof(EndlessQuestHandler), typeof(OnlineReWardControl) })
             new GameObject(handler.Name, handler);
         // the store's boot objects and the live event (its dropped item a prefab kept off-scene)
         new GameObject("InitFirebase").AddComponent<InitFirebase>();

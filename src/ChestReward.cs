@@ -1,7 +1,6 @@
 using BayatGames.SaveGamePro;
 
 using UnityEngine;
-using UnityEngine.Analytics;
 using UnityEngine.UI;
 
 public class ChestReward : MonoBehaviour

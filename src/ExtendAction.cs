@@ -1,5 +1,6 @@
 using System;
 using ZenveZa;
+using QuickAccess = ZenveZa.QuickAccess;
 using UniRx;
 using DG.Tweening;
 using UnityEngine;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using DG.Tweening.Core.Easing;
 using Sirenix.OdinInspector;
 using ZenveZa;
 using UnityEngine;

@@ -9,6 +9,11 @@ public class OnlineReWardControl : PersistentSingleton<OnlineReWardControl>
     private DateTime LastDateTimeInGame;
 
     public bool isNewDay = false;
+
+    /// <summary>
+    /// Seconds online since the game started; not stored.
+    /// </summary>
+    public float totalTime;
     List<int> _listAvailable = new List<int>() {2, 3, 4, 5};
     List<int> _listCandidate = new List<int>();
 
@@ -74,6 +79,11 @@ public class OnlineReWardControl : PersistentSingleton<OnlineReWardControl>
         LastDateTimeInGame = DateTime.Now;
         ClientDataCache.LastDateTimeInGame =
             LastDateTimeInGame.ToLongDateString();
+    }
+
+    private void Update()
+    {
+        totalTime += Time.unscaledDeltaTime;
     }
 
     private void OnDestroy()

@@ -1,7 +1,6 @@
 using System;
 using System.Globalization;
 using UnityEngine;
-using GameData = Elite.Data.GameData;
 
 /// <summary>
 /// Lazily created singleton that converts between a remaining countdown and a saved "last reward"

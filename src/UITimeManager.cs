@@ -267,7 +267,7 @@ public class UITimeManager : MonoBehaviour
 
             // Stores the moment the countdown would have started: now - (maxTime - remaining).
             // InitTimeExtend reverses this.
-            string lastTime = now.Add(timer - TimeSpan.FromSeconds(maxTime)).ToString("O");
+            string lastTime = DateTime.Now.Add(timer - TimeSpan.FromSeconds(maxTime)).ToString("O");
             ClientDataCache.SetLastTimeWithId(uniqueID, lastTime);
         }
     }

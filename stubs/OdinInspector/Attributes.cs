@@ -12,7 +12,14 @@ namespace Sirenix.OdinInspector
 
     /// <summary>A MonoBehaviour whose inspector Odin serializes; here a plain MonoBehaviour.</summary>
     public class SerializedMonoBehaviour : UnityEngine.MonoBehaviour { }
-    public sealed class ShowIfAttribute : Attribute { public ShowIfAttribute(string condition, object optionalValue = null) { } }
+    public sealed class ShowIfAttribute : Attribute
+    {
+        public ShowIfAttribute(string condition, object optionalValue = null) { }
+        public ShowIfAttribute(string condition, object optionalValue, bool animate) { }
+    }
+    public sealed class ReadOnlyAttribute : Attribute { }
+    public enum InlineEditorModes { GUIOnly, GUIAndHeader, GUIAndPreview, SmallPreview, LargePreview, FullEditor }
+    public sealed class InlineEditorAttribute : Attribute { public InlineEditorAttribute(InlineEditorModes inlineEditorMode) { } public float PreviewHeight { get; set; } }
     public sealed class HideIfAttribute : Attribute { public HideIfAttribute(string condition, object optionalValue = null) { } }
     public sealed class PropertyTooltipAttribute : Attribute { public PropertyTooltipAttribute(string tooltip) { } }
     public sealed class TabGroupAttribute : Attribute { public TabGroupAttribute(string tab) { } }

@@ -71,6 +71,17 @@ namespace UnityEngine
 
 namespace UnityEngine.EventSystems
 {
+    public class PointerEventData
+    {
+        public PointerEventData(EventSystem eventSystem) { }
+        public Vector2 position { get; set; }
+    }
+
+    public struct RaycastResult
+    {
+        public GameObject gameObject { get; set; }
+    }
+
     public class EventSystem : Behaviour
     {
         /// <summary>The active event system of the scene, if any.</summary>

@@ -100,4 +100,20 @@ namespace UnityEngine.UI
     {
         public float matchWidthOrHeight { get; set; }
     }
+
+    /// <summary>Hits the active Graphics under it whose rect (position ± sizeDelta / 2, in screen pixels) holds the point, the last drawn first.</summary>
+    public class GraphicRaycaster : Behaviour
+    {
+        public void Raycast(EventSystems.PointerEventData eventData, System.Collections.Generic.List<EventSystems.RaycastResult> resultAppendList)
+        {
+            Vector2 point = eventData.position;
+            foreach (Graphic graphic in System.Linq.Enumerable.Reverse(GetComponentsInChildren<Graphic>()))
+            {
+                var rect = (RectTransform)graphic.transform;
+                Vector2 half = rect.sizeDelta * 0.5f, center = rect.position;
+                if (Math.Abs(point.x - center.x) <= half.x && Math.Abs(point.y - center.y) <= half.y)
+                    resultAppendList.Add(new EventSystems.RaycastResult { gameObject = graphic.gameObject });
+            }
+        }
+    }
 }
