@@ -45,7 +45,7 @@ namespace Game.Tests
                 (g.progressNormal, g.progressEpic) = (GameTest.Make<Image>("NormalFill", g.transform), GameTest.Make<Image>("EpicFill", g.transform));
             });
             GameTest.Make<TimerLuckyBoxInterface>("Boxes", init: b => (b.freeGiftTab, b.panelRewardLuckyBox) = (gifts, gifts.panelRewardLuckyBox));
-            var advanced = GameTest.Make<MenuAdvancedUpgrade>("Advanced", active: false, init: a => a.listAdvancedTab = new[] { GameTest.Make<AdvancedUpgradeUITab>("Focus", a.transform, t => GameTest.Set(t, "modulePrice", 100)) });
+            var advanced = GameTest.Make<MenuAdvancedUpgrade>("Advanced", active: false, init: a => a.listAdvancedTab = new[] { GameTest.Make<AdvancedUpgradeUITab>("Focus", a.transform, t => { GameTest.Set(t, "modulePrice", 100); GameTest.Set(t, "levelCount", 30); }) });
             badges = GameTest.Make<NotificationUIAuto>("Badges", init: n =>
             {
                 (n.objNotifyUISupply, n.objNotifyUISupply_FreeGiftTab, n.objNotifyUISupply_SuppliesTab, n.objNotifyNormalBoxButton, n.objNotifyEpicBoxButton, n.objNotifySpinTicket) = (Hidden("Supply"), Hidden("FreeGiftBadge"), Hidden("SuppliesBadge"), Hidden("NormalBadge"), Hidden("EpicBadge"), Hidden("SpinBadge"));
