@@ -1,6 +1,5 @@
 using Elite.Data;
 using ZenveZa;
-using Unity.Jobs.LowLevel.Unsafe;
 using UnityEngine;
 using UnityEngine.UI;
 

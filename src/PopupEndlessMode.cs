@@ -1,7 +1,6 @@
 using Squadron1943;
 using UnityEngine;
 using I2.Loc;
-using PublicSetting.Configs;
 using ZenveZa;
 
 /// <summary>

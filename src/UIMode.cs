@@ -117,10 +117,10 @@ public class UIMode : MonoBehaviour
         items[1].Init(1, aircratfArtWork[1]);
         items[2].Init(randomNumber / 10, aircratfArtWork[randomNumber / 10]);//use division
         items[3].Init(randomNumber % 10, aircratfArtWork[randomNumber % 10]);//use modulus
-        // Only slots 0 to 2 are set unused here; slot 3 keeps whatever state it had.
         items[0].SetUnused();
         items[1].SetUnused();
         items[2].SetUnused();
+        items[3].SetUnused();
 
         _scrollReward.ResetProgress();
     }

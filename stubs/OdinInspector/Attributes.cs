@@ -19,7 +19,12 @@ namespace Sirenix.OdinInspector
     }
     public sealed class ReadOnlyAttribute : Attribute { }
     public enum InlineEditorModes { GUIOnly, GUIAndHeader, GUIAndPreview, SmallPreview, LargePreview, FullEditor }
-    public sealed class InlineEditorAttribute : Attribute { public InlineEditorAttribute(InlineEditorModes inlineEditorMode) { } public float PreviewHeight { get; set; } }
+    public enum InlineEditorObjectFieldModes { Boxed, Foldout, Hidden, CompletelyHidden }
+    public sealed class InlineEditorAttribute : Attribute
+    {
+        public InlineEditorAttribute(InlineEditorModes inlineEditorMode, InlineEditorObjectFieldModes objectFieldMode = InlineEditorObjectFieldModes.Boxed) { }
+        public float PreviewHeight { get; set; }
+    }
     public sealed class HideIfAttribute : Attribute { public HideIfAttribute(string condition, object optionalValue = null) { } }
     public sealed class PropertyTooltipAttribute : Attribute { public PropertyTooltipAttribute(string tooltip) { } }
     public sealed class TabGroupAttribute : Attribute { public TabGroupAttribute(string tab) { } }
