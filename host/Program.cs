@@ -1,6 +1,6 @@
 // The start: does what the Unity player does for the game's scripts. It sets the save folder, loads
 // the sheet data, creates the objects the first scene holds and steps frames for a while.
-// dotnet run --project host -- [--data DIR] [--server URI] [--seconds N]
+// dotnet run --project host -- [--data DIR] [--server URI] [--offerwall URI] [--seconds N]
 using System;
 using System.Diagnostics;
 using System.Reflection;
@@ -16,12 +16,14 @@ public static class Program
     {
         float seconds = 3f;
         string server = "http://127.0.0.1:9943/1943/";
+        string offerWall = RestAPIClient.uri;
         for (int i = 0; i + 1 < args.Length; i += 2)
         {
             switch (args[i])
             {
                 case "--data": Application.persistentDataPath = args[i + 1]; break;
                 case "--server": server = args[i + 1]; break;
+                case "--offerwall": offerWall = args[i + 1]; break;
                 case "--seconds": seconds = float.Parse(args[i + 1], System.Globalization.CultureInfo.InvariantCulture); break;
                 default: Console.Error.WriteLine("unknown option " + args[i]); return 2;
             }
@@ -58,6 +60,11 @@ public static class Program
         music.SetActive(true);
         // the session with the game server, which opens at the first step
         new GameObject("LanleFenMain").AddComponent<LanleFenMain>().uri = server;
+        // the offer wall and the cross-promotion catalogue, both on the offer wall server
+        RestAPIClient.uri = offerWall;
+        Resources.Load<GameSDK.CrossPromotion.Setting>(GameSDK.CrossPromotion.Const.SETTING_RESOURCES_PATH).jsonUrl = offerWall + "crosspromotion.json";
+        foreach (Type offerWallPart in new[] { typeof(RestAPIClient), typeof(OfferWallController), typeof(MissionInClientsController) })
+            new GameObject(offerWallPart.Name, offerWallPart);
 
         // frames at 60 a second of the wall clock, as the player runs them
         var clock = Stopwatch.StartNew();

@@ -118,6 +118,7 @@ public class MissionInClientsController : MonoBehaviour
         {
             PlayerPrefs.DeleteKey(key_complete_when_no_internet);
         }
+        else PlayerPrefs.SetString(key_complete_when_no_internet, s);
 
         PlayerPrefs.SetInt(key, 1);
     }

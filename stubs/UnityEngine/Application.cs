@@ -1,5 +1,6 @@
 // Stand-in for UnityEngine.Application: always playing; persistentDataPath is a setting (the host
-// and tests set it), by default the folder named by GAME_DATA_DIR, else one under the temp folder.
+// and tests set it), by default the folder named by GAME_DATA_DIR, else one under the temp folder;
+// identifier (the app's package name) is a setting too, by default a neutral name.
 using System;
 using System.IO;
 
@@ -11,6 +12,7 @@ namespace UnityEngine
 
         public static bool isPlaying => true;
         public static int targetFrameRate { get; set; } = -1;
+        public static string identifier { get; set; } = "com.example.shooter";
 
         /// <summary>Raised by Quit: the host stops stepping; a test goes on.</summary>
         public static event Action quitting;

@@ -11,11 +11,6 @@ namespace UnityEngine
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) => new Sprite { texture = texture, name = texture.name };
     }
 
-    public class Texture2D : Object
-    {
-        public int width { get; }
-        public int height { get; }
-    }
     public class AudioClip : Object { }
 
     public class Canvas : Behaviour { }
