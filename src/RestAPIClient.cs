@@ -194,19 +194,11 @@ public class RestAPIClient : PersistentSingleton<RestAPIClient>
         }
     }
 
+    /// <summary>
+    /// Null without a reply.
+    /// </summary>
     private static T Parse<T>(string json) where T : class
     {
-        if (string.IsNullOrEmpty(json))
-        {
-            return null;
-        }
-        try
-        {
-            return JsonUtility.FromJson<T>(json);
-        }
-        catch (Exception)
-        {
-            return null;
-        }
+        return string.IsNullOrEmpty(json) ? null : JsonUtility.FromJson<T>(json);
     }
 }

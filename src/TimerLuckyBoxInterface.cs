@@ -25,52 +25,70 @@ public class TimerLuckyBoxInterface : SgkSingleton<TimerLuckyBoxInterface>
 
     public void OnClickNormalBox()
     {
-        GameUnit unit = GameUnit.Instance;
-        if (unit.NormalBoxTicketNumber <= 0)
-        {
-            return;
-        }
-        unit.SetNormalBoxAfter(unit.NormalBoxTicketNumber - 1);
-        LuckyBoxRewardUI.keyOpenLuckyBox = 0;
-        OpenBox(BoxType.NormalBox);
-        ZUIManager.Instance.OpenPopup(panelRewardLuckyBox);
+        OpenWithTicket(BoxType.NormalBox);
     }
 
     public void OnClickEpicBox()
     {
-        GameUnit unit = GameUnit.Instance;
-        if (unit.EpicBoxTicketNumber <= 0)
-        {
-            return;
-        }
-        unit.SetEpicBoxAfter(unit.EpicBoxTicketNumber - 1);
-        LuckyBoxRewardUI.keyOpenLuckyBox = 1;
-        OpenBox(BoxType.EpicBox);
-        ZUIManager.Instance.OpenPopup(panelRewardLuckyBox);
+        OpenWithTicket(BoxType.EpicBox);
     }
 
     public void OnClickBuyNormalBoxByGems()
     {
-        int price = SupplyFreeGiftChestSheet.Get(0).gemToBuyNormalBox;
-        if (GameUnit.Instance.GemNumber < price)
-        {
-            return;
-        }
-        GameUnit.Instance.MinusGem(price);
-        GameUnit.Instance.AddNormalBox(1);
-        PoolTicketUI.Instance.SpawnTicketNormalBox();
+        BuyWithGems(BoxType.NormalBox);
     }
 
     public void OnClickBuyEpicBoxByGems()
     {
-        int price = SupplyFreeGiftChestSheet.Get(0).gemToBuyEpicBox;
+        BuyWithGems(BoxType.EpicBox);
+    }
+
+    /// <summary>
+    /// Without a ticket of the box, nothing happens.
+    /// </summary>
+    private void OpenWithTicket(BoxType type)
+    {
+        GameUnit unit = GameUnit.Instance;
+        int tickets = type == BoxType.NormalBox ? unit.NormalBoxTicketNumber : unit.EpicBoxTicketNumber;
+        if (tickets <= 0)
+        {
+            return;
+        }
+        if (type == BoxType.NormalBox)
+        {
+            unit.SetNormalBoxAfter(tickets - 1);
+        }
+        else
+        {
+            unit.SetEpicBoxAfter(tickets - 1);
+        }
+        LuckyBoxRewardUI.keyOpenLuckyBox = (int)type;
+        OpenBox(type);
+        ZUIManager.Instance.OpenPopup(panelRewardLuckyBox);
+    }
+
+    /// <summary>
+    /// Without the gems of the price, nothing is bought.
+    /// </summary>
+    private static void BuyWithGems(BoxType type)
+    {
+        SupplyFreeGiftChestSheet prices = SupplyFreeGiftChestSheet.Get(0);
+        int price = type == BoxType.NormalBox ? prices.gemToBuyNormalBox : prices.gemToBuyEpicBox;
         if (GameUnit.Instance.GemNumber < price)
         {
             return;
         }
         GameUnit.Instance.MinusGem(price);
-        GameUnit.Instance.AddEpicBox(1);
-        PoolTicketUI.Instance.SpawnTicketEpicBox();
+        if (type == BoxType.NormalBox)
+        {
+            GameUnit.Instance.AddNormalBox(1);
+            PoolTicketUI.Instance.SpawnTicketNormalBox();
+        }
+        else
+        {
+            GameUnit.Instance.AddEpicBox(1);
+            PoolTicketUI.Instance.SpawnTicketEpicBox();
+        }
     }
 
     /// <summary>

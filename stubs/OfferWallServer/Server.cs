@@ -54,12 +54,6 @@ namespace OfferWallServer
 
         static readonly Mission[] AllMissions = Catalogue.SelectMany(a => a.Missions).ToArray();
 
-        /// <summary>The seeded mission codes, in catalogue order (a1m1 "50 Gem" starts finished).</summary>
-        public static IReadOnlyList<string> MissionCodes { get; } = AllMissions.Select(m => m.Code).ToArray();
-
-        /// <summary>The seeded partner apps' packages: com.partner.one ("Partner One"), com.partner.two ("Partner Two").</summary>
-        public static IReadOnlyList<string> AppPackages { get; } = Catalogue.Select(a => a.Package).ToArray();
-
         /// <summary>Cross-promotion items: name, package, image, priority; the first three are icons, the last fullscreen.</summary>
         static readonly (string name, string id, string image, int priority)[] Promoted =
         {
@@ -87,10 +81,6 @@ namespace OfferWallServer
         /// <summary>http://127.0.0.1:{Port}/</summary>
         public string BaseUrl => "http://127.0.0.1:" + Port + "/";
 
-        /// <summary>Requests received so far, by "METHOD /path" (no query), e.g. "GET /offerwall".</summary>
-        public IReadOnlyDictionary<string, int> Requests => new Dictionary<string, int>(requests);
-
-        public int Total => requests.Values.Sum();
         public int Gets => CountMethod("GET");
         public int Posts => CountMethod("POST");
         public int Puts => CountMethod("PUT");
@@ -117,9 +107,6 @@ namespace OfferWallServer
             new Thread(Accept) { IsBackground = true }.Start();
         }
 
-        /// <summary>The same as the constructor: a server listening on the port (0: a free one).</summary>
-        public static Server Start(int port = 0) => new Server(port);
-
         public void Stop()
         {
             if (Interlocked.Exchange(ref stopped, 1) == 1) return;
@@ -127,15 +114,6 @@ namespace OfferWallServer
         }
 
         public void Dispose() => Stop();
-
-        /// <summary>How many requests came as "METHOD /path", e.g. Count("PUT /offerwall/missions/a1m1/claim").</summary>
-        public int Count(string methodAndPath) => requests.TryGetValue(methodAndPath, out int n) ? n : 0;
-
-        /// <summary>Forgets every wall and every count; the catalogue stays.</summary>
-        public void Reset()
-        {
-            lock (walls) { walls.Clear(); missionPuts.Clear(); requests.Clear(); }
-        }
 
         public bool HasWall(string deviceId, string gamePackage) { lock (walls) return Find(deviceId, gamePackage) != null; }
         public bool IsFinished(string deviceId, string gamePackage, string code) { lock (walls) return Find(deviceId, gamePackage)?.finished.Contains(code) == true; }

@@ -42,11 +42,10 @@ namespace UnityEngine
 
     public class ParticleSystemRenderer : Renderer { }
 
-    /// <summary>Holds its points, two at the origin by default.</summary>
+    /// <summary>Holds its two points, at the origin until set.</summary>
     public class LineRenderer : Renderer
     {
-        Vector3[] points = new Vector3[2];
-        public int positionCount { get => points.Length; set => Array.Resize(ref points, value); }
+        readonly Vector3[] points = new Vector3[2];
         public Vector3 GetPosition(int index) => points[index];
         public void SetPosition(int index, Vector3 position) => points[index] = position;
     }

@@ -4,15 +4,7 @@ using System;
 
 namespace UnityEngine
 {
-    public class Collider : Behaviour
-    {
-        public bool isTrigger { get; set; }
-    }
-
-    public class BoxCollider : Collider
-    {
-        public Vector3 size { get; set; } = Vector3.one;
-    }
+    public class Collider : Behaviour { }
 
     /// <summary>What a collision message carries; whoever plays the physics builds it.</summary>
     public class Collision
@@ -25,8 +17,7 @@ namespace UnityEngine
         public Collider2D collider { get; set; }
     }
 
-    [Flags]
-    public enum RigidbodyConstraints { None = 0, FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8, FreezeRotationX = 16, FreezeRotationY = 32, FreezeRotationZ = 64, FreezePosition = 14, FreezeRotation = 112, FreezeAll = 126 }
+    public enum RigidbodyConstraints { None = 0, FreezeRotation = 112, FreezeAll = 126 }
 
     public class Rigidbody : Component
     {

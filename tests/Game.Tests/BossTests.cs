@@ -23,7 +23,7 @@ namespace Game.Tests
             (s.WarningBossShip, s.ExploseBoss, s.PlaneEnemy, s.StartLevel) = (new AudioClip(), new AudioClip(), new AudioClip(), new AudioClip());
         }
 
-        static void Gold(int each, int boss) => Make<DropGoldHandler>("Gold", init: d => (d.goldPrefab, d.mode) = (Prefab("Coin"), new DropMode { minDropEach = each, maxDropEach = each, minBossDrop = boss, maxBossDrop = boss }));
+        static void Gold(int each, int boss) => Make<DropGoldHandler>("Gold", init: d => (d.goldPrefab, d.mode) = (Hidden("Coin"), new DropMode { minDropEach = each, maxDropEach = each, minBossDrop = boss, maxBossDrop = boss }));
         static int Coins => Spawned("ItemPool", "Coin").Count();
 
         static T Turned<T>(MiniDesignEx1 turn) where T : Component => turn.GetComponentInChildren<T>();
@@ -41,15 +41,15 @@ namespace Game.Tests
             {
                 var wave = Wave(level);
                 shipTemplate = Enemy<BattleShip>("Ship", hp: 100, score: 50);
-                (shipTemplate.IsBoss, shipTemplate.DieWhenAllGunDie, shipTemplate.Warning, shipTemplate.dieExplosion) = (true, true, Prefab("Warn"), Prefab("BossBoom"));
+                (shipTemplate.IsBoss, shipTemplate.DieWhenAllGunDie, shipTemplate.Warning, shipTemplate.dieExplosion) = (true, true, Hidden("Warn"), Hidden("BossBoom"));
                 shipTemplate.point = Enumerable.Range(0, 3).Select(i => Make<Transform>("Point" + i, shipTemplate.transform, t => t.localPosition = new Vector3(i, 0, 0))).ToArray();
                 shipTemplate.allGun = new List<GunShip>();
                 shipTurn = s.Turn(wave, shipTemplate.gameObject, 1, hp: 100);
                 gunTemplate = Enemy<GunShip>("Gun", hp: 2, score: 5);
-                (gunTemplate.offsetToBody, gunTemplate.goc, gunTemplate.chayPrefab) = (new Vector2(1, 0), 45, Prefab("Fire").transform);
+                (gunTemplate.offsetToBody, gunTemplate.goc, gunTemplate.chayPrefab) = (new Vector2(1, 0), 45, Hidden("Fire").transform);
                 gunTemplate._shotCtrl = gunTemplate.gameObject.AddComponent<UbhShotCtrl>();
                 gunTemplate._shotCtrl.m_startOnAwake = false;
-                gunTemplate._shotCtrl.m_shotList.Add(new UbhShotCtrl.ShotInfo { m_bulletPrefab = Prefab("Shot"), m_afterDelay = 1 });
+                gunTemplate._shotCtrl.m_shotList.Add(new UbhShotCtrl.ShotInfo { m_bulletPrefab = Hidden("Shot"), m_afterDelay = 1 });
                 gunTurn = s.Turn(wave, gunTemplate.gameObject, 2);
                 gunTurn.timeToNextEnemy = 1.5f;
             }, sceneName);
@@ -103,7 +103,7 @@ namespace Game.Tests
             var scene = new LevelScene((s, level) =>
             {
                 template = Enemy<BossPlane>("Plane", hp: 10);
-                (template.Warning, template.TypeItem, template.box) = (Prefab("Warn"), new[] { Prefab("Item") }, template.gameObject.AddComponent<CircleCollider2D>());
+                (template.Warning, template.TypeItem, template.box) = (Hidden("Warn"), new[] { Hidden("Item") }, template.gameObject.AddComponent<CircleCollider2D>());
                 template.box.enabled = false;
                 Set(template, "timeStartLoop", 1f);
                 Set(template, "timeLoopDropItem", 2f);
@@ -151,7 +151,7 @@ namespace Game.Tests
             var scene = new LevelScene((s, level) =>
             {
                 template = Enemy<FightBoss>("Boss", hp: 1000000, score: 9);
-                (template.Star, template.Warning, template.TypeItem, template.box) = (Prefab("Star"), Prefab("Warn"), new[] { Prefab("Item") }, template.gameObject.AddComponent<PolygonCollider2D>());
+                (template.Star, template.Warning, template.TypeItem, template.box) = (Hidden("Star"), Hidden("Warn"), new[] { Hidden("Item") }, template.gameObject.AddComponent<PolygonCollider2D>());
                 template.Star.AddComponent<SgkItem>().value = 1;
                 foreach (var (field, value) in new[] { ("timeStartLoopStar", 3f), ("timeLoopDropStar", 5f), ("timeStartLoopItem", 4f), ("timeLoopDropItem", 10f) }) Set(template, field, value);
                 turn = s.Turn(Wave(level), template.gameObject, 1, hp: 1000000);
@@ -195,7 +195,7 @@ namespace Game.Tests
                 controller.baseEnemy = boss;
                 controller.childs = Enumerable.Range(0, 2).Select(i => Make<BossChildController>("Part" + i, boss.transform, p =>
                 {
-                    (p.prefabExplosion, p.countSpawnStar, p.prefabStarSpawned, p.prefabItemSpawned) = (Prefab("PartBoom"), 2, Prefab("Star").transform, Prefab("Item").transform);
+                    (p.prefabExplosion, p.countSpawnStar, p.prefabStarSpawned, p.prefabItemSpawned) = (Hidden("PartBoom"), 2, Hidden("Star").transform, Hidden("Item").transform);
                     (p._eventDeadSelf, p._eventDeadGroupChildActive) = (new UnityEngine.Events.UnityEvent(), new UnityEngine.Events.UnityEvent());
                 })).ToList();
                 controller.eventReadyFighter = new UnityEngine.Events.UnityEvent();
@@ -305,9 +305,9 @@ namespace Game.Tests
 
             dragon.DropStar(null);
             dragon.DropRandomStar();
-            dragon.DropItem(Prefab("Item"));
+            dragon.DropItem(Hidden("Item"));
             var shots = dragon.gameObject.AddComponent<UbhShotCtrl>();
-            shots.m_shotList.Add(new UbhShotCtrl.ShotInfo { m_bulletPrefab = Prefab("Shot"), m_afterDelay = 1 });
+            shots.m_shotList.Add(new UbhShotCtrl.ShotInfo { m_bulletPrefab = Hidden("Shot"), m_afterDelay = 1 });
             dragon.EnemyBomShoot(shots);
             Assert.Equal((2, 1, true), (Coins, Spawned("ItemPool", "Item").Count(), shots.shooting));
 
@@ -318,7 +318,7 @@ namespace Game.Tests
             dying.EnemyBombTakeDame();
             Engine.Run(0.2f);
             Assert.Equal(500, enemy.currentHP);
-            dying.SetMiniBossDie(Prefab("Wreck"));
+            dying.SetMiniBossDie(Hidden("Wreck"));
             Assert.Equal((0, new Vector3(0.64f, 0, 0)), (dying.currentHP, Spawned("EnemyPool", "Wreck").Single().position));
         }
 
@@ -404,7 +404,7 @@ namespace Game.Tests
         {
             new LevelScene();
             var gun = Make<GunEnemy>("Gun", init: g => { g.timeDelay = 1; g.gameObject.AddComponent<Animator>(); });
-            var shots = Make<UbhShotCtrl>("Shots", init: c => { (c.m_startOnAwake, c.m_startOnAwakeDelay) = (false, 1f); c.m_shotList.Add(new UbhShotCtrl.ShotInfo { m_bulletPrefab = Prefab("Shot"), m_afterDelay = 0.5f }); });
+            var shots = Make<UbhShotCtrl>("Shots", init: c => { (c.m_startOnAwake, c.m_startOnAwakeDelay) = (false, 1f); c.m_shotList.Add(new UbhShotCtrl.ShotInfo { m_bulletPrefab = Hidden("Shot"), m_afterDelay = 0.5f }); });
             var mini = Make<PlayAnimationGunMiniBoss1>("Mini", init: m => (m.anim, m.isEnemyMain, m.ubhShotCtrl) = (m.gameObject.AddComponent<Animator>(), true, shots));
             GameObject Beam(string name) => Make<Transform>(name, active: false).gameObject;
             var laser = Make<LaserGunController>("Laser", init: l => (l.laserType1, l.laserType2, l.laserWarning1, l.laserWarning2, l.damage, l.timeStart) = (Beam("L1"), Beam("L2"), Beam("W1"), Beam("W2"), 35, 1));
@@ -431,8 +431,8 @@ namespace Game.Tests
         public void AMiniBossWreckPlaysThenExplodesBackIntoThePool()
         {
             new LevelScene();
-            var prefab = Prefab("Wreck").AddComponent<MiniBossDie>();
-            (prefab.Explose, prefab.anim) = (Prefab("Blast"), prefab.gameObject.AddComponent<Animation>());
+            var prefab = Hidden("Wreck").AddComponent<MiniBossDie>();
+            (prefab.Explose, prefab.anim) = (Hidden("Blast"), prefab.gameObject.AddComponent<Animation>());
             var wreck = Pool("EnemyPool").Spawn(prefab.gameObject, Vector3.zero, Quaternion.identity).GetComponent<MiniBossDie>();
             Assert.Equal(1, wreck.anim.timesPlayed);
             Engine.Run(1.15f);
@@ -451,7 +451,7 @@ namespace Game.Tests
             GameObject Hidden(string name) => Make<Transform>(name, active: false).gameObject;
             var ship = Make<Ship>("Ship", init: s =>
             {
-                (s.Ex1, s.Ex2, s.endPoint) = (Prefab("Ex1"), Prefab("Ex2"), new Vector3(0, -10, 0));
+                (s.Ex1, s.Ex2, s.endPoint) = (Hidden("Ex1"), Hidden("Ex2"), new Vector3(0, -10, 0));
                 (s.point1, s.point2, s.point3) = (Make<Transform>("P1", s.transform), Make<Transform>("P2", s.transform), Make<Transform>("P3", s.transform));
                 (s.partical1, s.partical2, s.partical3, s.tauvo) = (Hidden("Fx1"), Hidden("Fx2"), Hidden("Fx3"), Hidden("Wreck"));
             });
@@ -486,8 +486,8 @@ namespace Game.Tests
         [Fact]
         public void TheBossBulletPoolMakesFiftyAndTakesOneBack()
         {
-            var bullet = Prefab("BossBullet");
-            bullet.AddComponent<PoolObjectBoss>().bullet = Prefab("Spark");
+            var bullet = Hidden("BossBullet");
+            bullet.AddComponent<PoolObjectBoss>().bullet = Hidden("Spark");
             var pool = Make<PoolObjectBoss>("BossPool", init: p => p.bullet = bullet);
             Assert.True(GameObjectPooler.TryGetPoolForPrefab(bullet, out GameObjectPool bullets));
             Assert.Equal(50, bullets.InactiveInstances.Count());

@@ -76,6 +76,9 @@ namespace Game.Tests
             return component;
         }
 
+        /// <summary>A new inactive object under parent: a prefab to copy, or a part the game shows later.</summary>
+        public static GameObject Hidden(string name, Transform parent = null) => Make<Transform>(name, parent, active: false).gameObject;
+
         /// <summary>A new engine on the same data folder, as when the game is started again.</summary>
         protected static void Restart() => Engine.Reset();
 

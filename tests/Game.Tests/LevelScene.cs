@@ -42,7 +42,6 @@ namespace Game.Tests
 
         public static SpawnPool Pool(string name) => PoolManager.Pools[name];
         public static IEnumerable<Transform> Spawned(string pool, string name) => Pool(pool).transform.Cast<Transform>().Where(t => t.name == name && t.gameObject.activeSelf);
-        public static GameObject Prefab(string name) => Make<Transform>(name, active: false).gameObject;
         public AudioClip LastSound => sound.GetComponent<AudioSource>().oneShots.LastOrDefault();
 
         /// <summary>An inactive enemy template: its hit box child, and one action "A" wired (persistently) to its Recorder.</summary>
@@ -51,7 +50,7 @@ namespace Game.Tests
             e.ID = id;
             e.maxHP = hp;
             e.score = score;
-            e.dieExplosion = Prefab("Boom");
+            e.dieExplosion = Hidden("Boom");
             Make<EnemyHit>("Hit", e.transform, h => { h.m_BaseEnemy = e; h.gameObject.AddComponent<BoxCollider2D>(); });
             var action = new UnityEvent();
             UnityEventTools.AddPersistentListener(action, e.gameObject.AddComponent<Recorder>().Record);
@@ -81,15 +80,15 @@ namespace Game.Tests
         }
 
         /// <summary>A "PlayerBullet" collider with an SgkBullet of that power, exploding into "Spark".</summary>
-        public static Collider2D Bullet(float power) => Collider("PlayerBullet", o => { var b = o.AddComponent<SgkBullet>(); b.power = power; b.explosionPrefab = Prefab("Spark"); });
+        public static Collider2D Bullet(float power) => Collider("PlayerBullet", o => { var b = o.AddComponent<SgkBullet>(); b.power = power; b.explosionPrefab = Hidden("Spark"); });
 
         /// <summary>An enemy bullet of that power from the bullet pool (SgkBullet beside its UbhBullet), exploding into "Spark".</summary>
         public static SgkBullet EnemyBullet(float power)
         {
-            var prefab = Prefab("EnemyBullet");
+            var prefab = Hidden("EnemyBullet");
             prefab.AddComponent<BoxCollider2D>();
             var bullet = prefab.AddComponent<SgkBullet>();
-            (bullet.power, bullet.explosionPrefab) = (power, Prefab("Spark"));
+            (bullet.power, bullet.explosionPrefab) = (power, Hidden("Spark"));
             return UbhObjectPool.instance.GetBullet(prefab, Vector3.zero).GetComponent<SgkBullet>();
         }
 

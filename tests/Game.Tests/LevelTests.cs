@@ -268,7 +268,7 @@ namespace Game.Tests
             new LevelScene();
             Make<DropGoldHandler>("Gold", init: d =>
             {
-                d.goldPrefab = Prefab("Coin");
+                d.goldPrefab = Hidden("Coin");
                 d.mode = new DropMode { minDropEach = 2, maxDropEach = 2, minBossDrop = 5, maxBossDrop = 5, maxInRound = 8, secondToRecyle = 5 };
             });
             var purble = Make<EnemyPurble>("Purble");
@@ -341,7 +341,7 @@ namespace Game.Tests
             var warner = Purble("Warner");
             warner.M_SplineMove.SetPath(scene.path);
             Engine.Step();
-            warner.WarningEnemy(Prefab("Mark"));
+            warner.WarningEnemy(Hidden("Mark"));
             Assert.Equal(new Vector3(warner.transform.position.x, 7.13f, 0), Spawned("ItemPool", "Mark").Single().position);
             float y = warner.transform.position.y;
             Engine.Run(2.9f);
@@ -374,7 +374,7 @@ namespace Game.Tests
                 GameTest.Set(s, "gun", true);
                 s.shotController = s.gameObject.AddComponent<UbhShotCtrl>();
                 s.shotController.m_startOnAwake = false;
-                s.shotController.m_shotList.Add(new UbhShotCtrl.ShotInfo { m_bulletPrefab = Prefab("Shot"), m_afterDelay = 1 });
+                s.shotController.m_shotList.Add(new UbhShotCtrl.ShotInfo { m_bulletPrefab = Hidden("Shot"), m_afterDelay = 1 });
                 s.animShowOffGun = s.gameObject.AddComponent<Animator>();
             });
             string State() => $"{sub.box.enabled} {sub.shotController.shooting} {sub.sprite.sortingOrder} " + string.Join(",", sub.spriteGun.Select(g => g.sortingOrder));
@@ -428,7 +428,7 @@ namespace Game.Tests
         {
             new LevelScene();
             var enemy = Make<BaseEnemy1943>("Enemy");
-            var mover = Make<MoveLeftRight>("Mover", init: m => { m.baseEnemy = enemy; m.isMoveHorizontal = true; m.explosionPrefab = Prefab("Blast"); m.pointExplosion = Make<Transform>("Point", m.transform); });
+            var mover = Make<MoveLeftRight>("Mover", init: m => { m.baseEnemy = enemy; m.isMoveHorizontal = true; m.explosionPrefab = Hidden("Blast"); m.pointExplosion = Make<Transform>("Point", m.transform); });
             Engine.Run(1f);
             Assert.Equal(-1f, mover.transform.position.x, 2);
             mover.SendMessage("OnTriggerEnter2D", Collider("CheckRayCang"));
@@ -485,7 +485,7 @@ namespace Game.Tests
             new LevelScene();
             var island = Make<IsLand>("Island");
             var water = Make<Water2DScript>("Water", init: w => w.gameObject.AddComponent<SpriteRenderer>());
-            var warning = Pool("ItemPool").Spawn(Prefab("Warning").AddComponent<DestroyWarning>().gameObject, Vector3.zero, Quaternion.identity);
+            var warning = Pool("ItemPool").Spawn(Hidden("Warning").AddComponent<DestroyWarning>().gameObject, Vector3.zero, Quaternion.identity);
             Engine.Run(1f);
             Assert.Equal(-0.3f, island.transform.position.y, 3);
             Assert.Equal(0.01f, water.GetComponent<Renderer>().material.mainTextureOffset.x, 4);

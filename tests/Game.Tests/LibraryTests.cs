@@ -33,7 +33,6 @@ namespace Game.Tests
 
         static string Names(List<object[]> calls) => string.Join(" ", calls.Select(c => c[0]));
         static T Inside<T>(string name) where T : Component => new GameObject(name).AddComponent<T>();
-        static GameObject Prefab(string name) => LevelScene.Prefab(name);
 
         public static IEnumerable<object[]> SingleEventPropagators =>
             from kind in new[] { "CollisionEnter", "CollisionExit", "TriggerEnter", "TriggerExit" }
@@ -46,7 +45,7 @@ namespace Game.Tests
         {
             bool twoD = variant.EndsWith("2D");
             var propagator = (Component)new GameObject("Propagator").AddComponent(typeof(CollisionHandler).Assembly.GetType("DalraRo.Collisions." + kind + "Propagator" + variant));
-            Component collider = twoD ? Inside<BoxCollider2D>("Other") : Inside<BoxCollider>("Other");
+            Component collider = twoD ? Inside<BoxCollider2D>("Other") : Inside<Collider>("Other");
             object message = kind.StartsWith("Trigger") ? collider : twoD ? new Collision2D { collider = (Collider2D)collider } : new Collision { collider = (Collider)collider };
             var calls = Record(propagator, kind);
             propagator.SendMessage("On" + kind + (twoD ? "2D" : ""), message);
@@ -89,7 +88,7 @@ namespace Game.Tests
             var calls = Record(tracker, "TriggerEnter");
             Record(tracker, "TriggerExit", calls);
             Record(tracker, "TriggerEmpty", calls);
-            Component a = twoD ? Inside<BoxCollider2D>("A") : Inside<BoxCollider>("A"), b = twoD ? Inside<BoxCollider2D>("B") : Inside<BoxCollider>("B");
+            Component a = twoD ? Inside<BoxCollider2D>("A") : Inside<Collider>("A"), b = twoD ? Inside<BoxCollider2D>("B") : Inside<Collider>("B");
             int Inside() => ((IEnumerable<Component>)tracker.GetType().GetProperty("Others").GetValue(tracker)).Count();
             void Send(string message, Component other) => tracker.SendMessage(message + (twoD ? "2D" : ""), other);
             Send("OnTriggerEnter", a);
@@ -109,8 +108,8 @@ namespace Game.Tests
             (tracker.useFiltering, tracker.checkDelay) = (true, 0.1f);
             var calls = Record(tracker, "TriggerExit");
             Record(tracker, "TriggerEmpty", calls);
-            var hidden = Inside<BoxCollider>("Hidden");
-            var gone = Inside<BoxCollider>("Gone");
+            var hidden = Inside<Collider>("Hidden");
+            var gone = Inside<Collider>("Gone");
             tracker.SendMessage("OnTriggerEnter", hidden);
             tracker.SendMessage("OnTriggerEnter", gone);
             Engine.Step();
@@ -127,7 +126,7 @@ namespace Game.Tests
             var tracker = Inside<TriggerEventPropagatorN>("Tracker");
             (tracker.useOnDisablePropagator, tracker.useFiltering) = (true, true);
             var calls = Record(tracker, "TriggerExit");
-            var other = Inside<BoxCollider>("Other");
+            var other = Inside<Collider>("Other");
             tracker.SendMessage("OnTriggerEnter", other);
             Engine.Step();
             Assert.NotNull(other.GetComponent<OnDisablePropagatorN>());
@@ -166,7 +165,7 @@ namespace Game.Tests
         [Fact]
         public void ThePoolerPrefabricatesSpawnsRecyclesAndGrows()
         {
-            var prefab = Prefab("Pooled");
+            var prefab = Hidden("Pooled");
             GameObjectPooler.Prefabricate(prefab, 3);
             Assert.True(GameObjectPooler.TryGetPoolForPrefab(prefab, out GameObjectPool pool));
             Assert.Equal(3, pool.InactiveInstances.Count(i => !i.activeSelf));
@@ -185,13 +184,13 @@ namespace Game.Tests
             GameObject popped = pool.Pop();
             pool.Inactivate(popped, inactivated.Add);
             Assert.Equal((spawned[0], spawned[0]), (popped, inactivated.Single()));
-            Assert.False(GameObjectPooler.TryGetPoolForPrefab(Prefab("Unused"), out _));
+            Assert.False(GameObjectPooler.TryGetPoolForPrefab(Hidden("Unused"), out _));
         }
 
         [Fact]
         public void TheSpawnerSpawnsWhileEnabledAndAutoDestructionRecycles()
         {
-            var prefab = Prefab("Spawned");
+            var prefab = Hidden("Spawned");
             var spawner = Make<PrefabSpawner>("Spawner", init: s => (s.prefabs, s.threshold, s.multiplier) = (new List<GameObject> { prefab }, 0.5f, 2));
             Engine.Run(1.1f);
             GameObjectPooler.TryGetPoolForPrefab(prefab, out GameObjectPool pool);
@@ -204,7 +203,7 @@ namespace Game.Tests
             toggle.isOn = true;
             Assert.True(spawner.enabled);
 
-            var mortal = Prefab("Mortal");
+            var mortal = Hidden("Mortal");
             mortal.AddComponent<AutoDestruction>().lifeTime = 0.3f;
             var instance = GameObjectPooler.Spawn(mortal, null);
             Engine.Run(0.28f);
@@ -225,7 +224,7 @@ namespace Game.Tests
             var a = Inside<BoxCollider2D>("A");
             tracker.SendMessage("OnTriggerEnter2D", a);
             tracker.SendMessage("OnTriggerEnter2D", Inside<BoxCollider2D>("B"));
-            tracker3D.SendMessage("OnTriggerEnter", Inside<BoxCollider>("C"));
+            tracker3D.SendMessage("OnTriggerEnter", Inside<Collider>("C"));
             Assert.Equal(("Inside: 2", "Inside: 1"), (counter.GetComponent<Text>().text, counter3D.GetComponent<Text>().text));
             tracker.SendMessage("OnTriggerExit2D", a);
             Assert.Equal("Inside: 1", counter.GetComponent<Text>().text);
@@ -259,7 +258,7 @@ namespace Game.Tests
             rate.value = 0.75f;
             Assert.Equal((2, 0.75f), (spawner.multiplier, spawner.threshold));
 
-            var prefab = Prefab("Aging");
+            var prefab = Hidden("Aging");
             prefab.AddComponent<AutoDestruction>();
             var example = Make<PoolerExample>("Pooler", init: p => p.prefabs = new List<GameObject> { prefab });
             var life = Make<LifeTimeSlider>("Life", init: l => { l.poolerController = example; l.GetComponent<Slider>().maxValue = 10; l.GetComponent<Slider>().value = 4; });

@@ -7,7 +7,6 @@ using UnityEngine.Events;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
-using static Game.Tests.Supplies;
 
 namespace Game.Tests
 {

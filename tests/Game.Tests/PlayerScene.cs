@@ -30,7 +30,7 @@ namespace Game.Tests
             skill = Make<PlayerSkill>("Sweep", init: p =>
             {
                 p.movingObject = Make<Transform>("Sweeper", p.transform, active: false);
-                p.explosionPrefab = Prefab("Blast");
+                p.explosionPrefab = Hidden("Blast");
                 Set(p, "_timeDealDamageEach", 0.5f);
                 Set(p, "_timeEachExplosion", 0.1f);
                 Set(p, "_waitTimeDrop", 0.5f);
@@ -44,7 +44,7 @@ namespace Game.Tests
             s.tag = "Player";
             s.gameObject.AddComponent<PlayerController>();
             s.gameObject.AddComponent<PlayerAttack>();
-            Make<WeaponSystem>("Gun", s.transform, w => w.gameObject.AddComponent<UbhShotCtrl>().m_shotList.Add(new UbhShotCtrl.ShotInfo { m_bulletPrefab = Prefab("Shot"), m_afterDelay = 0.2f }));
+            Make<WeaponSystem>("Gun", s.transform, w => w.gameObject.AddComponent<UbhShotCtrl>().m_shotList.Add(new UbhShotCtrl.ShotInfo { m_bulletPrefab = Hidden("Shot"), m_afterDelay = 0.2f }));
             s.sprite = s.gameObject.AddComponent<SpriteRenderer>();
             s.box = Make<BoxCollider2D>("BulletCheck", s.transform, b => b.gameObject.AddComponent<PlayerHealth>());
             s.boxImbibe = Make<CircleCollider2D>("ItemCheck", s.transform);

@@ -189,7 +189,7 @@ namespace Game.Tests
                 Set(p, "_controls", Enumerable.Range(0, 3).Select(i => Make<UbhShotCtrl>("Rank" + i, p.transform, c =>
                 {
                     c.m_startOnAwake = false;
-                    c.m_shotList.Add(new UbhShotCtrl.ShotInfo { m_bulletPrefab = Prefab("Shot"), m_afterDelay = 1 });
+                    c.m_shotList.Add(new UbhShotCtrl.ShotInfo { m_bulletPrefab = Hidden("Shot"), m_afterDelay = 1 });
                 })).ToArray());
             });
             var controls = (UbhShotCtrl[])Get(preview, "_controls");
@@ -213,7 +213,7 @@ namespace Game.Tests
         public void StarsDriftFallHomeAndCountOnTheHitBox()
         {
             var scene = new PlayerScene();
-            var prefab = Prefab("Star").AddComponent<Stars>();
+            var prefab = Hidden("Star").AddComponent<Stars>();
             prefab.value = 3;
             Engine.Step();
             Transform Spawn() => Pool("ItemPool").Spawn(prefab.gameObject, new Vector3(0, 5, 0), Quaternion.identity);
@@ -240,7 +240,7 @@ namespace Game.Tests
         public void TheItemBoxTurnsToTheNextItemAfterEnoughHitsAndGivesItOnTheHitBox()
         {
             new PlayerScene();
-            var prefab = Prefab("Box").AddComponent<Item>();
+            var prefab = Hidden("Box").AddComponent<Item>();
             (prefab.speed, prefab.numberBulletToChangeItem, prefab.animator, prefab.vongtrong) = (1, 2, prefab.gameObject.AddComponent<Animator>(), prefab.gameObject.AddComponent<Image>());
             prefab.listItem = new[] { 2, 5, 7 }.Select(gem => Make<SgkItem>("Gem" + gem, prefab.transform, i => (i.itemType, i.value) = (ItemType.Gem, gem))).ToArray();
             Engine.Step();
@@ -259,7 +259,7 @@ namespace Game.Tests
             box.SendMessage("OnTriggerEnter2D", Player.transform.Find("BulletCheck").GetComponent<Collider2D>());
             Assert.Equal((new[] { 2, 5, 7 }[next], false), (Player.State.Gem, box.gameObject.activeSelf));
 
-            var wingmanItem = Prefab("WingmanItem").AddComponent<ItemWingman>();
+            var wingmanItem = Hidden("WingmanItem").AddComponent<ItemWingman>();
             (wingmanItem.itemType, wingmanItem.value) = (ItemType.Star, 4);
             var spawned = Pool("ItemPool").Spawn(wingmanItem.gameObject, Vector3.zero, Quaternion.identity);
             Engine.Step();
@@ -483,7 +483,7 @@ namespace Game.Tests
         public void TheUndersideGunShootsEveryFiveSecondsUnlessLockedAndTurnsToThePlane()
         {
             new PlayerScene();
-            var gun = Make<GunShoot>("Gun", init: g => g.Dan = Prefab("Dan"));
+            var gun = Make<GunShoot>("Gun", init: g => g.Dan = Hidden("Dan"));
             var turret = Make<RotateGunPlane>("Turret", init: t => t.transform.position = new Vector3(-5, 0, 0));
             var spinner = Make<RotateGunPlane>("Spinner", init: t => (t.IsRotate, t.speedRotate, t.ubhshot) = (true, 1, t.gameObject.AddComponent<UbhShotCtrl>()));
             int Shots() => UbhObjectPool.instance.transform.Cast<Transform>().Count(t => t.name.StartsWith("Dan") && t.gameObject.activeSelf);
@@ -507,14 +507,14 @@ namespace Game.Tests
                 s.Turn(free.transform, Enemy("F1").gameObject, 1).gameObject.name = "FreeTurn1";
                 free.transform.Find("FreeTurn1").gameObject.SetActive(false);
             });
-            Make<DropGoldHandler>("Gold", init: d => (d.goldPrefab, d.mode) = (Prefab("Coin"), new DropMode { minDropEach = 1, maxDropEach = 1 }));
+            Make<DropGoldHandler>("Gold", init: d => (d.goldPrefab, d.mode) = (Hidden("Coin"), new DropMode { minDropEach = 1, maxDropEach = 1 }));
             var father = Make<PlaneFather>("Father", init: f => f.anim = f.gameObject.AddComponent<Animator>());
             Engine.Step();
             father.SpawnEnemy();
             Engine.Run(6.1f);
             Assert.Equal(2, SgkSingleton<FreeWave>.Instance.transform.Cast<Transform>().Count(t => t.name == "FreeTurn1(Clone)"));
             father.DropStar(null);
-            father.SetObjectDie(Prefab("Wreck"));
+            father.SetObjectDie(Hidden("Wreck"));
             Assert.Equal((1, new Vector3(0.64f, 0, 0)), (Spawned("ItemPool", "Coin").Count(), Spawned("EnemyPool", "Wreck").Single().position));
             var states = new List<string>();
             foreach (float x in new[] { 1f, 0f, 0f })
@@ -563,7 +563,7 @@ namespace Game.Tests
         {
             EventModeConfigSheet.GetDictionary()[0] = new EventModeConfigSheet { id = 0, startTime = System.DateTime.Now.AddDays(-1).ToString("O"), endTime = System.DateTime.Now.AddDays(1).ToString("O") };
             var scene = new PlayerScene();
-            var prefab = Prefab("EventItem").AddComponent<EventItemInGame>();
+            var prefab = Hidden("EventItem").AddComponent<EventItemInGame>();
             var live = Make<EventInit>("EventInit", init: e => e.eventItemPrefab = prefab.transform);
             Engine.Step();
             live.CurrentEventItem = 0;

@@ -8,7 +8,6 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
-using static Game.Tests.Supplies;
 
 namespace Game.Tests
 {
@@ -283,7 +282,7 @@ namespace Game.Tests
                 e.gameObject.AddComponent<Rigidbody2D>();
                 e.shotController = e.gameObject.AddComponent<UbhShotCtrl>();
                 (e.shotController.m_startOnAwake, e.shotController.m_loop) = (false, true);
-                e.shotController.m_shotList.Add(new UbhShotCtrl.ShotInfo { m_bulletPrefab = LevelScene.Prefab("Shot"), m_afterDelay = 1 });
+                e.shotController.m_shotList.Add(new UbhShotCtrl.ShotInfo { m_bulletPrefab = Hidden("Shot"), m_afterDelay = 1 });
             });
             extend.GetComponent<BaseEnemy1943>().M_SplineMove.SetPath(scene.path);
             Engine.Step();

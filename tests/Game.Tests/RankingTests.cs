@@ -18,7 +18,6 @@ namespace Game.Tests
         readonly Sprite vn = new Sprite { name = "vn" }, us = new Sprite { name = "us" };
 
         static Text T(string name, Transform parent) => Make<Text>(name, parent);
-        static GameObject Hidden() => Make<Transform>("Hidden", active: false).gameObject;
         static Image I(string name, Transform parent = null) => Make<Image>(name, parent);
         bool Shown(string popup) => zui.GetComponentsInChildren<Popup>(true).First(p => p.name == popup).gameObject.activeSelf;
 
@@ -58,7 +57,7 @@ namespace Game.Tests
                 e.PopUpProfileRaninkItem = card.GetComponent<Popup>();
                 e.mLoopListView = new[] { List("EndlessList"), List("LocalList"), List("EventList") };
                 (e.scrollEndless, e.scrollLocal, e.scrollEvent) = (Make<ScrollRect>("ScrollEndless"), Make<ScrollRect>("ScrollLocal"), Make<ScrollRect>("ScrollEvent"));
-                (e.contentEndless, e.contentLocal, e.contentEvent, e.Loading, e.LoadingRankingLocal, e.LoadingEvent) = (Hidden(), Hidden(), Hidden(), new GameObject(), new GameObject(), new GameObject());
+                (e.contentEndless, e.contentLocal, e.contentEvent, e.Loading, e.LoadingRankingLocal, e.LoadingEvent) = (Hidden("Hidden"), Hidden("Hidden"), Hidden("Hidden"), new GameObject(), new GameObject(), new GameObject());
             });
         }
 
@@ -229,7 +228,7 @@ namespace Game.Tests
             Assert.True(endless.contentEndless.activeSelf && endless.contentLocal.activeSelf);
             Assert.Equal(3, DataLeaderboardSrc.leaderboardEndlessData.topRanking.Count);
 
-            var board = Make<EventRankingUI>("Event", init: e => (e.loopListView, e.loading, e.content, e.panelPlayer) = (List("EventBoard"), new GameObject(), Hidden(), Make<LeaderboardPanelPlayer>("Panel", e.transform, p => (p.ImgAvatar, p.textName, p.textRank, p.textScore) = (I("A"), T("N", null), T("R", null), T("S", null)))));
+            var board = Make<EventRankingUI>("Event", init: e => (e.loopListView, e.loading, e.content, e.panelPlayer) = (List("EventBoard"), new GameObject(), Hidden("Hidden"), Make<LeaderboardPanelPlayer>("Panel", e.transform, p => (p.ImgAvatar, p.textName, p.textRank, p.textScore) = (I("A"), T("N", null), T("R", null), T("S", null)))));
             Assert.True(EventRankingUI.FLAG_EVENT_RANKING);
             new CSLeaderboard(1).Send();
             Assert.True(StepUntil(() => !endless.LoadingEvent.activeSelf));

@@ -6,6 +6,7 @@ using Spine.Unity;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static Game.Tests.GameTest;
 
 namespace Game.Tests
 {
@@ -18,7 +19,6 @@ namespace Game.Tests
         public readonly ChestInfo normal, epic;
         public readonly NotificationUIAuto badges;
         public readonly GameObject suppliesTab, freeGiftTab;
-        public static GameObject Hidden(string name, Transform parent = null) => GameTest.Make<Transform>(name, parent, active: false).gameObject;
 
         public Supplies(bool freeGiftTabShown = true)
         {
