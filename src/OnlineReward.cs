@@ -44,6 +44,7 @@ public class OnlineReward : MonoBehaviour
             int dataButtonClaim = PlayerPrefs.GetInt(string.Format(KEY_BUTTONCLAIM,i));
             if (dataButtonClaim == 1)
             {
+                isClaimed[i] = true;
                 buttonClaim[i].interactable = false;
                 textDoneClaim[i].text = string.Format("Done");
             }
@@ -91,8 +92,8 @@ public class OnlineReward : MonoBehaviour
 
     void ReciveReward()
     {
-        // isClaimed only stops a button from being re-enabled every frame; the real claim state is
-        // in PlayerPrefs.
+        // isClaimed keeps a button that was enabled or claimed from being enabled again; the claims
+        // are stored in PlayerPrefs.
         if (PersistentSingleton<OnlineReWardControl>.Instance.totalTime >= timeToReward[0] && !isClaimed[0])
         {
             buttonClaim[0].interactable = true;

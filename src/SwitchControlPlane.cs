@@ -54,8 +54,8 @@ public class SwitchControlPlane : MonoBehaviour
         drone1.GetComponent<RectTransform>().anchoredPosition = new Vector2(-180f, -180f);
         drone2.GetComponent<RectTransform>().anchoredPosition = new Vector2(180f, -180f);
 
-        d1?.ForceInit();
-        d2?.ForceInit();
+        d1.ForceInit();
+        d2.ForceInit();
         LeanTween.delayedCall(0.15f, () =>
        {
            droneOneTween?.DOPlay();

@@ -8,8 +8,5 @@ namespace UnityEditor.Events
     {
         public static void AddPersistentListener(UnityEvent unityEvent, UnityAction call) =>
             unityEvent.persistentCalls.Add((call, null));
-
-        public static void AddIntPersistentListener(UnityEventBase unityEvent, UnityAction<int> call, int argument) =>
-            unityEvent.persistentCalls.Add((call, new object[] { argument }));
     }
 }

@@ -19,7 +19,6 @@ namespace UnityEngine
     {
         public float alpha { get; set; } = 1f;
         public bool interactable { get; set; } = true;
-        public bool blocksRaycasts { get; set; } = true;
     }
 
     public class Material : Object
@@ -100,17 +99,11 @@ namespace UnityEngine
         public Vector3 ScreenToWorldPoint(Vector3 position) => ViewportToWorldPoint(new Vector3(position.x / Screen.width, position.y / Screen.height, position.z));
     }
 
-    /// <summary>A 1080×1920 portrait screen unless SetResolution says otherwise.</summary>
+    /// <summary>A 1080×1920 portrait screen.</summary>
     public static class Screen
     {
-        public static int width { get; private set; } = 1080;
-        public static int height { get; private set; } = 1920;
-
-        public static void SetResolution(int width, int height, bool fullscreen)
-        {
-            Screen.width = width;
-            Screen.height = height;
-        }
+        public static int width { get; } = 1080;
+        public static int height { get; } = 1920;
     }
 
     /// <summary>Plays nothing: holds its clip, volume and state; Play and Stop set isPlaying; oneShots lists the clips PlayOneShot was given.</summary>
@@ -119,7 +112,6 @@ namespace UnityEngine
         public AudioClip clip { get; set; }
         public float volume { get; set; } = 1f;
         public bool loop { get; set; }
-        public bool mute { get; set; }
         public bool isPlaying { get; private set; }
         public void Play() => isPlaying = true;
         public void Stop() => isPlaying = false;
@@ -145,18 +137,10 @@ namespace UnityEngine
         public string currentState { get; private set; }
         public RuntimeAnimatorController runtimeAnimatorController { get; set; }
         public void Play(string stateName) => currentState = stateName;
-        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) => new AnimatorStateInfo(currentState);
         public void SetTrigger(string name) => parameters[name] = true;
         public void ResetTrigger(string name) => parameters[name] = false;
         public bool GetBool(string name) => parameters.TryGetValue(name, out object value) && value is bool set && set;
         public void SetInteger(string name, int value) => parameters[name] = value;
         public int GetInteger(string name) => parameters.TryGetValue(name, out object value) && value is int number ? number : 0;
-    }
-
-    public struct AnimatorStateInfo
-    {
-        readonly string state;
-        internal AnimatorStateInfo(string state) { this.state = state; }
-        public bool IsName(string name) => state == name;
     }
 }

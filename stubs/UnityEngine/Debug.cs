@@ -12,7 +12,6 @@ namespace UnityEngine
         public static void LogWarning(object message, Object context) => LogWarning(message);
         public static void LogError(object message) => Console.WriteLine("Error: " + message);
         public static void LogError(object message, Object context) => LogError(message);
-        public static void LogErrorFormat(string format, params object[] args) => LogError(string.Format(format, args));
         /// <summary>Draws nothing.</summary>
         public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
         public static void LogException(Exception exception) => Console.WriteLine("Exception: " + exception);

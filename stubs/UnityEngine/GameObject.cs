@@ -53,18 +53,10 @@ namespace UnityEngine
 
         public T GetComponent<T>() => Live.OfType<T>().FirstOrDefault();
         public Component GetComponent(Type type) => Live.FirstOrDefault(type.IsInstanceOfType);
-        public T[] GetComponents<T>() => Live.OfType<T>().ToArray();
-        public bool TryGetComponent<T>(out T component) => (component = GetComponent<T>()) != null;
 
         public T GetComponentInChildren<T>(bool includeInactive = false) => GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) =>
             transform.Subtree().Where(t => includeInactive || t.gameObject.activeInHierarchy).SelectMany(t => t.gameObject.Live.OfType<T>()).ToArray();
-        public T GetComponentInParent<T>()
-        {
-            for (Transform t = transform; t != null; t = t.parent)
-                if (t.gameObject.GetComponent<T>() is T found) return found;
-            return default;
-        }
 
         public bool CompareTag(string value) => tag == value;
 
@@ -77,11 +69,6 @@ namespace UnityEngine
         }
 
         public void SendMessage(string methodName, SendMessageOptions options) => SendMessage(methodName, null, options);
-
-        public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            foreach (Transform t in transform.Subtree().ToList()) t.gameObject.SendMessage(methodName, value, SendMessageOptions.DontRequireReceiver);
-        }
 
         static IEnumerable<GameObject> ActiveObjects => Engine.objects.Where(o => !o.destroyed && o.activeInHierarchy).ToList();
 
@@ -96,7 +83,6 @@ namespace UnityEngine
         }
 
         public static GameObject FindWithTag(string tag) => ActiveObjects.FirstOrDefault(o => o.tag == tag);
-        public static GameObject FindGameObjectWithTag(string tag) => FindWithTag(tag);
         public static GameObject[] FindGameObjectsWithTag(string tag) => ActiveObjects.Where(o => o.tag == tag).ToArray();
     }
 }

@@ -50,12 +50,6 @@ namespace UnityEngine
             if (Prefs.Remove(key)) Save();
         }
 
-        public static void DeleteAll()
-        {
-            Prefs.RemoveAll();
-            Save();
-        }
-
         public static void Save() => File.WriteAllText(FilePath, Prefs.ToString(Formatting.None));
     }
 }

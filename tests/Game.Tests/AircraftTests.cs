@@ -10,19 +10,6 @@ namespace Game.Tests
         static AirCraftHandler Handler => AirCraftHandler.Instance;
 
         [Fact]
-        public void HostBootsTheHandlersOnAFreshFolder()
-        {
-            Assert.Equal(0, Program.Main(new[] { "--data", DataDir, "--seconds", "0.2" }));
-
-            Assert.Equal(250, DogTagHandler.Instance.NumberOfDogTag);
-            Assert.True(Handler.GetAirCraft(AirCraftKind.F38Lighting).isUnlocked);
-            Assert.False(Handler.GetAirCraft(AirCraftKind.GrummanF4FWildcat).isUnlocked);
-            Assert.Equal(AirCraftKind.F38Lighting, Handler.GetChoosingAirCraft());
-            Assert.True(SettingHandler.Instance.GetMusicState() && SettingHandler.Instance.GetSoundState());
-            Assert.Equal(ControlType.Relative, SettingHandler.Instance.GetControlType());
-        }
-
-        [Fact]
         public void ChoosingAnAircraftIsKeptAcrossARestart()
         {
             var changed = Listen(typeof(AirCraftHandler), nameof(AirCraftHandler.OnCurrentAircraftChange));

@@ -16,11 +16,18 @@ namespace Game.Tests
             Assert.Equal("Grumman F6F Hellcat", AirCraftInfoSheet.Get(2).nameToDisplay);
             Assert.Equal("Coming Soon", WingmanInfoSheet.Get(9).nameToDisplay);
             Assert.True(EnemyUpgradeSheet.Get(1).hardhpPower > EnemyUpgradeSheet.Get(1).normalhpPower);
+            Assert.Equal(250, DogTagHandler.Instance.NumberOfDogTag);
+            Assert.True(AirCraftHandler.Instance.GetAirCraft(AirCraftKind.F38Lighting).isUnlocked);
+            Assert.False(AirCraftHandler.Instance.GetAirCraft(AirCraftKind.GrummanF4FWildcat).isUnlocked);
+            Assert.Equal(AirCraftKind.F38Lighting, AirCraftHandler.Instance.GetChoosingAirCraft());
+            Assert.True(SettingHandler.Instance.GetMusicState() && SettingHandler.Instance.GetSoundState());
+            Assert.Equal(ControlType.Relative, SettingHandler.Instance.GetControlType());
         }
 
         [Fact]
-        public void ASecondDeserializeKeepsTheRows()
+        public void InitDataLoadsTheSheetsAsTheSceneWakes()
         {
+            AirCraftInfoSheet.GetDictionary().Clear();
             var scene = new GameObject("Scene");
             scene.SetActive(false);
             scene.AddComponent<NewUI.InitData>().data = Resources.Load<SerializableSet>("SerializableSet");

@@ -48,6 +48,7 @@ namespace Game.Tests
             var strip = QuestStrip();
             Engine.Run(0.1f);
             Assert.Equal((5, 5, 1), (Shown(strip).Count, Quests.dailyQuestImps.Count(q => q.isOpen), ClientDataCache.InitFirstQuest));
+            Assert.All(Shown(strip), b => Assert.Equal($"0/{DailyQuestSheet.Get((int)b.typeQuest).target}", b.txtValueProgress.text));
             var open = Shown(strip).Select(b => b.typeQuest).ToList();
             Assert.All(open, type => Assert.True(Quests.dailyQuestImps[(int)type].isOpen));
             UnityEngine.Object.Destroy(strip.gameObject);

@@ -121,8 +121,10 @@ namespace Game.Tests
             Restart();
             Make<OnlineReWardControl>("Online");
             rewards = OnlineRewards();
-            Engine.Step();
+            Engine.Run(4.5f);
             Assert.Equal(new[] { "Done", "Done", "", "Done" }, ((Text[])Get(rewards, "textDoneClaim")).Select(t => t.text));
+            Assert.Equal(new[] { false, false, true, false }, rewards.buttonClaim.Select(b => b.interactable));
+            Assert.Equal(2500, Wallet.StarNumber);
         }
 
         sealed class TupleComparer : System.Collections.Generic.IEqualityComparer<(bool[], bool, string)>

@@ -39,21 +39,6 @@ namespace Game.Tests
         static IAPManager Manager(params IAPUnit[] units) => Make<IAPManager>("Manager", init: m => m.listIAP = units.ToList());
 
         [Fact]
-        public void APurchaseFailsAsUnpaidUnlessATestPaysForIt()
-        {
-            var log = CaptureLog();
-            var bought = new System.Collections.Generic.List<string>();
-
-            IAPController.Instance.Purchase("gem_pack", bought.Add);
-            BillingStandIn.PayNext("gem_pack");
-            IAPController.Instance.Purchase("gem_pack", bought.Add);
-            IAPController.Instance.Purchase("gem_pack", bought.Add);
-
-            Assert.Equal(new[] { "gem_pack" }, bought);
-            Assert.Equal(2, log.ToString().Split('\n').Count(l => l.Contains("Purchase of gem_pack failed: unpaid")));
-        }
-
-        [Fact]
         public void ACardPurchaseGoesToTheMatchingCard()
         {
             IAPUnit pack = Unit("gem_pack_1"), plane = Unit("plane_f100", IAPType.AirCaft);

@@ -266,6 +266,7 @@ namespace Game.Tests
             AirCraftHandler.Instance.ChooseAirCraft(AirCraftKind.F38Lighting);
             wingman.gameObject.SetActive(false);
             system.OnClickOpenWingManPanel();
+            Assert.Equal((true, false, "100"), (wingman.btnBuyWingmanGem.activeSelf, wingman.btnBuyWingmanCraft.activeSelf, wingman.btnBuyWingmanGem.GetComponentInChildren<Text>().text));
             wingman.OnClickBuyWingmanByGem();
             Assert.True(scene.Shown("NotEnoughGem"));
             GameUnit.Instance.AddGem(WingmanInfoSheet.Get(0).gemToBuy + 5);

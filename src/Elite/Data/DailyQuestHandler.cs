@@ -29,6 +29,7 @@ namespace Elite.Data
             {
                 string key = string.Format(KEY_QUEST, (DailyQuestType)i);
                 dailyQuestImps[i] = SaveGame.Exists(key) ? SaveGame.Load<DailyQuestImp>(key) : new DailyQuestImp();
+                dailyQuestImps[i].target = DailyQuestSheet.Get(i).target;
             }
             NumberOfMissionComplete = SaveGame.Load<int>(KEY_COMPLETE, 0);
         }
