@@ -56,6 +56,7 @@ public class GemUiIAPHandler : MonoBehaviour
     public void Awake()
     {
         _manager = GetComponent<IAPManager>();
+        _maxGemUnit = _manager.listIAP.Count;
     }
 
     public void OnEnable()
@@ -84,7 +85,6 @@ public class GemUiIAPHandler : MonoBehaviour
 
     public void Start()
     {
-        _maxGemUnit = _manager.listIAP.Count;
         _manager.BuySuccessfull += BuySuccessfullEvent;
     }
 
@@ -269,7 +269,7 @@ public class GemUiIAPHandler : MonoBehaviour
         }
 
         // The stepped index is clamped into 0 to _maxGemUnit - 1 before it reads the dictionary or
-        // listIAP. _maxGemUnit is only set in Start, so it is 0 before then.
+        // listIAP.
         if (_currentItemIndex >= _maxGemUnit)
         {
             _currentItemIndex = _maxGemUnit - 1;
@@ -280,18 +280,17 @@ public class GemUiIAPHandler : MonoBehaviour
             _currentItemIndex = 0;
         }
 
-        if (_savedStateBuyDictionary == null)
+        if (_savedStateBuyDictionary.Count == 0)
         {
             GenerateDictionary(false);
         }
 
         if (_savedStateBuyDictionary[_currentItemIndex])
         {
-            // Takes the first entry whose value is false. When every entry is true, FirstOrDefault
-            // returns a default pair whose value is also false, so the else branch is never taken
-            // and the index falls back to key 0.
+            // Takes the first entry whose value is false. When every entry is true, no new sale is
+            // made.
             var closetOutput = _savedStateBuyDictionary.Where(x => x.Value == false).FirstOrDefault();
-            if (!closetOutput.Value)
+            if (_savedStateBuyDictionary.ContainsValue(false))
             {
                 _currentItemIndex = closetOutput.Key;
             }

@@ -177,6 +177,8 @@ public class IAPTimeManager : MonoBehaviour
         {
             if (!isExpired)
             {
+                timeIsOut = false;
+
                 timeText.gameObject.SetActive(true);
                     
                 if (timeHolder)
@@ -297,6 +299,7 @@ public class IAPTimeManager : MonoBehaviour
             }
         }
 
+        timeIsOut = false;
         _initialized = true;
     }
     
@@ -352,6 +355,7 @@ public class IAPTimeManager : MonoBehaviour
             ClientDataCache.SetLastTimeWithId(_uniqueIDBigSale,val);
         }
 
+        timeIsOut = false;
         _initialized = true;
     }
 
@@ -487,6 +491,7 @@ public class IAPTimeManager : MonoBehaviour
         {
             // A unique item with no stored start records one and still reports timed-out this
             // session.
+            timer = TimeSpan.FromSeconds(maxTime);
             string val = (now.Add(timer - TimeSpan.FromSeconds(maxTime))).ToString("O");
             ClientDataCache.SetLastTimeWithId(uniqueID,val);
             TimedOutFunc();
@@ -674,6 +679,8 @@ public class IAPTimeManager : MonoBehaviour
     [Button]
     public void DeleteAllKey()
     {
+        _uniqueIDBigSale = uniqueID + "_bigSale";
+        _maxTimeUniqueID = uniqueID + "_maxTime";
         if (SaveGame.Exists(uniqueID))
         {
             SaveGame.Delete(uniqueID);

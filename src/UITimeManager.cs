@@ -106,6 +106,7 @@ public class UITimeManager : MonoBehaviour
 
             _initialized = false;
         } else {
+            timeIsOut = false;
             if (!_allowSave) {
                 timer = TimeSpan.FromSeconds(maxTime);
                 _initialized = true;

@@ -268,7 +268,7 @@ public class UiIAPHandler : MonoBehaviour
         // the same dwell.
         _disposable = this.Delay(timeWaitChangePage, () =>
         {
-            Sequence seq = DOTween.Sequence();
+            Sequence seq = DOTween.Sequence().SetTarget(this);
             seq.AppendCallback(() =>
             {
                 // Any manual page change sets this flag, which ends the sequence here.
@@ -390,7 +390,7 @@ public class UiIAPHandler : MonoBehaviour
     {
         TransformNotesAction(false);
 
-        var seq = DOTween.Sequence();
+        var seq = DOTween.Sequence().SetTarget(this);
         seq.AppendCallback(() => { ActionPage(isLeftToRight); })
             .AppendInterval(timeFlipPage + timeWaitEachPage).SetLoops(delta).OnComplete(() =>
             {
@@ -736,6 +736,7 @@ public class UiIAPHandler : MonoBehaviour
             _mapCam.enabled = false;
         }
         
+        _flagStopChange = false;
         AutomaticChange();
     }
 
@@ -767,6 +768,7 @@ public class UiIAPHandler : MonoBehaviour
         }
 
         DOTween.Kill(this);
+        TransformNotesAction(true);
     }
     
     public static bool DisableAutoPick = false;

@@ -19,7 +19,7 @@ namespace DG.Tweening
 
     public abstract class Tween
     {
-        internal readonly object target;
+        internal object target;
         internal float duration;
         internal int loops = 1;
         internal LoopType loopType;

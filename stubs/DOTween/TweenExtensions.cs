@@ -21,6 +21,8 @@ namespace DG.Tweening
         public static T SetRelative<T>(this T t, bool isRelative = true) where T : Tween => Set(t, x => x.relative = isRelative);
         /// <summary>The duration is then a speed in units per second.</summary>
         public static T SetSpeedBased<T>(this T t, bool isSpeedBased = true) where T : Tween => Set(t, x => x.speedBased = isSpeedBased);
+        /// <summary>DOTween.Kill(target) then kills it.</summary>
+        public static T SetTarget<T>(this T t, object target) where T : Tween => Set(t, x => x.target = target);
         public static T SetAutoKill<T>(this T t, bool autoKillOnCompletion = true) where T : Tween => Set(t, x => x.autoKill = autoKillOnCompletion);
         /// <summary>Nothing is pooled here.</summary>
         public static T SetRecyclable<T>(this T t, bool recyclable) where T : Tween => t;

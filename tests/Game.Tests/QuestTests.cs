@@ -235,8 +235,10 @@ namespace Game.Tests
             raw.SetMaxTimeRaw(2);
             raw.InitTimeExtend();
             Engine.Run(2.1f);
+            raw.InitTimeExtend();
+            Engine.Run(2.1f);
             raw.gameObject.SetActive(false);
-            Assert.Equal(("Event over", 1, false), (raw.timeText.text, timedOut, BayatGames.SaveGamePro.SaveGame.Exists("raw")));
+            Assert.Equal(("Event over", 2, false), (raw.timeText.text, timedOut, BayatGames.SaveGamePro.SaveGame.Exists("raw")));
         }
 
         [Fact]

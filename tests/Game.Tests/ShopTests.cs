@@ -108,6 +108,22 @@ namespace Game.Tests
             three.gameObject.SetActive(false);
             double moved = (DateTime.Parse(ClientDataCache.GetLastTimeWithId("three"), null, DateTimeStyles.RoundtripKind) - DateTime.Parse(start, null, DateTimeStyles.RoundtripKind)).TotalSeconds;
             Assert.InRange(moved, -0.5, 0.5);
+
+            IAPUnit first = Unit("unique", timer: true), again = Unit("again", timer: true, more: u => (u.GetComponent<IAPTimeManager>().requireDayTimeItself, u.GetComponent<IAPTimeManager>().maxTime) = (false, 10)), big = Unit("big", timer: true);
+            first.ActiveSaleUnique();
+            Engine.Run(0.1f);
+            var unique = Unit("unique", timer: true);
+            unique.ActiveSaleUnique();
+            int ends = 0;
+            again.TimedOutSaleOff += () => ends++;
+            big.TimedOutSaleOff += () => ends++;
+            for (int i = 0; i < 2; i++)
+            {
+                again.ActiveSale();
+                big.ActiveBigSaleTime(10);
+                Engine.Run(10.1f);
+            }
+            Assert.Equal((false, true, 4), (first.saleOffObj.activeSelf, unique.saleOffObj.activeSelf, ends));
         }
 
         [Fact]
@@ -144,13 +160,14 @@ namespace Game.Tests
             ClientDataCache.LevelHighestNormalMode = 10;
             Make<SoundBase>("SoundBase");
             var gems = Handler();
+            gems.InitCheckHandler();
             var sales = new System.Collections.Generic.List<bool>();
             gems.SaleOff += sales.Add;
             Engine.Run(0.1f);
             Assert.True(gems.GetComponent<IAPManager>().listIAP[2].saleOffObj.activeSelf);
-            gems.InitCheckHandler();
             BillingStandIn.PayNext("gem_2_sale");
             gems.GetComponent<IAPManager>().listIAP[2].PurchaseSaleOff();
+            gems.InitCheckHandler();
             gems.SendMessage("OnApplicationPause", true);
             Restart();
 
@@ -159,6 +176,12 @@ namespace Game.Tests
             SaveGame.LoadInto("GemDictionary", saved);
             Assert.True(saved[2]);
             Assert.Equal(new[] { true }, sales);
+            Restart();
+
+            ClientDataCache.LastDaySaleGem = Ago(72);
+            var next = Handler();
+            Engine.Run(0.1f);
+            Assert.Single(next.GetComponent<IAPManager>().listIAP, u => u.saleOffObj.activeSelf);
         }
 
         /// <summary>The aircraft store book: three papers over six offer pages, its buttons, the map camera.</summary>
@@ -195,6 +218,15 @@ namespace Game.Tests
             Assert.Equal(1, book.bookFlip.ControledBook.CurrentPaper);
             book.OnHide();
             Assert.True(Camera.main.GetComponent<MapCamera>().enabled);
+            UiIAPHandler.AutoChangePage = true;
+            book.gameObject.SetActive(false);
+            book.gameObject.SetActive(true);
+            Engine.Run(6f);
+            Assert.Equal(1, book.bookFlip.ControledBook.CurrentPaper);
+            book.NextPage();
+            book.OnHide();
+            Engine.Run(1f);
+            Assert.Equal((0, true), (book.bookFlip.ControledBook.CurrentPaper, book.nextBtn.interactable));
 
             for (int kind = 1; kind < 6; kind++) AirCraftHandler.Instance.UnlockAirCraft((AirCraftKind)kind);
             book.gameObject.SetActive(false);
@@ -303,6 +335,11 @@ namespace Game.Tests
             Assert.Null(zui.CurActivePopup);
             weekly.GetComponent<IAPTimeManager>().TimedOutFunc();
             Assert.False(weekly.gameObject.activeSelf);
+            weekly.gameObject.SetActive(true);
+            Engine.Run(0.1f);
+            var shown = weekly.GetComponent<IAPTimeManager>().timeText.text;
+            Engine.Run(1.1f);
+            Assert.NotEqual(shown, weekly.GetComponent<IAPTimeManager>().timeText.text);
 
             var stopped = Weekly(null);
             stopped.DeActiveTimer();
