@@ -147,12 +147,16 @@ public class DogTagHandler : PersistentSingleton<DogTagHandler>
                     print("Amount dogtag in background to add: " + amountDogtag);
                     NumberOfDogTag += amountDogtag;
 
-                    // Clamped only when the total goes over the cap; the timestamp is kept
-                    // otherwise and counted again from the same point on the next resume.
+                    // Clamped only when the total goes over the cap; the timestamp is moved to
+                    // now otherwise, so the next call does not credit the same interval again.
                     if (NumberOfDogTag > MAX_DOGTAG_TO_GAINING)
                     {
                         NumberOfDogTag = MAX_DOGTAG_TO_GAINING;
                         SaveGame.Delete(KEY_GAIN_DOG_TAG);
+                    }
+                    else
+                    {
+                        SaveGame.Save<string>(KEY_GAIN_DOG_TAG, DateTime.Now.ToString("O"));
                     }
 
                     SaveDogTag();

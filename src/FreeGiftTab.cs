@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using DG.Tweening;
 using Spine.Unity;
 using ZenveZa;
@@ -210,8 +211,8 @@ public class FreeGiftTab : MonoBehaviour
             return;
         }
         // The format must match SetDataTimeGetReward, or ParseExact throws. Both sides use the
-        // current culture, so "/" resolves to the same separator.
-        var dateTime = DateTime.ParseExact(timeGetReward, "yyyy/MM/dd HH:mm:ss", null);
+        // invariant culture, so "/" and the calendar stay the same when the device culture changes.
+        var dateTime = DateTime.ParseExact(timeGetReward, "yyyy/MM/dd HH:mm:ss", CultureInfo.InvariantCulture);
         if (DateTime.Now.Date != dateTime.Date)
         {
             ResetWatchAds();
@@ -308,7 +309,7 @@ public class FreeGiftTab : MonoBehaviour
     private void SetDataTimeGetReward()
     {
         var dateTime = DateTime.Now;
-        var date = dateTime.ToString("yyyy/MM/dd HH:mm:ss");
+        var date = dateTime.ToString("yyyy/MM/dd HH:mm:ss", CultureInfo.InvariantCulture);
         ClientDataCache.FreeGift_WatchAds_Time = date;
     }
 

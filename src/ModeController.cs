@@ -58,8 +58,9 @@ public class ModeController : MonoBehaviour
         ClientDataCache.AssaultWaveCleared = 0;
         ClientDataCache.AssaultRandomAC = RandomAC();
         
-        // The next reset is a full day later instead of being recomputed from the clock.
-        _timer = TimeSpan.FromSeconds(86400);
+        // The next reset is a full day after the one that was due, so a late reset keeps to the day
+        // boundary.
+        _timer = _timer.Add(TimeSpan.FromSeconds(86400));
     }
     
     private readonly System.Collections.Generic.List<int>

@@ -74,7 +74,7 @@ public class QuestManager : MonoBehaviour
         DailyQuestHandler.NumberOfMissionCompleteChanged -= NumberQuestCompleteHandle;
         // This format must match the ParseExact in Start, which compares the saved date with
         // today's.
-        string now = System.DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss");
+        string now = System.DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture);
         ClientDataCache.QuestLastTime = now;
     }
 
@@ -112,7 +112,7 @@ public class QuestManager : MonoBehaviour
                 }
                 else
                 {
-                    var loc = System.DateTime.ParseExact(questLastTime, "yyyy/MM/dd HH:mm:ss", null);
+                    var loc = System.DateTime.ParseExact(questLastTime, "yyyy/MM/dd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture);
                     // Only local calendar dates are compared. Crossing midnight triggers a reset
                     // even if only minutes have passed.
                     if (System.DateTime.Now.Date != loc.Date)
@@ -245,11 +245,8 @@ public class QuestManager : MonoBehaviour
     {
         txtTimerResetQuest.text = string.Empty;
 
-        // The timer is restored to a full day 0.03 s later, ignoring time scale.
-        DOVirtual.DelayedCall(.03f, () =>
-        {
-            Reset();
-        }, true);
+        // The timer is restored to a full day at once, so the next frames do not reset again.
+        Reset();
 
         PersistentSingleton<DailyQuestHandler>.Instance.ResetQuests();
         ForceResetQuest();

@@ -181,10 +181,12 @@ public class UIScrollRewardModeManager : MonoBehaviour
             _currentIndex = 0;
             _nextIndex = 0;
             _indexTrigger = 0;
+            _reachedLast = false;
             
             theProgress.fillAmount = 0;
 
             RewardAndMilestone item = theData.allData[0];
+            _lastMax = item.starter;
 
             _currentItem.SetContent(item.rewards, item.milestones, item.starter);
             

@@ -142,6 +142,9 @@ namespace Game.Tests
             Assert.Equal((stars + 100, 2, false, true), (GameUnit.Instance.StarNumber, GameUnit.Instance.GemNumber, bar.PreventTouch, ZUIManager.Instance.EscIsBack));
             Assert.Equal((Vector2.zero, 0.2f), (bar.itemB.ThisTrans.anchoredPosition, bar.theProgress.fillAmount));
             Assert.Equal(("200", false), (bar.itemB.rewards[0].GetComponentInChildren<Text>().text, bar.itemB.rewards[0].IsRewarded));
+            assault.ResetProcess();
+            bar.SetProgress();
+            Assert.Equal(0f, bar.theProgress.fillAmount);
 
             ZUIManager.Instance.OpenPopup("ModeIntercept");
             Engine.Step();

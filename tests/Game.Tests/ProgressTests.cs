@@ -61,6 +61,7 @@ namespace Game.Tests
 
             var handler = DogTagHandler.Instance;
             Engine.Step();
+            handler.SendMessage("OnApplicationPause", false);
             Assert.Equal(93, handler.NumberOfDogTag);
             Engine.Run(180f, 0.5f);
 

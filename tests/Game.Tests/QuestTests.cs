@@ -45,6 +45,7 @@ namespace Game.Tests
         [Fact]
         public void DailyQuestsResetOnTheFirstDayPayEachClaimAndTheThirdAndFifthAndResetAtMidnight()
         {
+            var resets = Listen(typeof(QuestManager), nameof(QuestManager.OnResetQuest));
             var strip = QuestStrip();
             Engine.Run(0.1f);
             Assert.Equal((5, 5, 1), (Shown(strip).Count, Quests.dailyQuestImps.Count(q => q.isOpen), ClientDataCache.InitFirstQuest));
@@ -56,6 +57,8 @@ namespace Game.Tests
             Assert.Equal(DateTime.Now.Date, DateTime.ParseExact(ClientDataCache.QuestLastTime, "yyyy/MM/dd HH:mm:ss", null).Date);
 
             Restart();
+            var culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("th-TH");
             foreach (var type in open) Quests.PlusQuest(Quests.dailyQuestImps[(int)type].target, type);
             strip = QuestStrip();
             Engine.Run(0.1f);
@@ -80,6 +83,8 @@ namespace Game.Tests
             Engine.Step(Helper.CalculateTimeLeftInDay() + 1);
             Engine.Run(0.1f);
             Assert.Equal((0, 5, 0), (Quests.dailyQuestImps.Sum(q => q.process), Quests.dailyQuestImps.Count(q => q.isOpen), PlayerPrefs.GetInt("RQR1")));
+            Assert.Single(resets);
+            CultureInfo.CurrentCulture = culture;
         }
 
         [Fact]

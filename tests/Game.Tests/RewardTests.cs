@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using Elite.Data;
 using PathologicalGames;
@@ -176,12 +177,17 @@ namespace Game.Tests
             Assert.Equal(1f / 3, gifts.progressNormal.fillAmount, 3);
 
             for (int i = 0; i < 3; i++) gifts.RewardedCompleteEventEpicBox();
+            var culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("th-TH");
+            gifts.gameObject.SetActive(false);
+            gifts.gameObject.SetActive(true);
             Engine.Step();
             var left = TimeSpan.FromSeconds(Helper.CalculateTimeLeftInDay());
             Assert.Equal(($"{(int)left.TotalHours:D2}:{left.Minutes:D2}", false), (gifts.textButtonEpicBoxAds.text.Substring(0, 5), gifts.buttonWatchAdsEpicBox.interactable));
             Engine.Step(Helper.CalculateTimeLeftInDay() + 1);
             Engine.Step();
             Assert.Equal((3, true, "3 left"), (ClientDataCache.FreeGift_Reward_Ads_Count_EpicBox_Left, gifts.buttonWatchAdsEpicBox.interactable, gifts.textButtonEpicBoxAds.text));
+            CultureInfo.CurrentCulture = culture;
         }
 
         [Fact]
