@@ -140,7 +140,7 @@ public class MissionInClientsController : MonoBehaviour
             }
             else
             {
-                if (!PlayerPrefs.GetString(key_complete_when_no_internet).Contains(missionCode))
+                if (!("," + PlayerPrefs.GetString(key_complete_when_no_internet) + ",").Contains("," + missionCode + ","))
                 {
                     var currentstr = PlayerPrefs.GetString(key_complete_when_no_internet);
                     string totalStr = String.Format("{0},{1}", currentstr, missionCode);
@@ -155,19 +155,19 @@ public class MissionInClientsController : MonoBehaviour
     }
 
     /// <summary>
-    /// Removes the first occurrence of child together with one adjacent comma. From "a,b,c",
+    /// Removes the first code equal to child together with one adjacent comma. From "a,b,c",
     /// removing "b" gives "a,c", removing "a" gives "b,c", and removing "a" from "a" gives "".
     /// </summary>
     private string RemoveStringFromString(string parent,string child)
     {
         string result = parent;
 
-        if (!parent.Contains(child))
+        if (!("," + parent + ",").Contains("," + child + ","))
         {
             return parent;
         }
 
-        var index = parent.IndexOf(child, 0);
+        var index = ("," + parent + ",").IndexOf("," + child + ",", 0);
         var length = child.Length;
         if (index == 0)
         {

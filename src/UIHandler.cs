@@ -141,7 +141,7 @@ public class UIHandler : MonoBehaviour
 			lstApps.Add(handler.GetComponent<RectTransform>());
 		}
 
-		var width = Mathf.Abs(bg_width - offset_between_app * (numberOfApp - 1));
+		var width = Mathf.Abs(bg_width + offset_between_app * (numberOfApp - 1));
 		container.sizeDelta = new Vector2(width, container.sizeDelta.y);
 	}
 
@@ -176,7 +176,7 @@ public class UIHandler : MonoBehaviour
 				var posY = lstApps[i - 1].anchoredPosition.y;
 				// Example: firstPosY 0, a previous bar at y 0 with height 300, and a gap of 10
 				// give y = -310.
-				rect.anchoredPosition = new Vector2(firstPosX, firstPosY + posY - size_y - offset_between_app);
+				rect.anchoredPosition = new Vector2(firstPosX, posY - size_y - offset_between_app);
 			}
 
 			lstApps.Add(handler.GetComponent<RectTransform>());

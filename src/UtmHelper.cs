@@ -17,8 +17,8 @@ public class UtmHelper : MonoBehaviour
 	{
 		using (AndroidJavaClass plugin = new AndroidJavaClass("dev.dorleno.utmparser.StaticJavaFunction"))
         {
-			AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-			AndroidJavaObject currentActivity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
+			using AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+			using AndroidJavaObject currentActivity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
 			// A null source becomes an empty string. The plugin is asked a second time for the
 			// value that is returned.
 			if (plugin.CallStatic<string>("getUTMSource",  currentActivity) == null)

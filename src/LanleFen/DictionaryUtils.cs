@@ -62,6 +62,7 @@ namespace LanleFen
                                 Array arr = Array.CreateInstance(subType, objs.Length);
                                 for (int i = 0; i < objs.Length; i++)
                                 {
+                                    if (objs[i] == null) continue;
                                     object obj = Activator.CreateInstance(subType);
                                     Decode(obj, objs[i]);
                                     arr.SetValue(obj, i);
@@ -108,8 +109,9 @@ namespace LanleFen
         }
 
         /// <summary>
-        /// Returns null for null input. Primitive and string fields are always written, even when a
-        /// string is null. Null arrays, lists and nested objects are left out.
+        /// Returns null for null input. Only public instance fields are written. Primitive, enum,
+        /// decimal and string fields are always written, even when a string is null. Null arrays,
+        /// lists and nested objects are left out.
         /// </summary>
         public static Dictionary<string, object> encode(object obj)
         {
@@ -117,7 +119,7 @@ namespace LanleFen
                 return null;
             Dictionary<string, object> ret = new Dictionary<string, object>();
             Type objType = obj.GetType();
-            FieldInfo[] fields = objType.GetFields();
+            FieldInfo[] fields = objType.GetFields(BindingFlags.Public | BindingFlags.Instance);
             if (fields != null)
             {
                 foreach (FieldInfo field in fields)
@@ -125,7 +127,7 @@ namespace LanleFen
 
                     string name = field.Name;
                     Type type = field.FieldType;
-                    if (type.IsPrimitive || type.Equals(typeof(string)))
+                    if (type.IsPrimitive || type.IsEnum || type.Equals(typeof(decimal)) || type.Equals(typeof(string)))
                     {
                         ret.Add(name, field.GetValue(obj));
                     }

@@ -103,7 +103,7 @@ namespace Game.Tests
             Assert.Equal(new[] { "Partner One", "Partner Two" }, Bars.Select(b => b.GetComponent<AppHandler>().appName.text));
             Assert.Equal(2, Bars[0].GetComponent<AppHandler>().icon.sprite.texture.width);
             if (orientation == Orientation.Horizontal)
-                Assert.Equal((new Vector2(216, -239), new Vector2(666, -239), 190f), (Bars[0].anchoredPosition, Bars[1].anchoredPosition, ((RectTransform)Screen.transform.Find("Container")).sizeDelta.x));
+                Assert.Equal((new Vector2(216, -239), new Vector2(666, -239), 1090f), (Bars[0].anchoredPosition, Bars[1].anchoredPosition, ((RectTransform)Screen.transform.Find("Container")).sizeDelta.x));
             else
                 Assert.Equal(new Vector2(300, -Bars[0].sizeDelta.y - 10), Bars[1].anchoredPosition);
 
@@ -205,9 +205,10 @@ namespace Game.Tests
 
             Restart();
             ServerDown();
-            CrossPromotion.Run();
+            CrossPromotion.Run(false);
             Assert.True(StepUntil(() => online.Count == 2));
             Assert.Equal(LoadDataStatus.Complete, (LoadDataStatus)offline[1][0]);
+            Assert.Equal("Partner Two", Names(CrossPromotion.GetItem(3)));
             Assert.All(CrossPromotion.GetItem(3), item => Assert.NotNull(item.image));
         }
     }

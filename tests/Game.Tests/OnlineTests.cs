@@ -166,5 +166,18 @@ namespace Game.Tests
             Assert.True(StepUntil(() => replies.All(log.ToString().Contains)));
         }
 
+        class CSPingKinds : CSPing { public DayOfWeek day = DayOfWeek.Friday; public decimal price = 2.5m; }
+
+        [Fact]
+        public void EnumAndDecimalFieldsAreSentAsTheirValues()
+        {
+            Connect();
+            Assert.True(StepUntil(() => Got("update_player")));
+            new CSPingKinds().Send();
+            Assert.True(StepUntil(() => Got("ping_")));
+            var data = server.Received.Single(m => m.evt == "ping_").data;
+            Assert.Equal((5, 2.5m), ((int)data["day"], (decimal)data["price"]));
+        }
+
     }
 }

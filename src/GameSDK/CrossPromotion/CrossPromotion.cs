@@ -90,11 +90,12 @@ namespace GameSDK.CrossPromotion {
 			return instance.LocalGetItem(numberOfItem);
 		}
 		/// <summary>
-		/// The first call creates a persistent object whose Start runs the loading. Later calls
-		/// only switch the icon or fullscreen mode.
+		/// The first call sets the icon or fullscreen mode and creates a persistent object whose
+		/// Start runs the loading. Later calls only switch the mode.
 		/// </summary>
 		public static void Run (bool isIcon = true) {
 			if (instance == null) {
+				CrossPromotion.isIcon = isIcon;
 				var go = new GameObject("CrossPromotionGO");
 				instance = go.AddComponent<CrossPromotion>();
 				DontDestroyOnLoad(go);

@@ -21,9 +21,10 @@ namespace BayatGames.SaveGamePro.Serialization.Types
         public override object Read(ISaveGameReader reader)
         {
             // The shader is not built from the save; it is looked up again by its saved name
-            // through Shader.Find, which returns null when no loaded shader has that name.
+            // through Shader.Find, which returns null when no loaded shader has that name; the load
+            // then gives null.
             Shader instance = Shader.Find(reader.ReadProperty<string>());
-            ReadInto(instance, reader);
+            if (instance != null) ReadInto(instance, reader);
             return instance;
         }
 
