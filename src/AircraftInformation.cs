@@ -12,12 +12,13 @@ public class AircraftInformation : MonoBehaviour
     public GameObject[] ListAircraft;
     public Text aircraftName;
     public Text aircraftDesc;
-    private AirCraftKind _currentInforIndex;
+    private AirCraftKind _currentInforIndex = (AirCraftKind)(-1);
     private bool _isComingSoon;
     
     private void OnEnable()
     {
-        // Redraws only when the chosen aircraft differs from the one last shown.
+        // Redraws only when the chosen aircraft differs from the one last shown; -1 is no kind, so the
+        // first enable always draws.
         var index = PersistentSingleton<AirCraftHandler>.Instance.GetChoosingAirCraft();
 
         if (_currentInforIndex != index)

@@ -253,8 +253,6 @@ public class NotificationUIAuto : MonoBehaviour
         HandleEpicBox();
         OnAchievementClaim();
         SetActiveNotifyUISupply();
-        // The result is discarded, so the advanced badge is updated only through
-        // ShowAdvancedUpgradeUINotifyUI.
-        CheckAdvancedUpgrade();
+        ShowAdvancedUpgradeUINotifyUI();
     }
 }

@@ -25,6 +25,7 @@ public class ProfileRankinkItem : MonoBehaviour {
     private RankInfo _cachedPlayer;
     private List<PlayerAircraft> playerAircraftInfos;
     private int _currentChosen;
+    private string _avatarId;
 
     /// <summary>
     /// Returns null when the country name has no sprite, leaving the flag image blank.
@@ -102,7 +103,7 @@ public class ProfileRankinkItem : MonoBehaviour {
         {
             // Marks the plane the player is flying, which can differ from the one whose stats are
             // shown.
-            itemplayerCurChoosse[j].SetActive(j == playerAircraftInfos[_currentChosen].currentACCraft);
+            itemplayerCurChoosse[j].SetActive(j == playerAircraftInfos[_currentChosen]?.currentACCraft);
         }
         LoadListPlayerUse(playerAircraftInfos);
 
@@ -145,12 +146,11 @@ public class ProfileRankinkItem : MonoBehaviour {
         {
             return;
         }
-        // Index is not range-checked, so a button index past the list throws here.
-        if (!playerAircraftInfos[index].isUnlockAircraft)
+        if (index >= playerAircraftInfos.Count)
         {
             return;
         }
-        if (_currentChosen >= playerAircraftInfos.Count)
+        if (!playerAircraftInfos[index].isUnlockAircraft)
         {
             return;
         }
@@ -159,16 +159,31 @@ public class ProfileRankinkItem : MonoBehaviour {
     }
 
     /// <summary>
-    /// A cached sprite is applied at once; otherwise a download is only started and avatar.sprite
-    /// is not set here.
+    /// Applies the downloaded avatar once it is cached, then stops polling.
+    /// </summary>
+    void Update()
+    {
+        if (_avatarId != null && CacheAvatarManager.Instance.dictImageDownloaded.ContainsKey(_avatarId))
+        {
+            avatar.sprite = CacheAvatarManager.Instance.dictImageDownloaded[_avatarId];
+            _avatarId = null;
+        }
+    }
+
+    /// <summary>
+    /// A cached sprite is applied at once; otherwise the default shows while a download starts,
+    /// and Update applies the sprite once it is cached.
     /// </summary>
     private void LoadAvatar(string ID) {
+        _avatarId = null;
         if (!string.IsNullOrEmpty(ID))
         {
             if (CacheAvatarManager.Instance.dictImageDownloaded.ContainsKey(ID))
                 avatar.sprite = CacheAvatarManager.Instance.dictImageDownloaded[ID];
             else
             {
+                avatar.sprite = CacheAvatarManager.Instance.defaultAvatar;
+                _avatarId = ID;
                 // Requests a 135x135 profile picture from the Graph API, keyed by the player's
                 // fbId.
                 CacheAvatarManager.Instance.DownloadImageFormUrl("https://graph.facebook.com/" + ID + "/picture?type=small&width=135&height=135", ID);

@@ -65,10 +65,11 @@ public class Ranking : MonoBehaviour
         }
         else
         {
+            txtRanking.text = string.Empty;
             ImgRanking[rankEndLessInfo.rank].enabled = true;
         }
 
-        idFB = rankEndLessInfo.fbId;
+        idFB = rankEndLessInfo.fbId ?? string.Empty;
         isLoaded = true;
 
     }

@@ -156,13 +156,13 @@ public class UILocalRanking : MonoBehaviour {
     }
 
     /// <summary>
-    /// Reads type and scope after the wait, so a tab change during the 0.1 s applies the cached
-    /// data to the new tab's filter check.
+    /// Passes the cached pair's own type and scope, so a tab change during the 0.1 s drops the
+    /// cached data in SetupLeaderboard's filter check.
     /// </summary>
     IEnumerator DelayTimeBeforeSetupCache(TempRankInfo tempRankInfo)
     {
         yield return new WaitForSeconds(0.1f);
-        SetupLeaderboard(tempRankInfo.rankInfo, tempRankInfo.listRankInfo, type, scope);
+        SetupLeaderboard(tempRankInfo.rankInfo, tempRankInfo.listRankInfo, tempRankInfo.type, tempRankInfo.scope);
     }
 
     /// <summary>

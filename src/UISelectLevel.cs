@@ -49,15 +49,15 @@ public class UISelectLevel : MonoBehaviour
 
     private void OnEnable()
     {
-        // Subscribes before the early return, so the play button follows dog tag changes even when
-        // the same level is reopened.
+        // Subscribes and refreshes the play button before the early return, so the button follows
+        // dog tag changes even when the same level is reopened.
         DogTagHandler.OnDogTagChangedSuccess += OnDogTagChange;
+        OnDogTagChange(0);
 
-        // Reopening the same level keeps the chosen difficulty and UI. _currentLevel starts at 0,
-        // so the first open with level 1 or above always refreshes.
+        // Reopening the same level keeps the chosen difficulty and the rest of the UI. _currentLevel
+        // starts at 0, so the first open with level 1 or above always refreshes.
         if (_currentLevel == ShowPopUpChoose.openLevel) return;
 
-        OnDogTagChange(0);
         _currentLevel = ShowPopUpChoose.openLevel;
         txtLevel.text = "Level " + _currentLevel;
 

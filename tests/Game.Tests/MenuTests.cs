@@ -279,7 +279,10 @@ namespace Game.Tests
             briefing.OnClickButtonPlay();
             Engine.Step();
             Assert.NotEqual("Loading", SceneManager.GetActiveScene().name);
+            zui.ClosePopup(P("UISelectLevel"));
             DogTagHandler.Instance.AddDogTag(6);
+            zui.OpenPopup(P("UISelectLevel"));
+            Assert.True(briefing.buttonPlay.interactable);
             briefing.OnClickButtonUpgrade();
             Assert.True(Shown("UIUpgrade"));
             briefing.OnClickButtonMap();

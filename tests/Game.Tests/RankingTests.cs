@@ -156,6 +156,19 @@ namespace Game.Tests
             card.ChangePlane(2);
             Assert.Equal("Damage: " + UpgradeBulletDamageSheet.Get(2 * 36 + 4).dps, card.itemdmg.text);
             Assert.True(card.itemplayerCurChoosse[2].activeSelf && !card.itemplayerCurChoosse[0].activeSelf);
+
+            // A cached avatar, then a player whose avatar is downloaded; a null first plane shows zeros.
+            var bob = CacheAvatarManager.Instance.dictImageDownloaded["7"] = new Sprite();
+            DataLeaderboardSrc.listRank.Add(new RankInfo { name = "Bob", country = "", fbId = "7", ownedAircrafts = new List<PlayerAircraft> { null, Plane(true, 1) } });
+            DataLeaderboardSrc.listRank.Add(new RankInfo { name = "Cy", country = "", fbId = "8" });
+            void Open(int st) { card.gameObject.SetActive(false); ProfileRankinkItem.stItem = st; card.gameObject.SetActive(true); }
+            Open(1);
+            Assert.Equal(("Damage: 0", bob), (card.itemdmg.text, card.avatar.sprite));
+            Assert.Equal(new[] { false, false, false }, card.itemplayerCurChoosse.Select(o => o.activeSelf));
+            Assert.Equal(new[] { false, false, true }, card.itemlistPlane.Select(o => o.activeSelf));
+            Open(2);
+            Engine.Run(3 / 60f);
+            Assert.Same(CacheAvatarManager.Instance.dictImageDownloaded["8"], card.avatar.sprite);
         }
 
         [Fact]
@@ -194,7 +207,7 @@ namespace Game.Tests
         {
             BuildBoards();
             var list = List("List");
-            DataLeaderboardSrc.listRank = new List<RankInfo> { new RankInfo { name = "Ace", country = "", fbId = "123" } };
+            DataLeaderboardSrc.listRank = new List<RankInfo> { new RankInfo { name = "Ace", country = "", fbId = "123", rank = 5 }, new RankInfo { name = "Bob", country = "" } };
             list.mListItemTotalCount = 1;
             list.SetupScroll(0);
             var row = Rows(list)[0];
@@ -210,6 +223,13 @@ namespace Game.Tests
             other.SetupScroll(0);
             Assert.Same(sprite, Rows(other)[0].avatar.sprite);
             endless.PlaySoundClick();
+
+            // Bound again to a top-three entry with no Facebook id.
+            Assert.Equal("6", row.txtRanking.text);
+            row.SetItemData(1);
+            row.Update();
+            Assert.Equal(("", true), (row.txtRanking.text, row.ImgRanking[0].enabled));
+            Assert.Same(CacheAvatarManager.Instance.defaultAvatar, row.avatar.sprite);
         }
 
         [Fact]

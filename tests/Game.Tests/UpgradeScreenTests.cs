@@ -250,6 +250,10 @@ namespace Game.Tests
             Engine.Step();
             Assert.True(StepBarSelectPlane.isTryPlayGame);
             Assert.Equal("Loading", SceneManager.GetActiveScene().name);
+
+            AirCraftHandler.Instance.ChooseAirCraft(AirCraftKind.F38Lighting);
+            info = Info();
+            Assert.Equal((AirCraftHandler.Instance.GetAirCraft(AirCraftKind.F38Lighting).name, true), (info.aircraftName.text, info.ListAircraft[0].activeSelf));
         }
 
         [Fact]
