@@ -9,12 +9,15 @@ using UnityEngine.SceneManagement;
 public class BossPlane : BattleShip
 {
     /// <summary>
-    /// Runs on each enable, so HP is refilled every time. The warning appears at the end of the
-    /// frame and the boss bar after 4 s.
+    /// Runs on each enable, so HP is refilled and the item drop restarted every time. The warning
+    /// appears at the end of the frame and the boss bar after 4 s.
     /// </summary>
     private void OnEnable()
     {
         StartCoroutine(WaitWarning());
+        // The first drop comes after timeStartLoop, then one every timeLoopDropItem, so 10, 25, 40
+        // s with the defaults.
+        InvokeRepeating("DropItem", timeStartLoop, timeLoopDropItem);
 
         StartCoroutine(Wait());
         currentHP = maxHP;
@@ -41,9 +44,6 @@ public class BossPlane : BattleShip
     void Start()
     {
         
-        // The first drop comes after timeStartLoop, then one every timeLoopDropItem, so 10, 25, 40
-        // s with the defaults.
-        InvokeRepeating("DropItem", timeStartLoop, timeLoopDropItem);
         thisTrans = transform;
 
         if (SgkSingleton<PoolCloud>.Instance)

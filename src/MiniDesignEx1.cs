@@ -229,8 +229,6 @@ public class MiniDesignExBomb : TurnManager
             {
                 warningBomb = myInstanceWarning.GetComponent<WarningBomb>();
 
-                // Turn is never advanced here, so every spawn uses the first entry's prefab and
-                // settings.
                 Transform trans = PoolManager.Pools["EnemyPool"].Spawn(listMiniTurn[turn].enemyPrefab, new Vector3(warningBomb.transform.position.x, this.transform.position.y, this.transform.position.z), this.transform.rotation, this.transform);
                 var enemy = trans.GetComponent<BaseEnemy>();
                 enemy.M_SplineMove.speed = listMiniTurn[turn].ParamEx1.speedTurn;
@@ -249,6 +247,15 @@ public class MiniDesignExBomb : TurnManager
 
                 enemy.maxHP = hp;
                 this.InitEnemy(enemy, listMiniTurn[turn]);
+
+                // The spawns come in the order of their warnings, so turn advances as in
+                // MiniDesignEx1.
+                listMiniTurn[turn].number--;
+
+                if (listMiniTurn[turn].number <= 0)
+                {
+                    turn++;
+                }
             });
         });
 

@@ -60,6 +60,7 @@ public class PathLoopAction : MonoBehaviour
             {
                 _base.SetPath(path, 0);
                 _base.M_SplineMove.loopType = splineMove.LoopType.loop;
+                _base.M_SplineMove.pathType = pathType;
                 _base.M_SplineMove.closeLoop = true;
                 check++;
             }

@@ -78,12 +78,10 @@ public class PlayerController : APlayerMove
         relativeScale = (obj * 0.25f + 1f);
     }
 
-    /// <summary>
-    /// Only ControlTypeChanged is removed here; SensivityChanged stays subscribed.
-    /// </summary>
     private void OnDestroy()
     {
         SettingHandler.ControlTypeChanged -= TypeMove;
+        SettingHandler.SensivityChanged -= OnSensitiveChanged;
     }
 
     private void Update()
@@ -131,7 +129,7 @@ public class PlayerController : APlayerMove
                 overUI = false;
             }
         }
-        else
+        else if (Input.GetMouseButtonDown(0))
         {
             overUI = false;
         }
@@ -204,7 +202,8 @@ public class PlayerController : APlayerMove
     /// </summary>
     public override Tweener AutoMove(Vector2 destination, float t = 1, TweenCallback onComplete = null)
     {
-        lockMoveSaveValue = LockMove;
+        if (!onAutoMove)
+            lockMoveSaveValue = LockMove;
         LockMove = true;
         onAutoMove = true;
         var newPos = new Vector3(destination.x, destination.y, transform.position.z);

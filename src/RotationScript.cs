@@ -31,8 +31,8 @@ public class RotationScript : MonoBehaviour
             return;
         }
 
-        // Rotates about local Z by the value times frame time, so the same setting keeps the same
-        // speed at any frame rate.
-        transformCached.Rotate(0f, 0f, rotationsPerMinute * Time.deltaTime, Space.Self);
+        // Rotates about local Z by 6 degrees a second per rotation a minute, times frame time, so
+        // the same setting keeps the same speed at any frame rate.
+        transformCached.Rotate(0f, 0f, 6f * rotationsPerMinute * Time.deltaTime, Space.Self);
     }
 }

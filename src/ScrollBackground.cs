@@ -43,6 +43,8 @@ public class ScrollBackground : MonoBehaviour {
 			rb2d.velocity = _cachedV2Speed;
 			if (_thisTrans.position.y < -maxHeight)
 				ChangePosition ();
+		} else {
+			rb2d.velocity = Vector2.zero;
 		}
 	}
 

@@ -144,13 +144,13 @@ namespace NewBoss
             ForceQuitTweenPingPong();
             // With SetSpeedBased, speedMovement is units per second, not a duration: moving 6
             // units at speed 3 takes 2 seconds.
-            transform.DOLocalMoveX(positionX, speedMovement).SetSpeedBased(true).SetEase(easeMovement);
+            tweenMovement = transform.DOLocalMoveX(positionX, speedMovement).SetSpeedBased(true).SetEase(easeMovement);
         }
 
         public void MovementY(float positionY)
         {
             ForceQuitTweenPingPong();
-            transform.DOLocalMoveY(positionY, speedMovement).SetSpeedBased(true).SetEase(easeMovement);
+            tweenMovement = transform.DOLocalMoveY(positionY, speedMovement).SetSpeedBased(true).SetEase(easeMovement);
         }
 
         public void MovementRandomInBound(float rectBound)

@@ -112,8 +112,8 @@ namespace ZenveZa
             else if (type == PointAndAction.listType[3])
             {
                 // Fires at every x-th waypoint. For x = 2 and maxIndex = 7 that is waypoints 2, 4
-                // and 6; waypoint 0 is skipped.
-                for (var i = 1; i*x <= maxIndex; i++)
+                // and 6; waypoint 0 is skipped, and x = 0 names no waypoint.
+                for (var i = 1; x > 0 && i*x <= maxIndex; i++)
                 {
                     M_SplineMove.events[i*x].AddListener(delegate { action.Invoke(); });
                 }

@@ -60,11 +60,11 @@ namespace ZenveZa
 
         public override void NextWave()
         {
-            // Fires with the index from before the increment, so it passes -1 on the first call.
-            OnStartWave?.Invoke(currentWave);
             if (currentWave + 1 < mWM.Length)
             {
                 currentWave++;
+                // Fires with the index of the wave that starts, 0 on the first call.
+                OnStartWave?.Invoke(currentWave);
                 mWM[currentWave].StartWave();
             }
             else

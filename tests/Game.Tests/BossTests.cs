@@ -141,6 +141,9 @@ namespace Game.Tests
             plane.gameObject.SetActive(false);
             Engine.Run(4f);
             Assert.Equal(2, Spawned("ItemPool", "Item").Count());
+            plane.gameObject.SetActive(true);
+            Engine.Run(1.1f);
+            Assert.Equal(3, Spawned("ItemPool", "Item").Count());
         }
 
         [Fact]

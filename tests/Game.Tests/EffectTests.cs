@@ -92,7 +92,7 @@ namespace Game.Tests
             Engine.Step();
             float drawn = random.rotationsPerMinute;
             Engine.Run(59f / 60f);
-            Assert.Equal((6f, 0f, drawn), ((float)System.Math.Round(steady.transform.eulerAngles.z, 3), still.transform.eulerAngles.z, random.rotationsPerMinute));
+            Assert.Equal((36f, 0f, drawn), ((float)System.Math.Round(steady.transform.eulerAngles.z, 3), still.transform.eulerAngles.z, random.rotationsPerMinute));
             Assert.InRange(drawn, 6f, 12f);
         }
 
@@ -129,6 +129,9 @@ namespace Game.Tests
             scroll.transform.position = idle.transform.position = new Vector3(0, -10.5f, 0);
             Engine.Step();
             Assert.Equal((16.5f, 9.5f, -10.5f), (repeating.transform.position.y, scroll.transform.position.y, idle.transform.position.y));
+            scroll.allowScroll = false;
+            Engine.Step();
+            Assert.Equal(Vector2.zero, scroll.GetComponent<Rigidbody2D>().velocity);
         }
 
         [Fact]

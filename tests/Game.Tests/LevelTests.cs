@@ -27,7 +27,7 @@ namespace Game.Tests
 
             var enemies = turn.GetComponentsInChildren<BaseEnemy>();
             int hp = openLevel == 0 ? 4 : (int)(40 * EnemyUpgradeSheet.Get(1).hardhpPower);
-            Assert.Equal((GameStateType.Playing, -1), (scene.level.GameState, started.Single()));
+            Assert.Equal((GameStateType.Playing, 0), (scene.level.GameState, started.Single()));
             Assert.Equal(new[] { 0, 1, 2 }, enemies.Select(e => e.index));
             Assert.All(enemies, e => Assert.Equal((2f, hp, hp, true), (e.M_SplineMove.speed, e.maxHP, e.currentHP, Pool("PathPool").IsSpawned(e.M_SplineMove.pathContainer.transform))));
             Assert.Equal(3, enemies.Select(e => e.M_SplineMove.pathContainer).Distinct().Count());
@@ -89,13 +89,13 @@ namespace Game.Tests
             Assert.Equal((first, added.transform.parent, added), (current, scene.level.transform, scene.level.GetWave(2)));
             KillAll();
             Engine.Run(0.9f);
-            Assert.Equal(new[] { -1, 0 }, started);
+            Assert.Equal(new[] { 0, 1 }, started);
             Engine.Run(0.2f);
-            Assert.Equal(new[] { -1, 0, 1 }, started);
+            Assert.Equal(new[] { 0, 1, 2 }, started);
             Engine.Run(1.1f);
             KillAll();
             Engine.Run(0.1f);
-            Assert.Equal(("-1 0 1 2", GameStateType.Victory), (string.Join(" ", started), scene.level.GameState));
+            Assert.Equal(("0 1 2", GameStateType.Victory), (string.Join(" ", started), scene.level.GameState));
             Assert.Equal(new[] { GameStateType.Victory }, states);
         }
 
@@ -104,6 +104,7 @@ namespace Game.Tests
         [InlineData("Started", 0, 0, "0:0 1:0")]
         [InlineData("Dead by player", 0, 0, "0:3 1:3")]
         [InlineData("Point mod X = 0, Point != 0", 1, 0, "0:1 0:2 0:3 1:1 1:2 1:3")]
+        [InlineData("Point mod X = 0, Point != 0", 0, 0, "")]
         [InlineData("Point = Index + X", 1, 0, "0:1 1:2")]
         [InlineData("Point = LastPoint - Index + X", 0, 0, "0:3 1:2")]
         [InlineData("Time Out", 0, 0, "0:3 1:3")]
@@ -173,7 +174,7 @@ namespace Game.Tests
                 t.path = s.path;
                 t.transform.position = new Vector3(0, 6, 0);
                 GameTest.Set(t, "Warning", warning.gameObject);
-                t.listMiniTurn = new[] { new MiniTurnExBomb { enemyPrefab = Enemy("E1").gameObject, number = 1, ParamEx1 = new ParamTurnEx1(), pointAndAction = new PointAndAction[0] } };
+                t.listMiniTurn = new[] { "E1", "E2" }.Select(id => new MiniTurnExBomb { enemyPrefab = Enemy(id).gameObject, number = 1, ParamEx1 = new ParamTurnEx1(), pointAndAction = new PointAndAction[0] }).ToArray();
             }));
             Engine.Run(1.05f);
             var marker = Spawned("ItemPool", "Warning").Single();
@@ -187,6 +188,8 @@ namespace Game.Tests
             Assert.Equal((2f, 6f, true), (enemy.x, (float)System.Math.Round(enemy.y), marker.gameObject.activeSelf));
             Engine.Run(0.2f);
             Assert.False(marker.gameObject.activeSelf);
+            Engine.Run(1f);
+            Assert.Equal("E1 E2", string.Join(" ", LevelManager.aliveEnemy.Select(e => e.ID)));
         }
 
         [Fact]
@@ -259,7 +262,7 @@ namespace Game.Tests
             freeEnemy.Die();
             Engine.Run(1f);
             Assert.Equal((2, 1, 3, 5), (Copies("FreeTurn1"), LevelManagerCore.enemySpawned["F1"], LevelManagerCore.Score, Copies("FreeTurn2")));
-            Assert.Equal(new[] { -1 }, started);
+            Assert.Equal(new[] { 0 }, started);
         }
 
         [Fact]

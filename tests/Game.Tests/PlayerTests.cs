@@ -85,6 +85,7 @@ namespace Game.Tests
             Player.Move.LockMove = false;
             Engine.Run(0.5f);
             Assert.True(Player.Move.LockMove);
+            Player.Move.AutoMove(new Vector2(2, 2), 0.5f);
             Engine.Run(0.55f);
             Assert.Equal((new Vector3(2, 2, 0), false), (PlanePosition, Player.Move.LockMove));
 
