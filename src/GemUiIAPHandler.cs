@@ -341,6 +341,9 @@ public class GemUiIAPHandler : MonoBehaviour
         {
             if (index == _currentItemIndex)
             {
+                // A sale started with no dictionary made or loaded gets every pack first, so the
+                // saved keys run from 0.
+                if (_savedStateBuyDictionary.Count == 0) GenerateDictionary();
                 _savedStateBuyDictionary[_currentItemIndex] = true;
                 _isLastBuySomething = true;
             }

@@ -160,7 +160,6 @@ namespace Game.Tests
             ClientDataCache.LevelHighestNormalMode = 10;
             Make<SoundBase>("SoundBase");
             var gems = Handler();
-            gems.InitCheckHandler();
             var sales = new System.Collections.Generic.List<bool>();
             gems.SaleOff += sales.Add;
             Engine.Run(0.1f);
