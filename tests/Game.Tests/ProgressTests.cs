@@ -121,7 +121,7 @@ namespace Game.Tests
             Engine.Step();
 
             handler.CanClaimReward(SocialKind.LikeFacebook);
-            Assert.True(handler.CheckClaimedReward(SocialKind.LikeFacebook));
+            Assert.True(handler.CheckCanClaimReward(SocialKind.LikeFacebook));
             handler.ClaimReward(SocialKind.LikeFacebook);
 
             Assert.Equal(handler.GetRewardNumber(SocialKind.LikeFacebook), Assert.Single(claimed)[0]);
@@ -130,7 +130,7 @@ namespace Game.Tests
             handler = SocialInteractiveHandler.Instance;
             Engine.Step();
             Assert.True(handler.social[(int)SocialKind.LikeFacebook].isClaimed);
-            Assert.False(handler.CheckClaimedReward(SocialKind.LikeFacebook));
+            Assert.False(handler.CheckCanClaimReward(SocialKind.LikeFacebook));
         }
 
         [Fact]

@@ -68,9 +68,8 @@ namespace Elite.Data
         SaveGame.Save<SocialData>(kind.ToString(),social[(int) kind]);
      }
 
-    public bool CheckClaimedReward(SocialKind kind)
+    public bool CheckCanClaimReward(SocialKind kind)
     {
-       // Despite the name, this returns true when the reward is ready but not yet claimed.
        return social[(int) kind].isCanClaim
               && ! social[(int) kind].isClaimed ;
     }
