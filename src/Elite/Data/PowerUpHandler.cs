@@ -106,13 +106,13 @@ public class PowerUpHandler : PersistentSingleton<PowerUpHandler>
         }
     }
 
-    private void OnSceneChanged(Scene arg0, Scene arg1)
+    private void OnSceneChanged(Scene previousScene, Scene nextScene)
     {
         // Entering a gameplay scene uses up one of each chosen power-up. The scene is matched by a
         // substring of its name, so a renamed scene stops the charge.
-        if(arg1.name.Contains("Level") || 
-            arg1.name.Contains("EndBoss") ||
-            arg1.name.Contains("EndLess"))
+        if(nextScene.name.Contains("Level") || 
+            nextScene.name.Contains("EndBoss") ||
+            nextScene.name.Contains("EndLess"))
         {
             for (int i = 0; i < NUMBER_OF_KIND_POWERUP; i++)
             {
@@ -123,7 +123,7 @@ public class PowerUpHandler : PersistentSingleton<PowerUpHandler>
                 }
             }
         }
-        else if(arg1.name.Contains("Menu"))
+        else if(nextScene.name.Contains("Menu"))
         {
             // Going back to the menu clears every pick without charging for it.
             for (int i = 0; i < NUMBER_OF_KIND_POWERUP; i++)
