@@ -33,8 +33,7 @@ namespace Elite.Data
             for (int i = 0; i < numberOfSocialKind; i++)
             {
                 // dateTimeClaim is seeded as empty and is never set by this class.
-                SocialData ssample = new SocialData(false,false,string.Empty);
-                SaveGame.Save<SocialData>(((SocialKind)i).ToString(),ssample);
+                SaveGame.Save<SocialData>(((SocialKind)i).ToString(),new SocialData(false,false,string.Empty));
             }
          }
 

@@ -100,8 +100,7 @@ namespace Elite.Data
             var saveObject = new SavableWingmanInfo();
             saveObject.unlocked = isUnlock;
             saveObject.currentCraft = currentCraft;
-            string key = string.Format(KEY_PREFIX, index);
-            SaveGame.Save<SavableWingmanInfo>(key, saveObject);
+            SaveGame.Save<SavableWingmanInfo>(string.Format(KEY_PREFIX, index), saveObject);
         }
     }
 }

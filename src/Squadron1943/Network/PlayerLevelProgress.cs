@@ -30,8 +30,7 @@ namespace Squadron1943.Network
             int numberLevel = 50;
             for (int i = 1; i <= numberLevel; i++)
             {
-                string lvConfig = GetLvConfig(i);
-                lp.levelProgress.Add(lvConfig);
+                lp.levelProgress.Add(GetLvConfig(i));
             }
             return lp;
         }
@@ -60,9 +59,8 @@ namespace Squadron1943.Network
 
             for (int i = 0; i < (plp.levelProgress.Count); i++)
             {
-                string levelConfig = plp.levelProgress[i];
                 // Each entry needs at least four parts, or the indexing below throws.
-                string[] split = levelConfig.Split('_');
+                string[] split = plp.levelProgress[i].Split('_');
                 int level;
                 // An unreadable level number falls back to the entry's position plus one;
                 // unreadable star counts fall back to 0.
