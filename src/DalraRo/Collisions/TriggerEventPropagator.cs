@@ -112,12 +112,12 @@ namespace DalraRo.Collisions{
                 return;
             }
             OnDisablePropagatorN disabled = sender as OnDisablePropagatorN;
-            Collider c = disabled.GetComponent<Collider>();
+            Collider collider = disabled.GetComponent<Collider>();
 
-            if(debug) Debug.LogFormat("[TriggerEventPropagator] ({0}): {1} disabled.", name, c);
+            if(debug) Debug.LogFormat("[TriggerEventPropagator] ({0}): {1} disabled.", name, collider);
 
-            if(others.Contains(c)){
-                Remove(c);
+            if(others.Contains(collider)){
+                Remove(collider);
             }
         }
 

@@ -8,10 +8,10 @@ namespace DalraRo.Collisions.Examples {
         public Toggle otherToggle;
 
         private void Awake() {
-            Toggle t = GetComponent<Toggle>();
+            Toggle toggle = GetComponent<Toggle>();
             // Turning filtering on clears the other toggle and useOnDisablePropagator, since the
             // two removal modes exclude each other.
-            t.onValueChanged.AddListener((v)=>{
+            toggle.onValueChanged.AddListener((v)=>{
                 propagator.useFiltering = v;
                 if(v && otherToggle!=null){
                     otherToggle.isOn = false;

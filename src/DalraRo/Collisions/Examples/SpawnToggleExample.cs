@@ -9,9 +9,9 @@ namespace DalraRo.Collisions.Examples {
         public PrefabSpawner spawner;
 
         private void Awake() {
-            Toggle t = GetComponent<Toggle>();
+            Toggle toggle = GetComponent<Toggle>();
             // The toggle's state directly enables or disables the spawner component.
-            t.onValueChanged.AddListener((v)=>{
+            toggle.onValueChanged.AddListener((v)=>{
                 spawner.enabled = v;
             });
         }

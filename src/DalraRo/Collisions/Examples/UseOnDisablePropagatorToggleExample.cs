@@ -8,10 +8,10 @@ namespace DalraRo.Collisions.Examples {
         public Toggle otherToggle;
 
         private void Awake() {
-            Toggle t = GetComponent<Toggle>();
+            Toggle toggle = GetComponent<Toggle>();
             // Enabling this mode clears the other toggle and filtering, since the propagator's
             // Update would switch filtering off anyway.
-            t.onValueChanged.AddListener((v)=>{
+            toggle.onValueChanged.AddListener((v)=>{
                 propagator.useOnDisablePropagator = v;
                 if(v && otherToggle!=null){
                     otherToggle.isOn = false;

@@ -30,8 +30,8 @@ namespace DalraRo.ObjectPooling.Examples
                 SetLifeTime(prefab, v);
                 if (GameObjectPooler.TryGetPoolForPrefab(prefab, out GameObjectPool pool))
                 {
-                    pool.InactiveInstances.ForEach(i => SetLifeTime(i, v));
-                    pool.ActiveInstances.ForEach(i => SetLifeTime(i, v));
+                    pool.InactiveInstances.ForEach(instance => SetLifeTime(instance, v));
+                    pool.ActiveInstances.ForEach(instance => SetLifeTime(instance, v));
                 }
             }));
         }
