@@ -46,8 +46,7 @@ namespace DalraRo.ObjectPooling.Examples
                 // every frame.
                 for (int i = 0; i < objectsPerFrame; i++)
                 {
-                    GameObject obj = pool.Pop();
-                    pool.Inactivate(obj, null);
+                    pool.Inactivate(pool.Pop(), null);
                 }
             }
             else
@@ -56,8 +55,7 @@ namespace DalraRo.ObjectPooling.Examples
                 // together first.
                 for (int i = 0; i < objectsPerFrame; i++)
                 {
-                    GameObject obj = Instantiate(prefab);
-                    Destroy(obj);
+                    Destroy(Instantiate(prefab));
                 }
             }
         }
