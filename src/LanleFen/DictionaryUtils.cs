@@ -158,19 +158,19 @@ namespace LanleFen
                     else if (type.IsGenericList())
                     {
                         Type subType = type.GetGenericArguments().Single();
-                        IList obj2 = (IList)field.GetValue(obj);
-                        if (obj2 != null)
+                        IList list = (IList)field.GetValue(obj);
+                        if (list != null)
                         {
                             if (subType.IsPrimitive || type.Equals(typeof(string)) || subType.Equals(typeof(string)))
                             {
-                                ret.Add(name, obj2);
+                                ret.Add(name, list);
                             }
                             else
                             {
                                 List<Dictionary<string, object>> objs = new List<Dictionary<string, object>>();
-                                for (int i = 0; i < obj2.Count; i++)
+                                for (int i = 0; i < list.Count; i++)
                                 {
-                                    objs.Add(encode(obj2[i]));
+                                    objs.Add(encode(list[i]));
                                 }
                                 ret.Add(name, objs);
                             }
@@ -178,10 +178,10 @@ namespace LanleFen
                     }
                     else
                     {
-                        object obj2 = field.GetValue(obj);
-                        if (obj2 != null)
+                        object value = field.GetValue(obj);
+                        if (value != null)
                         {
-                            ret.Add(name, encode(obj2));
+                            ret.Add(name, encode(value));
                         }
                     }
                 }

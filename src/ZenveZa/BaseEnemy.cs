@@ -29,7 +29,7 @@ namespace ZenveZa
         public UnityEvent forceRemoveEvent = new UnityEvent();
         [HideInInspector]
         public bool isRemoved;
-        private splineMove smtmp;
+        private splineMove _splineMove;
         [HideInInspector]
         public float[] properties;
 
@@ -147,14 +147,14 @@ namespace ZenveZa
             get
             {
                 // Caches the component on first use.
-                if (smtmp == null)
+                if (_splineMove == null)
                 {
-                    smtmp = GetComponent<splineMove>();
+                    _splineMove = GetComponent<splineMove>();
                 }
 
-                return smtmp;
+                return _splineMove;
             }
-            set { smtmp = value; }
+            set { _splineMove = value; }
         }
 
 

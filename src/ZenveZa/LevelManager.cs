@@ -37,19 +37,19 @@ namespace ZenveZa
         /// <summary>
         /// Thêm wave vào list
         /// </summary>
-        public void AddWave(WaveManager way)
+        public void AddWave(WaveManager wave)
         {
-            way.gameObject.transform.parent = this.transform;
-            var lowWM = mWM;
+            wave.gameObject.transform.parent = this.transform;
+            var oldWaves = mWM;
             // Grows the array by one, keeping existing waves first so the play order matches the
             // add order.
-            mWM = new IWaveManager[lowWM.Length + 1];
-            for (int i = 0; i < lowWM.Length; i++)
+            mWM = new IWaveManager[oldWaves.Length + 1];
+            for (int i = 0; i < oldWaves.Length; i++)
             {
-                mWM[i] = lowWM[i];
+                mWM[i] = oldWaves[i];
             }
 
-            mWM[lowWM.Length] = way;
+            mWM[oldWaves.Length] = wave;
         }
 
         public WaveManager GetWave(int index)

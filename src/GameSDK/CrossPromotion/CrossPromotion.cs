@@ -27,14 +27,14 @@ namespace GameSDK.CrossPromotion {
 		/// rotation. isInstalled is cached per id, so installs made while running are not seen.
 		/// </summary>
 		void CheckInstalledApp () {
-			var item = isIcon ? instance.currentItem.iconItems : instance.currentItem.fullscreenItems;
+			var items = isIcon ? instance.currentItem.iconItems : instance.currentItem.fullscreenItems;
 			newApp.Clear();
 			installedApp.Clear();
-			foreach (var i in item) {
-				if (i.isInstalled) {
-					installedApp.Enqueue(i);
+			foreach (var item in items) {
+				if (item.isInstalled) {
+					installedApp.Enqueue(item);
 				} else {
-					newApp.Enqueue(i);
+					newApp.Enqueue(item);
 				}
 			}
 		}

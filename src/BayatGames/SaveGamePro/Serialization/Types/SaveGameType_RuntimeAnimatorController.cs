@@ -31,9 +31,9 @@ namespace BayatGames.SaveGamePro.Serialization.Types
             RuntimeAnimatorController instance = (RuntimeAnimatorController)value;
             // Property names with no matching case are skipped, and a name absent from the save
             // leaves that field unchanged, so order does not matter here.
-            foreach (string c in reader.Properties)
+            foreach (string property in reader.Properties)
             {
-                switch (c)
+                switch (property)
                 {
                     case "name":
                         instance.name = reader.ReadProperty<string>();

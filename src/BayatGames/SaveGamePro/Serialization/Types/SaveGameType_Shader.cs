@@ -33,9 +33,9 @@ namespace BayatGames.SaveGamePro.Serialization.Types
             Shader instance = (Shader)value;
             // Applies whichever properties remain; unknown names are ignored and missing ones keep
             // the found shader's current values.
-            foreach (string c in reader.Properties)
+            foreach (string property in reader.Properties)
             {
-                switch (c)
+                switch (property)
                 {
                     case "name":
                         instance.name = reader.ReadProperty<string>();
