@@ -111,11 +111,11 @@ namespace NewUI
         }
 
         //Open Popup Not Enough Money.
-        public void ActivePopUpNotEnoughMoney(int k)
+        public void ActivePopUpNotEnoughMoney(int currency)
         {
             // 0 opens the not-enough-gold popup and 1 the not-enough-gem popup. Any other value
             // opens nothing.
-            switch (k)
+            switch (currency)
             {
                 case 0:
                     ZUIManager.Instance.OpenPopup(popupNotEnoughGold);

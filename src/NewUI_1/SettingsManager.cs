@@ -124,9 +124,9 @@ namespace NewUI_1
         /// 0 selects Direct, any other value selects Relative; choosing the current type only plays
         /// the sound.
         /// </summary>
-        public void SwitchControl(int k)
+        public void SwitchControl(int controlType)
         {
-            if (k.Equals(0))
+            if (controlType.Equals((int)ControlType.Direct))
             {
                 ControlType tempControlType = SettingHandler.Instance.GetControlType();
                 if (tempControlType == ControlType.Relative)
