@@ -23,7 +23,7 @@ namespace LanleFen
         /// </summary>
         public void Send(bool isImportant = false)
         {
-            NetManager.Instance.Send(this.GetEvent(), (IMessage)this, isImportant);
+            NetManager.Instance.Send(this.GetEvent(), this, isImportant);
         }
     }
 }

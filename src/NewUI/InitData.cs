@@ -8,9 +8,8 @@ namespace NewUI
         public SerializableSet data;
         private void Awake()
         {
-            SerializableSet tempClasses = data;
             // Runs in Awake so loaded data exists before other Start calls.
-            Deserializer.Deserialize(tempClasses);
+            Deserializer.Deserialize(data);
             
         }
     }

@@ -84,8 +84,7 @@ namespace NewUI_1
 
         private void ChangeStateMusic()
         {
-            var tempIsOnMusic = SettingHandler.Instance.GetMusicState();
-            if (!tempIsOnMusic)
+            if (!SettingHandler.Instance.GetMusicState())
             {
                 imgButtonMusic.sprite = sprMusicOff;
             }
@@ -104,8 +103,7 @@ namespace NewUI_1
 
         private void ChangeStateSound()
         {
-            var tempIsOnSound = SettingHandler.Instance.GetSoundState();
-            if (!tempIsOnSound)
+            if (!SettingHandler.Instance.GetSoundState())
             {
                 imgButtonSound.sprite = sprSoundOff;
             }
@@ -128,8 +126,7 @@ namespace NewUI_1
         {
             if (controlType.Equals((int)ControlType.Direct))
             {
-                ControlType tempControlType = SettingHandler.Instance.GetControlType();
-                if (tempControlType == ControlType.Relative)
+                if (SettingHandler.Instance.GetControlType() == ControlType.Relative)
                 {
                     SettingHandler.Instance.ChangeControlType(ControlType.Direct);
                     ChangeStateControl(ControlType.Direct);
@@ -137,8 +134,7 @@ namespace NewUI_1
             }
             else
             {
-                ControlType tempControlType = SettingHandler.Instance.GetControlType();
-                if (tempControlType == ControlType.Direct)
+                if (SettingHandler.Instance.GetControlType() == ControlType.Direct)
                 {
                     SettingHandler.Instance.ChangeControlType(ControlType.Relative);
                     ChangeStateControl(ControlType.Relative);
@@ -167,8 +163,7 @@ namespace NewUI_1
 
         public void SwitchLayout()
         {
-            SkillPosition tempSkillPosition = SettingHandler.Instance.GetSkillPosition();
-            if (tempSkillPosition == SkillPosition.Left)
+            if (SettingHandler.Instance.GetSkillPosition() == SkillPosition.Left)
             {
                 SettingHandler.Instance.ChangeSkillPosition(SkillPosition.Right);
             }

@@ -126,7 +126,7 @@ namespace ZenveZa
             {
                 // Counts back from the last waypoint by index. With maxIndex = 9, index = 2 and x
                 // = 1 this is waypoint 8.
-                M_SplineMove.events[(int)maxIndex - index + x].AddListener(delegate { action.Invoke(); });
+                M_SplineMove.events[maxIndex - index + x].AddListener(delegate { action.Invoke(); });
             }else if (type == PointAndAction.listType[6])
             {
                 forceRemoveEvent.AddListener(delegate { action.Invoke(); });

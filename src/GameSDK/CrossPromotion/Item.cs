@@ -40,8 +40,7 @@ namespace GameSDK.CrossPromotion {
 
 		string GetDefaultLink(string id)
 		{
-			var link = "market://details?id=" + id;
-			return link;
+			return "market://details?id=" + id;
 		}
 	}
 	public class ImageWithName {
