@@ -76,10 +76,10 @@ public class AchievementBar : MonoBehaviour
 
     private void ChangeUIAchievement()
     {
-        int ultilityC = data.numberCurrentOfAchievement;
-        int ultilityM = PersistentSingleton<AchievementHandler>.Instance.GetNumberOfMission(typeA);
+        int currentCount = data.numberCurrentOfAchievement;
+        int requiredCount = PersistentSingleton<AchievementHandler>.Instance.GetNumberOfMission(typeA);
         // The claim button is shown only once the current count reaches the required count.
-        if (ultilityC >= ultilityM)
+        if (currentCount >= requiredCount)
         {
             onTop = true;
             btnGetReward.gameObject.SetActive(true);
@@ -92,9 +92,9 @@ public class AchievementBar : MonoBehaviour
             IconA.sprite = AchievementManager.instance.iconAUnComplete;
         }
 
-        processA.text = ultilityC + "/" + ultilityM;
+        processA.text = currentCount + "/" + requiredCount;
         // With 30 of 50 the fill is 0.6. A zero duration sets the fill at once.
-        float fillAmountTempo = Mathf.Clamp01((float)ultilityC / (float)ultilityM);
+        float fillAmountTempo = Mathf.Clamp01((float)currentCount / (float)requiredCount);
         imgProcessA.DOFillAmount(fillAmountTempo, 0f);
 
         // A negative rewardStar selects the gem icon; otherwise the star icon is used. The amount

@@ -33,11 +33,11 @@ public class AircraftInformation : MonoBehaviour
         var airCraft = PersistentSingleton<AirCraftHandler>.Instance.GetAirCraft(_currentInforIndex);
 
         // The star count is one less than the rank. For example, starRank 3 lights 2 stars.
-        var num = airCraft.starRank - 1;
+        var starCount = airCraft.starRank - 1;
 
         for (int i = 0; i < StarObjects.Length; i++)
         {
-            StarObjects[i].SetActive(i < num);
+            StarObjects[i].SetActive(i < starCount);
         }
         // Kinds past the end of the model list fall back to the last model.
         if ((int)_currentInforIndex < ListAircraft.Length)

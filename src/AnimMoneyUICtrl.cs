@@ -39,34 +39,34 @@ public class AnimMoneyUICtrl : MonoBehaviour
     /// </summary>
     private System.Collections.IEnumerator TimerAnim()
     {
-        int c = animUI.Length;
+        int count = animUI.Length;
 
-        for (int i = 0; i < c; i++)
+        for (int i = 0; i < count; i++)
         {
             DoMove(animUI[i], true);
             yield return delay;
         }
     }
 
-    public void DoMove(RectTransform t, bool includeScale = true)
+    public void DoMove(RectTransform icon, bool includeScale = true)
     {
         // The start anchors and position are captured before the move, because the completion
         // callback restores them.
-        Vector3 tempT = t.anchoredPosition3D;
-        Vector2 tempMax = t.anchorMax;
-        Vector2 tempMin = t.anchorMin;
+        Vector3 startPosition = icon.anchoredPosition3D;
+        Vector2 startAnchorMax = icon.anchorMax;
+        Vector2 startAnchorMin = icon.anchorMin;
 
-        t.gameObject.SetActive(true);
+        icon.gameObject.SetActive(true);
 
         DOVirtual.DelayedCall(.75f, () =>
         {
             // The icon is reparented to the root canvas only for the flight. It goes back under
             // currentPoolT when it lands.
-            t.SetParent(PoolSpawnMoney.Instance.parrentRootCanvas);
+            icon.SetParent(PoolSpawnMoney.Instance.parrentRootCanvas);
 
-            t.DOAnchorMax(target.anchorMax, speedBase, false);
-            t.DOAnchorMin(target.anchorMin, speedBase, false);
-            t.DOAnchorPos(target.anchoredPosition, speedBase, false).OnComplete(() =>
+            icon.DOAnchorMax(target.anchorMax, speedBase, false);
+            icon.DOAnchorMin(target.anchorMin, speedBase, false);
+            icon.DOAnchorPos(target.anchoredPosition, speedBase, false).OnComplete(() =>
             {
                 if (includeScale)
                 {
@@ -86,14 +86,14 @@ public class AnimMoneyUICtrl : MonoBehaviour
                     }
                 }
 
-                t.SetParent(currentPoolT);
-                t.DOAnchorMax(tempMax, 0f, false);
-                t.DOAnchorMin(tempMin, 0f, false);
+                icon.SetParent(currentPoolT);
+                icon.DOAnchorMax(startAnchorMax, 0f, false);
+                icon.DOAnchorMin(startAnchorMin, 0f, false);
 
-                t.anchoredPosition3D = tempT;
+                icon.anchoredPosition3D = startPosition;
 
-                t.gameObject.SetActive(false);
-                t.localScale = Vector3.one;
+                icon.gameObject.SetActive(false);
+                icon.localScale = Vector3.one;
 
                 if (usePool)
                 {

@@ -140,9 +140,9 @@ public class AnimationUIUpgrade : MonoBehaviour
     {
         // Waits twice the duration, covering the two chained tween stages; with duration 0 the
         // callback runs at once.
-        var date = 2.0f;
+        var stageCount = 2.0f;
         ZUIManager.Instance.EscIsBack = false;
-        MEC.Timing.CallDelayed(timeDuration * date, () =>
+        MEC.Timing.CallDelayed(timeDuration * stageCount, () =>
         {
             ZUIManager.Instance.EscIsBack = true;
         });
@@ -150,8 +150,8 @@ public class AnimationUIUpgrade : MonoBehaviour
 
     void DisableSpaceButton(float timeDuration)
     {
-        var date = 2.0f;
-        MEC.Timing.CallDelayed(timeDuration * date, () =>
+        var stageCount = 2.0f;
+        MEC.Timing.CallDelayed(timeDuration * stageCount, () =>
         {
             SpaceButtonPlay.gameObject.SetActive(false);
         });
@@ -165,9 +165,9 @@ public class AnimationUIUpgrade : MonoBehaviour
 
     void LockScreenWhenAnimation(float timeDuration)
     {
-        var date = 2.0f;
+        var stageCount = 2.0f;
         lockScreen.SetActive(true);
-        MEC.Timing.CallDelayed(timeDuration * date, () =>
+        MEC.Timing.CallDelayed(timeDuration * stageCount, () =>
         {
             lockScreen.SetActive(false);
         });

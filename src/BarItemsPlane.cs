@@ -35,7 +35,7 @@ public class BarItemsPlane : MonoBehaviour
         PowerUpHandler.PowerUpNumberChanged -= ChangeTextPowerUp;
     }
 
-    void ChangeTextPowerUp(PowerUpKind arg1, int arg2)
+    void ChangeTextPowerUp(PowerUpKind kind, int amount)
     {
         CheckNumberItems();
     }

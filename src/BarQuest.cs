@@ -60,8 +60,8 @@ public class BarQuest : MonoBehaviour
         int maxProcess = data.target;
         // The fill is clamped but the text is not. Progress 3 of target 5 gives a fill of 0.6 and
         // "3/5". Progress 7 of 5 gives a full bar and "7/5".
-        float valueTempo = (float)userProcess / (float)maxProcess;
-        imgValueProgress.fillAmount = Mathf.Clamp01(valueTempo);
+        float progressRatio = (float)userProcess / (float)maxProcess;
+        imgValueProgress.fillAmount = Mathf.Clamp01(progressRatio);
         txtValueProgress.text = userProcess + "/" + maxProcess;
         imgValueProgress.sprite = QuestManager.instance.sprProgress;
         txtValueProgress.color = QuestManager.instance.colorTxtStateOneProgress;
@@ -69,7 +69,7 @@ public class BarQuest : MonoBehaviour
         // There are three states. Below target, the button is hidden. At or past target and
         // unclaimed, the button is shown. Once claimed, the bar shows "Complete" and the button is
         // hidden.
-        if (valueTempo >= 1f)
+        if (progressRatio >= 1f)
         {
             if (data.isClaim)
             {

@@ -132,11 +132,11 @@ public class EventItemProgress : MonoBehaviour
             return;
         }
 
-        var p = thumbIcon.anchoredPosition;
+        var thumbPos = thumbIcon.anchoredPosition;
         // The x position is a fraction of the bar width measured in Awake. For example, 0.5 on a
         // 400-wide bar puts the thumb at 200.
-        p.x = _percent * _progressBardLength;
-        thumbIcon.anchoredPosition = p;
+        thumbPos.x = _percent * _progressBardLength;
+        thumbIcon.anchoredPosition = thumbPos;
         progressBar.fillAmount = _percent;
     }
 
