@@ -21,7 +21,7 @@ public class DropGoldHandler : PersistentSingleton<DropGoldHandler>
 
     private int _counterGoldRoutine;
     private bool _flagStopRoutine;
-    private bool _except;
+    private bool _isBossDrop;
 
     public void Starting()
     {
@@ -45,13 +45,13 @@ public class DropGoldHandler : PersistentSingleton<DropGoldHandler>
         switch (dropper)
         {
             case ObjectDropper.Enemy:
-                _except = false;
+                _isBossDrop = false;
                 // Random.Range with ints excludes the upper bound, hence the +1 so maxDropEach
                 // itself can occur.
                 numberGoldDrop = Random.Range(mode.minDropEach, mode.maxDropEach + 1);
                 break;
             case ObjectDropper.Boss:
-                _except = true;
+                _isBossDrop = true;
                 numberGoldDrop = Random.Range(mode.minBossDrop, mode.maxBossDrop + 1);
                 break;
             default:
@@ -59,7 +59,7 @@ public class DropGoldHandler : PersistentSingleton<DropGoldHandler>
         }
 
         // Only boss drops count toward maxInRound; enemy drops are never limited.
-        if (_except)
+        if (_isBossDrop)
         {
             if (_counterGoldRoutine + numberGoldDrop > mode.maxInRound)
             {

@@ -11,11 +11,11 @@ public class EnemyChidBoss2 : BaseEnemy1943
 
     private Vector2 newPosition;
 
-    bool loop;
+    bool steering;
 
     private Rigidbody2D rig;
 
-    const string SetAnim = "Turn";
+    const string Turn = "Turn";
 
     public Animator anim;
 
@@ -28,8 +28,8 @@ public class EnemyChidBoss2 : BaseEnemy1943
     private float distanceY;
 
 
-    bool check = true;
-    bool checkAnim = true;
+    bool approaching = true;
+    bool turnPending = true;
 
     private float angle;
 
@@ -50,10 +50,10 @@ public class EnemyChidBoss2 : BaseEnemy1943
     /// </summary>
     private void OnEnable()
     {
-        check = true;
-        loop = false;
+        approaching = true;
+        steering = false;
 
-        checkAnim = true;
+        turnPending = true;
         
 
         newPosition = new Vector2(Random.Range(-3.7f,3.7f), 9);
@@ -64,11 +64,11 @@ public class EnemyChidBoss2 : BaseEnemy1943
     void Update()
     {
         
-        // Two phases. It steers toward newPosition, then, after the delay clears check, steers
+        // Two phases. It steers toward newPosition, then, after the delay clears approaching, steers
         // toward the player and plays Turn once.
-        if (loop)
+        if (steering)
         {
-            if (check)
+            if (approaching)
             {
                 LookAt2D(newPosition);
                 MoveFollowPlayer();
@@ -83,10 +83,10 @@ public class EnemyChidBoss2 : BaseEnemy1943
 
                 
 
-                if (checkAnim)
+                if (turnPending)
                 {
-                    anim.Play(SetAnim);
-                    checkAnim = false;
+                    anim.Play(Turn);
+                    turnPending = false;
                 }
 
             }
@@ -101,12 +101,12 @@ public class EnemyChidBoss2 : BaseEnemy1943
 
     void MoveFollowPlayer()
     {
-        // Called every frame while check is true. The first scheduled callback ends the approach
+        // Called every frame while approaching is true. The first scheduled callback ends the approach
         // about 3 s after it starts.
         this.Delay(3, () =>
         {
             
-            check = false;
+            approaching = false;
         });
         
     }
@@ -114,7 +114,7 @@ public class EnemyChidBoss2 : BaseEnemy1943
     IEnumerator Wait()
     {
         yield return new WaitForSeconds(0.2f);
-        loop = true;
+        steering = true;
 
     }
     /// <summary>

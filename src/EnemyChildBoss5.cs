@@ -24,7 +24,7 @@ public class EnemyChildBoss5 : BaseEnemy1943
 
 	public Animator anim;
 
-	private float temp;
+	private float chaseTime;
 
 	private Transform thisTrans;
 
@@ -41,7 +41,7 @@ public class EnemyChildBoss5 : BaseEnemy1943
 		thisTrans = transform;
 	}
 
-	bool check = true;
+	bool approaching = true;
 
 	/// <summary>
 	/// The Rigidbody2D is fetched on each enable. The first target has a random x in [-3.7, 3.7] at
@@ -49,33 +49,33 @@ public class EnemyChildBoss5 : BaseEnemy1943
 	/// </summary>
 	private void OnEnable()
 	{
-		check = true;
+		approaching = true;
 		newPosition = new Vector2(UnityEngine.Random.Range(-3.7f, 3.7f), 9.5f);
 		rig = GetComponent<Rigidbody2D>();
-		temp = 0;
+		chaseTime = 0;
 	}
 
 	private void Update()
 	{
-		if (check)
+		if (approaching)
 		{
 			LookAt2D(newPosition);
 			MoveFollowPlayer();
 		}
 		else
 		{
-			// temp counts only from the chase phase. For the first 2 s the animation follows
+			// chaseTime counts only from the chase phase. For the first 2 s the animation follows
 			// sideways movement, then State1 until 2.4 s, then State2.
 			if (ID == Enemy39)
 			{
-				temp += Time.deltaTime;
+				chaseTime += Time.deltaTime;
 
 				if (QuickAccess.Player.transform)
 				{
 					LookAt2D(QuickAccess.Player.transform.position);
 				}
 
-				if (temp <= 2)
+				if (chaseTime <= 2)
 				{
 					// Compares x with the previous frame. No sideways change plays Fly.
 					if (thisTrans.position.x - lastPos.x > 0)
@@ -88,11 +88,11 @@ public class EnemyChildBoss5 : BaseEnemy1943
 					lastPos = thisTrans.position;
 				}
 
-				else if (temp > 2 && temp < 2.4f)
+				else if (chaseTime > 2 && chaseTime < 2.4f)
 				{
 					anim.Play(State1);
 				}
-				else if (temp >= 2.4f)
+				else if (chaseTime >= 2.4f)
 				{
 
 					// Vector2.up is used as a world position (0, 1), not a direction, because
@@ -103,14 +103,14 @@ public class EnemyChildBoss5 : BaseEnemy1943
 			}
 			else if (ID == FollowPlaneShip)
 			{
-				temp += Time.deltaTime;
+				chaseTime += Time.deltaTime;
 
 				if (QuickAccess.Player.transform)
 				{
 					LookAt2D(QuickAccess.Player.transform.position);
 				}
 
-				if (temp <= 2)
+				if (chaseTime <= 2)
 				{
 					if (thisTrans.position.x - lastPos.x > 0)
 						anim.Play(Right);
@@ -130,7 +130,7 @@ public class EnemyChildBoss5 : BaseEnemy1943
 		M_SplineMove.Pause(0);
 	}
 	/// <summary>
-	/// Called every frame while check is true. The first callback ends the approach about 3 s
+	/// Called every frame while approaching is true. The first callback ends the approach about 3 s
 	/// later.
 	/// </summary>
 	void MoveFollowPlayer()
@@ -138,7 +138,7 @@ public class EnemyChildBoss5 : BaseEnemy1943
 		this.Delay(3, () =>
 		{
 
-			check = false;
+			approaching = false;
 
 		});
 	}

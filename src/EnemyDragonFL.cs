@@ -13,7 +13,7 @@ public class EnemyDragonFL : BaseEnemy1943
 
 	Animator anim;
 
-	float temp;
+	float homingTime;
 
 	const string State1 = "State1";
 
@@ -22,8 +22,8 @@ public class EnemyDragonFL : BaseEnemy1943
 
 	private Transform thisTrans;
 
-	private float value2;
-	Vector2 point2Target2;
+	private float turn;
+	Vector2 directionFromPlayer;
 
 	Vector3 lastDirection;
 	float timer;
@@ -47,7 +47,7 @@ public class EnemyDragonFL : BaseEnemy1943
 	private void OnEnable()
 	{
 		checkfollowJet = true;
-		temp = 0;
+		homingTime = 0;
 		if (ID == JetPlane)
 		{
 			StartCoroutine("WaitDieEnemy");
@@ -90,12 +90,12 @@ public class EnemyDragonFL : BaseEnemy1943
 				{
 					// Unit vector from the player to this enemy. The Z of its cross with right
 					// sets the turn direction and rate.
-					point2Target2 = thisTrans.position - QuickAccess.Player.transform.position;
-					point2Target2.Normalize();
+					directionFromPlayer = thisTrans.position - QuickAccess.Player.transform.position;
+					directionFromPlayer.Normalize();
 
-					value2 = Vector3.Cross(point2Target2, thisTrans.right).z;
+					turn = Vector3.Cross(directionFromPlayer, thisTrans.right).z;
 
-					rb.angularVelocity = rotatingSpeed * value2;
+					rb.angularVelocity = rotatingSpeed * turn;
 					rb.velocity = thisTrans.right * speed;
 
 					// Starts a new coroutine each frame while homing. The first one clears
@@ -128,11 +128,11 @@ public class EnemyDragonFL : BaseEnemy1943
 	}
 	private IEnumerator TranformUp()
 	{
-		// temp is shared by every running coroutine, so State1 starts once the added frame times
+		// homingTime is shared by every running coroutine, so State1 starts once the added frame times
 		// reach 1.2.
-		temp += Time.deltaTime;
+		homingTime += Time.deltaTime;
 
-		if (temp >= 1.2f)
+		if (homingTime >= 1.2f)
 		{
 			anim.Play(State1);
 		}

@@ -7,8 +7,8 @@ using UnityEngine;
 
 public class ExtendAction : MonoBehaviour
 {
-    private Vector2 point2Target1;
-    private float value1;
+    private Vector2 directionFromPlayer;
+    private float turn;
 
     [Space(5)]
     [Header("Extend Settings Shooting")]
@@ -58,10 +58,10 @@ public class ExtendAction : MonoBehaviour
                     // This vector points from the player to the enemy. The z of its cross product
                     // with transform.right sets the turn rate, while forward speed stays constant
                     // along the facing.
-                    point2Target1 = (Vector2)transform.position - (Vector2)QuickAccess.Player.transform.position;
-                    point2Target1.Normalize();
-                    value1 = Vector3.Cross(point2Target1, transform.right).z;
-                    _rb.angularVelocity = rotatingSpeed * value1;
+                    directionFromPlayer = (Vector2)transform.position - (Vector2)QuickAccess.Player.transform.position;
+                    directionFromPlayer.Normalize();
+                    turn = Vector3.Cross(directionFromPlayer, transform.right).z;
+                    _rb.angularVelocity = rotatingSpeed * turn;
                     _rb.velocity = transform.right * speed;
                 }
             }).AddTo(this);
