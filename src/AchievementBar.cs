@@ -94,8 +94,7 @@ public class AchievementBar : MonoBehaviour
 
         processA.text = currentCount + "/" + requiredCount;
         // With 30 of 50 the fill is 0.6. A zero duration sets the fill at once.
-        float fillAmountTempo = Mathf.Clamp01((float)currentCount / (float)requiredCount);
-        imgProcessA.DOFillAmount(fillAmountTempo, 0f);
+        imgProcessA.DOFillAmount(Mathf.Clamp01((float)currentCount / (float)requiredCount), 0f);
 
         // A negative rewardStar selects the gem icon; otherwise the star icon is used. The amount
         // shown comes from GetNumberOfReward.

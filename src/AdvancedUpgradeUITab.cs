@@ -180,8 +180,7 @@ public class AdvancedUpgradeUITab : MonoBehaviour
         UpdateUIButtonPrice();
 
         //UI - Notify
-        bool _checkCondition = CheckConditionBlink();
-        notifyObject.SetActive(_checkCondition);
+        notifyObject.SetActive(CheckConditionBlink());
         if(NotificationUIAuto.instance != null)
         {
             NotificationUIAuto.instance.ShowAdvancedUpgradeUINotifyUI();
@@ -205,7 +204,7 @@ public class AdvancedUpgradeUITab : MonoBehaviour
             // elsewhere.
             upgradePrice.enabled = true;
             buttonUpgrade.interactable = true;
-            if (!!_buttonEfx) _buttonEfx.enabled = false;
+            if (_buttonEfx) _buttonEfx.enabled = false;
             if (gemPrice != 0)
             {
                 upgradePrice.text = gemPrice.ToString();

@@ -101,8 +101,7 @@ public class BarQuest : MonoBehaviour
 
         int userProcess = data.process;
         int maxProcess = data.target;
-        bool value = userProcess >= maxProcess;
-        return value;
+        return userProcess >= maxProcess;
     }
 
     public void ClaimRewardQuest()

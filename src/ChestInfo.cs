@@ -100,8 +100,7 @@ public class ChestInfo : MonoBehaviour {
     /// UpdateProgress instead.
     /// </summary>
     public void SetChestType() {
-        var inFreeGift = UISupplies.InFreeGiftTab;
-        if (!inFreeGift) {
+        if (!UISupplies.InFreeGiftTab) {
             if (type == BoxType.EpicBox) {
                 SetEpicBox();
             }
@@ -124,13 +123,11 @@ public class ChestInfo : MonoBehaviour {
     /// Index must be within the sheet's arrays; the four item slots read indices 0 to 3.
     /// </summary>
     string TextRangeFromMinMaxAircraft(int index) {
-        string stringRange = minCraftAircraftX[index] +" - "+ maxCraftAircraftX[index];
-        return stringRange;
+        return minCraftAircraftX[index] +" - "+ maxCraftAircraftX[index];
     }
 
     string TextRangeFromMinMaxWingman(int index) {
-        string stringRange = minCraftWingmanX[index] + " - " + maxCraftWingmanX[index];
-        return stringRange;
+        return minCraftWingmanX[index] + " - " + maxCraftWingmanX[index];
     }
 
     public void SetNormalBox()

@@ -58,17 +58,15 @@ public class DataUpgradeAdvanced
 	public static int GetCurrentRank(AdvancedKind kind)
 	{
 		var level = GetLevelDataUpgrade(kind);
-		var rank = GetRankFromLevel(level);
 
-		return rank;
+		return GetRankFromLevel(level);
     }
 
 	public static int GetCurrentSubRank(AdvancedKind kind)
 	{
 		var level = GetLevelDataUpgrade(kind);
-		var subRank = GetSubRankFromLevel(level);
 
-		return subRank;
+		return GetSubRankFromLevel(level);
 	}
 
 	/// <summary>
@@ -166,25 +164,22 @@ public class DataUpgradeAdvanced
 		// The current level is used directly as the sheet row, so the row for level n holds the
 		// cost of the step after it.
 		var index = GetLevelDataUpgrade(kind);
-		var price = GetModulePriceFromLevel(kind, index);
 
-		return price;
+		return GetModulePriceFromLevel(kind, index);
 	}
 
 	public static int GetGemPriceFromCurrentLevel(AdvancedKind kind)
 	{
 		var index = GetLevelDataUpgrade(kind);
-		var price = GetGemPriceFromLevel(kind, index);
 
-		return price;
+		return GetGemPriceFromLevel(kind, index);
 	}
 
 	public static float GetMultiplierFromCurrentLevel(AdvancedKind kind)
 	{
 		var index = GetLevelDataUpgrade(kind);
-		var multiplier = GetMultiplierFromLevel(kind, index);
 
-		return multiplier;
+		return GetMultiplierFromLevel(kind, index);
 	}
 	#endregion
 }
