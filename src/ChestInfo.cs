@@ -191,8 +191,8 @@ public class ChestInfo : MonoBehaviour {
         // Chec`k is chest from free gift tab
         if (UISupplies.InFreeGiftTab)
         {
-            // Enum value 0 is treated as the normal box; any other value goes down the epic path.
-            if ((int)type == 0)
+            // Any box but the normal one goes down the epic path.
+            if (type == BoxType.NormalBox)
             {
                 TimerLuckyBoxInterface.Instance.ActiveNormalBox();
             }
@@ -205,7 +205,7 @@ public class ChestInfo : MonoBehaviour {
 
             FreeGiftTab.OnUpdateBoxUI?.Invoke(type);
         }
-        else if ((int)type == 0)
+        else if (type == BoxType.NormalBox)
         {
             TimerLuckyBoxInterface.Instance.OnClickNormalBox();
         }
@@ -218,7 +218,7 @@ public class ChestInfo : MonoBehaviour {
 
     public void OnClickBuyBoxChestInfo()
     {
-        if ((int)type == 0)
+        if (type == BoxType.NormalBox)
         {
             // Buying by gems is followed at once by the normal open call, so a purchase also opens
             // the chest.
