@@ -396,14 +396,14 @@ public class FreeGiftTab : MonoBehaviour
     private int GetIdRowGem()
     {
         int randomPercent = UnityEngine.Random.Range(0,101);
-        int a = 0;
+        int ratioBound = 0;
         int id_row = 0;
         for(int i=0; i<FreeGiftSheet.GetDictionary().Count; i++)
         {
-            if(randomPercent > a)
+            if(randomPercent > ratioBound)
             {
                 id_row = i;
-                a = FreeGiftSheet.Get(i).ratioGem;
+                ratioBound = FreeGiftSheet.Get(i).ratioGem;
             }else{
                 break;
             }
@@ -417,14 +417,14 @@ public class FreeGiftTab : MonoBehaviour
     private int GetIdRowGold()
     {
         int randomPercent = UnityEngine.Random.Range(0,101);
-        int a = 0;
+        int ratioBound = 0;
         int id_row = 0;
         for(int i=0; i<FreeGiftSheet.GetDictionary().Count; i++)
         {
-            if(randomPercent > a)
+            if(randomPercent > ratioBound)
             {
                 id_row = i;
-                a = FreeGiftSheet.Get(i).ratioGold;
+                ratioBound = FreeGiftSheet.Get(i).ratioGold;
             }else{
                 break;
             }

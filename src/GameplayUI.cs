@@ -94,16 +94,16 @@ public class GameplayUI : SgkSingleton<GameplayUI>
 				itemCountDownTime = QuickAccess.Player.State.itemActiveTime;
 			}
 		};
-		QuickAccess.Player.State.onPickUpSpecialItem += delegate(int x) {
+		QuickAccess.Player.State.onPickUpSpecialItem += delegate(int amount) {
 			if (specialItemUI && !specialItemUI.activeInHierarchy) specialItemUI.SetActive(true);
-			_counterSpecialItem += x;
+			_counterSpecialItem += amount;
 			specialItemCount.text = _counterSpecialItem.ToString();
 		};
 		// Outside the demo, the cooldown comes from the bullet damage upgrade level, replacing the
 		// value set in Start.
 		if (SceneManager.GetActiveScene().name != "Demo") {
-			var b = UpgradePlayer.GetIndexLevelOfUpgrade (UpgradeKind.BulletDamage);
-			timeCoolDownSkillMax = UpgradeBulletDamageSheet.Get (b).timeCoolDownSkill;
+			var level = UpgradePlayer.GetIndexLevelOfUpgrade (UpgradeKind.BulletDamage);
+			timeCoolDownSkillMax = UpgradeBulletDamageSheet.Get (level).timeCoolDownSkill;
 			War.Logger.Log ("Timer cool down skill: " + timeCoolDownSkillMax);
 		}
 	}
@@ -123,14 +123,14 @@ public class GameplayUI : SgkSingleton<GameplayUI>
 	{
 		if (SceneManager.GetActiveScene ().name != "Choithu") {
 			if (SceneManager.GetActiveScene ().name != "EndLess" && SceneManager.GetActiveScene ().name != "Boss") {
-				int val = ClientDataCache.LevelStarCountConst;
+				int packedStars = ClientDataCache.LevelStarCountConst;
 				// The cached value packs star results into decimal digits: the tens digit drives
 				// the second star and the ones digit the third. For 110, the tens digit is 1, so
 				// the second star is hidden, and the ones digit is 0, so the third stays shown.
-				if (val > 0) {
+				if (packedStars > 0) {
 					RateStar [0].enabled = false;
-					RateStar [1].enabled = !(val % 100 >= 10);
-					RateStar [2].enabled = val % 10 <= 0;
+					RateStar [1].enabled = !(packedStars % 100 >= 10);
+					RateStar [2].enabled = packedStars % 10 <= 0;
 				}
 				if (ShowPopUpChoose.modePlay == 0)
 					textLevel.text = ScriptLocalization.name_level + " " + ShowPopUpChoose.openLevel + " - " + ScriptLocalization.name_NORMAL;

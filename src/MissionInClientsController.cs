@@ -110,15 +110,15 @@ public class MissionInClientsController : MonoBehaviour
         // Once this per-mission flag exists, CompleteMission ignores that code.
         string key = String.Format("offerWall_MissionCompleted_{0}", missionCode);
 
-        string s = PlayerPrefs.GetString(key_complete_when_no_internet);
-        s = RemoveStringFromString(s, missionCode);
+        string pendingCodes = PlayerPrefs.GetString(key_complete_when_no_internet);
+        pendingCodes = RemoveStringFromString(pendingCodes, missionCode);
 
         // Deleting the emptied key makes the next CompleteMission start a fresh list.
-        if (String.IsNullOrEmpty(s))
+        if (String.IsNullOrEmpty(pendingCodes))
         {
             PlayerPrefs.DeleteKey(key_complete_when_no_internet);
         }
-        else PlayerPrefs.SetString(key_complete_when_no_internet, s);
+        else PlayerPrefs.SetString(key_complete_when_no_internet, pendingCodes);
 
         PlayerPrefs.SetInt(key, 1);
     }

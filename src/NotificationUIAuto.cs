@@ -94,12 +94,12 @@ public class NotificationUIAuto : MonoBehaviour
     {
         // The Supplies tab badge depends only on box tickets, while the Free Gift tab badge covers
         // claimable free boxes and spin tickets; the parent badge lights if either one is set.
-        var condition1 = _chestNormalBox || _chestEpicBox;
-        var condition2 = freeGiftTab.CheckIfNormalBoxCanClaim() || freeGiftTab.CheckIfEpicBoxCanClaim() || _chestSpin;
+        var suppliesTabNotify = _chestNormalBox || _chestEpicBox;
+        var freeGiftTabNotify = freeGiftTab.CheckIfNormalBoxCanClaim() || freeGiftTab.CheckIfEpicBoxCanClaim() || _chestSpin;
 
-        objNotifyUISupply.SetActive(condition1 || condition2);
-        objNotifyUISupply_SuppliesTab.SetActive(condition1);
-        objNotifyUISupply_FreeGiftTab.SetActive(condition2);
+        objNotifyUISupply.SetActive(suppliesTabNotify || freeGiftTabNotify);
+        objNotifyUISupply_SuppliesTab.SetActive(suppliesTabNotify);
+        objNotifyUISupply_FreeGiftTab.SetActive(freeGiftTabNotify);
     }
 
 

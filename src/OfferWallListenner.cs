@@ -14,17 +14,17 @@ public class OfferWallListenner : MonoBehaviour
         btnOfferWall.SetActive(OfferWallController.Instance.isHasOfferWall);
     }
 
-    void WhenSomethingChangeInOfferWall(bool obj)
+    void WhenSomethingChangeInOfferWall(bool hasOfferWall)
     {
-        btnOfferWall.SetActive(obj);
+        btnOfferWall.SetActive(hasOfferWall);
     }
     void OnRewardClaim(string reward)
     {
         // Reward text is "<amount> <type>", e.g. "50 Gem" gives amount 50, type "Gem". int.Parse
         // throws when there is no space or no number. Other types are ignored.
-        int xItem = reward.LastIndexOf(" ");
-        int amount = int.Parse(reward.Substring(0, xItem));
-        string type = reward.Substring(xItem + 1, reward.Length - (xItem + 1));
+        int spaceIndex = reward.LastIndexOf(" ");
+        int amount = int.Parse(reward.Substring(0, spaceIndex));
+        string type = reward.Substring(spaceIndex + 1, reward.Length - (spaceIndex + 1));
 
         switch (type)
         {

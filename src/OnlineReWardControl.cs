@@ -116,7 +116,7 @@ public class OnlineReWardControl : PersistentSingleton<OnlineReWardControl>
         {
             return a != first;
         });
-        int selected2 = UnityEngine.Random.Range(0, _listCandidate.Count);
-        return first * 10 + _listCandidate[selected2];
+        int secondIndex = UnityEngine.Random.Range(0, _listCandidate.Count);
+        return first * 10 + _listCandidate[secondIndex];
     }
 }

@@ -107,24 +107,24 @@ public class PlayEffectByFrame : MonoBehaviour
         if (!_isPlayEffect) return;
         for (int i = 0; i < _queue.Count; i++)
         {
-            var e = _queue[i];
+            var queued = _queue[i];
             // Fires only while the current animation name matches the clip and its track time has
             // reached the frame time.
-            if (e.Clip == ani.AnimationName && !e.IsCreated && e.Time <= ani.state.GetCurrent(0).TrackTime)
+            if (queued.Clip == ani.AnimationName && !queued.IsCreated && queued.Time <= ani.state.GetCurrent(0).TrackTime)
             {
                 _queue.RemoveAt(i);
                 i--;
-                e.IsCreated = true;
-                var trans = Instantiate(e.FxObj).transform;
-                if (e.SetEffectIsChild)
+                queued.IsCreated = true;
+                var trans = Instantiate(queued.FxObj).transform;
+                if (queued.SetEffectIsChild)
                 {
                     // Parent is also read for facing and position below, so it must be set even
                     // when not parenting.
-                    trans.SetParent(e.Parent);
+                    trans.SetParent(queued.Parent);
                 }
                 // A negative x scale mirrors the parent, so the effect is turned 180 degrees about
                 // Y to match.
-                if (e.Parent.lossyScale.x < 0)
+                if (queued.Parent.lossyScale.x < 0)
                 {
                     trans.localEulerAngles = new Vector3(0, 180, 0);
                 }
@@ -132,7 +132,7 @@ public class PlayEffectByFrame : MonoBehaviour
                 {
                     trans.localEulerAngles = new Vector3(0, 0, 0);
                 }
-                trans.position = e.Parent.transform.position;
+                trans.position = queued.Parent.transform.position;
                 trans.localScale = Vector3.one;
                 // At most one effect spawns per Update; others already due wait for the following
                 // frames.

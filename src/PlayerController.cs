@@ -72,10 +72,10 @@ public class PlayerController : APlayerMove
         SettingHandler.SensivityChanged += OnSensitiveChanged;
     }
 
-    private void OnSensitiveChanged(int obj)
+    private void OnSensitiveChanged(int sensitivity)
     {
         // Sensitivity setting 0 gives scale 1, 4 gives 2, each step adds 0.25.
-        relativeScale = (obj * 0.25f + 1f);
+        relativeScale = (sensitivity * 0.25f + 1f);
     }
 
     private void OnDestroy()
@@ -216,9 +216,9 @@ public class PlayerController : APlayerMove
         return this.transform.DOMove(newPos, t).OnComplete(onComplete);
     }
 
-    public void TransformTo(Vector2 d)
+    public void TransformTo(Vector2 position)
     {
-        this.transform.position = new Vector3(d.x, d.y, this.transform.position.z);
+        this.transform.position = new Vector3(position.x, position.y, this.transform.position.z);
     }
 
     /// <summary>

@@ -36,23 +36,23 @@ public class PoolTicketUI : SgkSingleton<PoolTicketUI>
 
     public void SpawnTicketNormalBox()
     {
-        var tt = SpawnUI(transformTicketNormalBox, parentNormalBox);
-        tt.gameObject.SetActive(true);
+        var ticket = SpawnUI(transformTicketNormalBox, parentNormalBox);
+        ticket.gameObject.SetActive(true);
         // The ticket is only deactivated after 1.1 s, never despawned here.
-        Timing.CallDelayed(timeDurationSetActiveFalse, () => { tt.gameObject.SetActive(false);});
+        Timing.CallDelayed(timeDurationSetActiveFalse, () => { ticket.gameObject.SetActive(false);});
     }
 
     public void SpawnTicketEpicBox()
     {
-        var tt = SpawnUI(transformTicketEpicBox, parentEpicBox);
-        tt.gameObject.SetActive(true);
-        Timing.CallDelayed(timeDurationSetActiveFalse, () => { tt.gameObject.SetActive(false);});
+        var ticket = SpawnUI(transformTicketEpicBox, parentEpicBox);
+        ticket.gameObject.SetActive(true);
+        Timing.CallDelayed(timeDurationSetActiveFalse, () => { ticket.gameObject.SetActive(false);});
     }
 
     public void SpawnTicketLuckyWheel()
     {
-        var tt = SpawnUI(transformTicketLuckyWheel, parentLuckyWheel);
-        tt.gameObject.SetActive(true);
-        Timing.CallDelayed(timeDurationSetActiveFalse, () => { tt.gameObject.SetActive(false);});
+        var ticket = SpawnUI(transformTicketLuckyWheel, parentLuckyWheel);
+        ticket.gameObject.SetActive(true);
+        Timing.CallDelayed(timeDurationSetActiveFalse, () => { ticket.gameObject.SetActive(false);});
     }
 }

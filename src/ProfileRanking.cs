@@ -40,9 +40,9 @@ public class ProfileRanking : SgkSingleton<ProfileRanking>
         onlineCountry = OnlineCache.Country;
         // Assigning a new SubmitEvent replaces every listener already on onEndEdit, so SumitName
         // is the only handler when editing ends.
-        InputField.SubmitEvent e = new InputField.SubmitEvent();
-        e.AddListener(SumitName);
-        inputField.onEndEdit = e;
+        InputField.SubmitEvent submitEvent = new InputField.SubmitEvent();
+        submitEvent.AddListener(SumitName);
+        inputField.onEndEdit = submitEvent;
         // Pairs with the removal in OnDestroy, so a destroyed header is never called through
         // ChangeName.
         ChangeName += SetDataChangeName;
