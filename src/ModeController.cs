@@ -12,7 +12,7 @@ public class ModeController : MonoBehaviour
     private TimeSpan _timer;
     private int _timeLeft;
     private const string formatUpdateTextTimer = " {0:D2}:{1:D2}:{2:D2}";
-    private string _tempStr;
+    private string _resetCountdownText;
 
     private void Start()
     {
@@ -39,9 +39,9 @@ public class ModeController : MonoBehaviour
             {
                 // Each field is padded to two digits, so 5h 7m 9s shows as " 05:07:09". Whole days
                 // are dropped by Hours.
-                _tempStr = I2.Loc.ScriptLocalization.quest_reset_in + string.Format(formatUpdateTextTimer, _timer.Hours, _timer.Minutes, _timer.Seconds);
-                timeResetAssualt.text = _tempStr;
-                timeResetBoss.text = _tempStr;
+                _resetCountdownText = I2.Loc.ScriptLocalization.quest_reset_in + string.Format(formatUpdateTextTimer, _timer.Hours, _timer.Minutes, _timer.Seconds);
+                timeResetAssualt.text = _resetCountdownText;
+                timeResetBoss.text = _resetCountdownText;
             }
         }
     }

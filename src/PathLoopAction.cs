@@ -14,9 +14,9 @@ public class PathLoopAction : MonoBehaviour
     public Ease easeTransform = Ease.Linear;
     public PathType pathType = PathType.CatmullRom;
     /// <summary>
-    /// A non-zero check means the loop path was already applied, and later calls do nothing.
+    /// A non-zero timesApplied means the loop path was already applied, and later calls do nothing.
     /// </summary>
-    private int check;
+    private int timesApplied;
     private BaseEnemy _base;
 
     private void Awake()
@@ -30,7 +30,7 @@ public class PathLoopAction : MonoBehaviour
 
     public void SetLoopPath()
     {
-        if (check==0)
+        if (timesApplied==0)
         {
             var path = GetPath();
             if (path!=null)
@@ -45,7 +45,7 @@ public class PathLoopAction : MonoBehaviour
                         _base.M_SplineMove.pathType = pathType;
                         _base.M_SplineMove.closeLoop = true;
                     });
-                check++;
+                timesApplied++;
             }
         }
     }
@@ -53,7 +53,7 @@ public class PathLoopAction : MonoBehaviour
     {
         // Setting this to zero also makes any later SetLoopPath tween instant.
         timeTransformPath = 0;
-        if (check==0)
+        if (timesApplied==0)
         {
             var path = GetPath();
             if (path!=null)
@@ -62,7 +62,7 @@ public class PathLoopAction : MonoBehaviour
                 _base.M_SplineMove.loopType = splineMove.LoopType.loop;
                 _base.M_SplineMove.pathType = pathType;
                 _base.M_SplineMove.closeLoop = true;
-                check++;
+                timesApplied++;
             }
         }
     }
@@ -72,7 +72,7 @@ public class PathLoopAction : MonoBehaviour
         var index = 0;
         var length = pathLoops.Length;
 
-        // With no paths, null is returned and check stays 0, so a later call can try again.
+        // With no paths, null is returned and timesApplied stays 0, so a later call can try again.
         if (length==0)
         {
             Debug.LogWarning("Paths was not found at Set Path Loop, use default instead");

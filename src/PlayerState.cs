@@ -16,7 +16,7 @@ public class PlayerState : APlayerState {
     public BoxCollider2D box;
     public CircleCollider2D boxImbibe;
     public GameObject fxItem;
-    int randomnumber;
+    int musicIndex;
     bool x2_Star = false;
     [SerializeField] float ratiusbase = 2;
     [SerializeField] float ratiusPowerUp = 15;
@@ -25,8 +25,8 @@ public class PlayerState : APlayerState {
     private void Start () {
         // Random.Range with ints excludes the upper bound, so index 0 is never picked; a music
         // array of length 1 always gives 1.
-        randomnumber = UnityEngine.Random.Range (1, MusicBase.Instance.music.Length);
-        MusicBase.Instance.Play (randomnumber);
+        musicIndex = UnityEngine.Random.Range (1, MusicBase.Instance.music.Length);
+        MusicBase.Instance.Play (musicIndex);
         _initializePosition = Player.transform.position;
         // Wingman spawns deltaShowOff below the player's start position.
         _initializePosition.y -= deltaShowOff;
