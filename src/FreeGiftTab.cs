@@ -437,16 +437,14 @@ public class FreeGiftTab : MonoBehaviour
         int min = FreeGiftSheet.Get(id_row).minGem;
         int max = FreeGiftSheet.Get(id_row).maxGem;
         // The int Random.Range excludes its upper bound, hence max + 1 so maxGem can be rolled.
-        int valueGem = UnityEngine.Random.Range(min, max+1);
-        return valueGem;
+        return UnityEngine.Random.Range(min, max+1);
     }
 
     private int RandomGold(int id_row)
     {
         int min = FreeGiftSheet.Get(id_row).minGold;
         int max = FreeGiftSheet.Get(id_row).maxGold;
-        int valueGold = UnityEngine.Random.Range(min, max+1);
-        return valueGold;
+        return UnityEngine.Random.Range(min, max+1);
     }
 
 

@@ -19,8 +19,7 @@ public class Helper
     {
         DateTime now = DateTime.Now;
         TimeSpan diff = DateTime.Today.AddDays(1) - now;
-        int secondLeft = (int)diff.TotalSeconds;
-        return secondLeft;
+        return (int)diff.TotalSeconds;
     }
 
     /// <summary>
@@ -322,8 +321,7 @@ public class Helper
     {
         // The upper bound is exclusive, so the default gives 0 to 99999. PadLeft only adds zeros,
         // so a threshHold above 10^numberDigit gives longer ids.
-        int tempId = UnityEngine.Random.Range(0, threshHold);
-        string currentRandomDigit = tempId.ToString().PadLeft(numberDigit, '0');
+        string currentRandomDigit = UnityEngine.Random.Range(0, threshHold).ToString().PadLeft(numberDigit, '0');
         return string.Format("#Player{0}", currentRandomDigit);
     }
 }

@@ -41,9 +41,7 @@ public class LevelGoal : MonoBehaviour
         
         completeMissionText.text = ScriptLocalization.ingame_name_missioncomplete;
         // The percentages are rounded to whole numbers, so 0.95 shows as 95.
-        var hpRequire = string.Format(ScriptLocalization.ingame_name_80hpremail, Mathf.RoundToInt(HpPercent*100));
-        hpGoalText.text = hpRequire;
-        var killRequire = string.Format(ScriptLocalization.ingame_name_destroy95enemy, Mathf.RoundToInt(KilledPercent * 100));
-        killedGoalText.text = killRequire;
+        hpGoalText.text = string.Format(ScriptLocalization.ingame_name_80hpremail, Mathf.RoundToInt(HpPercent*100));
+        killedGoalText.text = string.Format(ScriptLocalization.ingame_name_destroy95enemy, Mathf.RoundToInt(KilledPercent * 100));
     }
 }

@@ -78,8 +78,6 @@ public class ModeController : MonoBehaviour
         var index = UnityEngine.Random.Range(0, _listCandidate.Count);
         var second = _listCandidate[index];
 
-        var randomck = (first * 10) + second;
-
-        return randomck;       
+        return (first * 10) + second;
     }
 }

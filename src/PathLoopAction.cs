@@ -84,7 +84,6 @@ public class PathLoopAction : MonoBehaviour
             // index stays in bounds.
             index = Random.Range(0, length);
         }
-        var path = pathLoops[index];
-        return path;
+        return pathLoops[index];
     }
 }

@@ -50,8 +50,7 @@ public class PlayerAttackPreview : MonoBehaviour {
             int lvl             = DataUpgradeAdvanced.GetLevelDataUpgrade(AdvancedKind.Rocket);
             var data            = RocketWeaponSheet.Get(lvl);
             // Listeners of OnChange receive the rocket sheet's radius for the current level.
-            var delayExplose    = data.radius;
-            OnChange?.Invoke(delayExplose);
+            OnChange?.Invoke(data.radius);
         }
         StartCoroutine(ChangeBullet());
 

@@ -62,7 +62,7 @@ public class PlayerController : APlayerMove
         // RelativeMove clamps to them.
         this.bottomLeft = Camera.main.ViewportToWorldPoint(new Vector3(0.0f, 0.0f, Camera.main.nearClipPlane)) + (Vector3)new Vector2(0.0f, 0.6f);
         this.topRight = Camera.main.ViewportToWorldPoint(new Vector3(1f, 1f, Camera.main.nearClipPlane)) - (Vector3)new Vector2(0.0f, 0.3f);
-        if ((double)this.speed <= 0.0f)
+        if (this.speed <= 0.0f)
             this.speed = 10f;
         // This overwrites both the inspector value and the fallback above, so speed is always 200.
         speed = 200;
