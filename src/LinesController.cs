@@ -30,7 +30,7 @@ public class LinesController : MonoBehaviour
 		}
 
 		// Level 50 or above: every path is reached, so every dot is lit.
-		if (currentLevel >= 50)
+		if (currentLevel >= LevelsMap.LEVEL_COUNT)
 		{
 			for (int i = 0; i < lines.Length; i++)
 			{
@@ -52,7 +52,7 @@ public class LinesController : MonoBehaviour
 		}
 
 		// Expects lines to hold at least 49 entries, one per path up to level 50.
-		for(int i = currentLevel + 1; i <= 50; i++)
+		for(int i = currentLevel + 1; i <= LevelsMap.LEVEL_COUNT; i++)
         {
 			for (int j = 0; j < lines[i - 2].childCount; j++)
 			{

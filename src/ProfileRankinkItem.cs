@@ -85,9 +85,9 @@ public class ProfileRankinkItem : MonoBehaviour {
             }
             // Each plane owns a block of 36 upgrade slots; for example plane 2 at damage level 5
             // reads slot 2*36+5 = 77.
-            damageIndex = index * 36 + playerAircraftInfos[index].damageLv;
-            fuelIndex = index * 36 + playerAircraftInfos[index].fuelLv;
-            wingmanIndex = index * 36 + playerAircraftInfos[index].wingmanLv;
+            damageIndex = index * Elite.Data.UpgradePlayer.LEVELS_PER_AIRCRAFT + playerAircraftInfos[index].damageLv;
+            fuelIndex = index * Elite.Data.UpgradePlayer.LEVELS_PER_AIRCRAFT + playerAircraftInfos[index].fuelLv;
+            wingmanIndex = index * Elite.Data.UpgradePlayer.LEVELS_PER_AIRCRAFT + playerAircraftInfos[index].wingmanLv;
 
             damageValue = Elite.Data.UpgradePlayer.GetValueUpgrade(Elite.Data.UpgradeKind.BulletDamage, damageIndex);
             fuelValue = Elite.Data.UpgradePlayer.GetValueUpgrade(Elite.Data.UpgradeKind.Fuel, fuelIndex);
@@ -123,9 +123,9 @@ public class ProfileRankinkItem : MonoBehaviour {
         {
             index = playerAircraftInfos.Count - 1;
         }
-        damageIndex = index * 36 + playerAircraftInfos[index].damageLv;
-        fuelIndex = index * 36 + playerAircraftInfos[index].fuelLv;
-        wingmanIndex = index * 36 + playerAircraftInfos[index].wingmanLv;
+        damageIndex = index * Elite.Data.UpgradePlayer.LEVELS_PER_AIRCRAFT + playerAircraftInfos[index].damageLv;
+        fuelIndex = index * Elite.Data.UpgradePlayer.LEVELS_PER_AIRCRAFT + playerAircraftInfos[index].fuelLv;
+        wingmanIndex = index * Elite.Data.UpgradePlayer.LEVELS_PER_AIRCRAFT + playerAircraftInfos[index].wingmanLv;
 
         damageValue = Elite.Data.UpgradePlayer.GetValueUpgrade(Elite.Data.UpgradeKind.BulletDamage, damageIndex);
         fuelValue = Elite.Data.UpgradePlayer.GetValueUpgrade(Elite.Data.UpgradeKind.Fuel, fuelIndex);
