@@ -112,10 +112,10 @@ public class QuestManager : MonoBehaviour
                 }
                 else
                 {
-                    var loc = System.DateTime.ParseExact(questLastTime, "yyyy/MM/dd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture);
+                    var lastTime = System.DateTime.ParseExact(questLastTime, "yyyy/MM/dd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture);
                     // Only local calendar dates are compared. Crossing midnight triggers a reset
                     // even if only minutes have passed.
-                    if (System.DateTime.Now.Date != loc.Date)
+                    if (System.DateTime.Now.Date != lastTime.Date)
                     {
                         War.Logger.Log("Force clear quest due to differrent day");
                         ForceResetQuest();
@@ -137,9 +137,9 @@ public class QuestManager : MonoBehaviour
     /// Keeps the cached count in step with the handler's event. The handler is unsubscribed in
     /// OnDestroy.
     /// </summary>
-    void NumberQuestCompleteHandle(int obj)
+    void NumberQuestCompleteHandle(int numberComplete)
     {
-        numberQuestComplete = obj;
+        numberQuestComplete = numberComplete;
     }
 
     public int NumberQuestCompleted()
@@ -198,11 +198,11 @@ public class QuestManager : MonoBehaviour
         }
     }
 
-    bool CheckValueQuestCom(int[] a)
+    bool CheckValueQuestCom(int[] values)
     {
-        for (int i = 0; i < a.Length; i++)
+        for (int i = 0; i < values.Length; i++)
         {
-            if (numberQuestComplete == a[i])
+            if (numberQuestComplete == values[i])
             {
                 return true;
             }
@@ -280,13 +280,13 @@ public class QuestManager : MonoBehaviour
         }
 
         //Random quest
-        var ass = listQuestBarObject.OrderBy(item => rnd.Next()).Take(5);
+        var picked = listQuestBarObject.OrderBy(item => rnd.Next()).Take(5);
         // The shuffle above takes up to five bars. With fewer than five bars, every one opens.
-        List<BarQuest> assList = ass.ToList();
-        int a = assList.Count;
-        for (int i = 0; i < a; i++)
+        List<BarQuest> pickedBars = picked.ToList();
+        int count = pickedBars.Count;
+        for (int i = 0; i < count; i++)
         {
-            PersistentSingleton<DailyQuestHandler>.Instance.OpenQuest(assList[i].typeQuest);
+            PersistentSingleton<DailyQuestHandler>.Instance.OpenQuest(pickedBars[i].typeQuest);
         }
 
         // Bar visibility is refreshed 0.03 s later, ignoring time scale, from the isOpen flags

@@ -115,22 +115,22 @@ public class StarterPack : ZenveZa.SgkSingleton<StarterPack>
     /// </summary>
     int GetRandomRewardLuckyBox(int[] Values)
     {
-        int num = 0;
-        int num2 = Values.Length;
-        for (int i = 0; i < num2; i++)
+        int total = 0;
+        int count = Values.Length;
+        for (int i = 0; i < count; i++)
         {
             if (Values[i] <= 0)
             {
                 throw new System.ArgumentException("Chưa có bộ giá trị để tính xác suất");
             }
-            num += Values[i];
+            total += Values[i];
         }
-        int num3 = new System.Random().Next(0, num);
-        int num4 = 0;
-        for (int j = 0; j < num2; j++)
+        int roll = new System.Random().Next(0, total);
+        int cumulative = 0;
+        for (int j = 0; j < count; j++)
         {
-            num4 += Values[j];
-            if (num3 < num4)
+            cumulative += Values[j];
+            if (roll < cumulative)
             {
                 return j;
             }

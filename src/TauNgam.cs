@@ -55,11 +55,11 @@ public class TauNgam : MonoBehaviour
         switch (coll.tag)
         {
             case "PlayerBullet":
-                var b = coll.GetComponent<ZenveZa.SgkBullet>();
+                var bullet = coll.GetComponent<ZenveZa.SgkBullet>();
                 // Bullet power is cast to int, e.g. 2.9 deals 2.
-                battleShip.OnTakeDamage((int) b.power);
+                battleShip.OnTakeDamage((int) bullet.power);
 
-                b.Explosion();
+                bullet.Explosion();
                 break;
         }
     }

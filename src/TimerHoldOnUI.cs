@@ -26,7 +26,7 @@ public class TimerHoldOnUI : PersistentSingleton<TimerHoldOnUI>
         SceneManager.activeSceneChanged -= OnSceneChange;
     }
 
-    private void OnSceneChange(Scene arg0, Scene arg1)
+    private void OnSceneChange(Scene oldScene, Scene newScene)
     {
         DeactiveUI();
     }

@@ -50,7 +50,7 @@ public class UIHandler : MonoBehaviour
 		MissionHandler.OnRewardClaimed += OnRewardClaimed;
 	}
 
-	private void OnRewardClaimed(string obj)
+	private void OnRewardClaimed(string rewardText)
 	{
 		// The confirmation is placed at the centre of this object at 720x90, then a reload is
 		// requested with true.
@@ -59,7 +59,7 @@ public class UIHandler : MonoBehaviour
 		showText.GetComponent<RectTransform>().anchoredPosition3D = Vector3.zero;
 		showText.GetComponent<RectTransform>().sizeDelta = new Vector2(720,90);
 		showText.transform.localScale = Vector3.one;
-		showText.GetComponent<DialogController>().SetText(obj);
+		showText.GetComponent<DialogController>().SetText(rewardText);
 		RestAPIClient.Instance.GetOfferWallInfo(true);
 	}
 

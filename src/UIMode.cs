@@ -52,8 +52,8 @@ public class UIMode : MonoBehaviour
     private void Start()
     {
         //Set high score
-        int number = mode == PlayMode.INFINITY ? OnlineCache.EndlessScore : OnlineCache.InterceptScore;
-        highestText.text = string.Format(ScriptLocalization.highest, Helper.GetValueMinified(number, true));
+        int highScore = mode == PlayMode.INFINITY ? OnlineCache.EndlessScore : OnlineCache.InterceptScore;
+        highestText.text = string.Format(ScriptLocalization.highest, Helper.GetValueMinified(highScore, true));
 
         //Init
         Init();

@@ -398,14 +398,14 @@ public class UiIAPHandler : MonoBehaviour
             }).Play();
     }
 
-    private void TransformNotesAction(bool setX)
+    private void TransformNotesAction(bool interactable)
     {
-        previousBtn.interactable = setX;
-        nextBtn.interactable = setX;
+        previousBtn.interactable = interactable;
+        nextBtn.interactable = interactable;
 
         foreach (var actionBtn in actionButtons)
         {
-            actionBtn.interactable = setX;
+            actionBtn.interactable = interactable;
         }
     }
 
