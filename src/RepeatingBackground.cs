@@ -3,7 +3,7 @@ using UnityEngine;
 public class RepeatingBackground : MonoBehaviour
 {
     public BoxCollider2D groundCollider;
-    private float groundHorizontalLength;
+    private float groundVerticalLength;
     private Rigidbody2D rb2d;
     public float saiso = 1.7f;
     public float speed;
@@ -11,7 +11,7 @@ public class RepeatingBackground : MonoBehaviour
 
     private void Awake()
     {
-        groundHorizontalLength = groundCollider.size.y;
+        groundVerticalLength = groundCollider.size.y;
         thisTrans = transform;
     }
 
@@ -30,7 +30,7 @@ public class RepeatingBackground : MonoBehaviour
         rb2d.velocity = _cachedV2Speed;
         // Past -size.y * saiso it jumps up twice that distance, e.g. size.y 10, saiso 1.7: below
         // -17 it moves up 34.
-        if (thisTrans.position.y < -groundHorizontalLength * saiso)
+        if (thisTrans.position.y < -groundVerticalLength * saiso)
         {
             RepositionBackground();
         }
@@ -38,7 +38,7 @@ public class RepeatingBackground : MonoBehaviour
 
     private void RepositionBackground()
     {
-        var groundOffSet = new Vector2(0, groundHorizontalLength * saiso * 2);
+        var groundOffSet = new Vector2(0, groundVerticalLength * saiso * 2);
         thisTrans.position = (Vector2)thisTrans.position + groundOffSet;
     }
 }

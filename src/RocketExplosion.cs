@@ -25,11 +25,11 @@ public class RocketExplosion : MonoBehaviour
         {
             var indexLevel = UpgradePlayer.GetIndexLevelOfUpgrade(UpgradeKind.BulletDamage);
             var dps = UpgradeBulletDamageSheet.Get(indexLevel).dps;
-            var dataLevel = DataUpgradeAdvanced.GetMultiplierFromCurrentLevel(AdvancedKind.Rocket);
+            var multiplier = DataUpgradeAdvanced.GetMultiplierFromCurrentLevel(AdvancedKind.Rocket);
 
             // Damage is upgraded bullet dps times the rocket multiplier: dps 40 with multiplier
             // 1.5 gives 60.
-            _power = (float)dps * dataLevel;
+            _power = (float)dps * multiplier;
 
             int indexLevelUpgradeRocket = DataUpgradeAdvanced.GetLevelDataUpgrade(AdvancedKind.Rocket);
 

@@ -141,8 +141,8 @@ public class UILocalRanking : MonoBehaviour {
         {
             // A cache miss sends a request; the response is expected to come back through
             // SetupLeaderboard.
-            string requestID = null;
-            new CSGetLeaderboard(type, scope , requestID).Send(false);
+            string eventName = null;
+            new CSGetLeaderboard(type, scope , eventName).Send(false);
         }
         else
         {

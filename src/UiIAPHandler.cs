@@ -666,12 +666,12 @@ public class UiIAPHandler : MonoBehaviour
                                 nameKey = $"AircraftX_{PageIndex}_Show";
                                 if (PlayerPrefs.HasKey(nameKey))
                                 {
-                                    var boughtCount = PlayerPrefs.GetInt(nameKey, 1);
+                                    var showCount = PlayerPrefs.GetInt(nameKey, 1);
                                     // The counter of a randomly picked paper also grows, but stops
                                     // at 5.
-                                    if (boughtCount < 5)
+                                    if (showCount < 5)
                                     {
-                                        PlayerPrefs.SetInt(nameKey, boughtCount + 1);
+                                        PlayerPrefs.SetInt(nameKey, showCount + 1);
                                     }
                                 }
                                 else
