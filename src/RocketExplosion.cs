@@ -29,7 +29,7 @@ public class RocketExplosion : MonoBehaviour
 
             // Damage is upgraded bullet dps times the rocket multiplier: dps 40 with multiplier
             // 1.5 gives 60.
-            _power = (float)dps * multiplier;
+            _power = dps * multiplier;
 
             int indexLevelUpgradeRocket = DataUpgradeAdvanced.GetLevelDataUpgrade(AdvancedKind.Rocket);
 

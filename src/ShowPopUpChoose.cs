@@ -396,7 +396,6 @@ public class ShowPopUpChoose : MonoBehaviour
 
     public void ButtonAddStar()
     {
-        GameObject obj = ZUIManager.Instance.CurActiveMenu.gameObject;
         // When the shop is already the active menu, ForceToBack is left as it is and only the tab
         // changes.
         if (!ZUIManager.Instance.CurActiveMenu.name.Equals("MenuShop"))
@@ -411,7 +410,6 @@ public class ShowPopUpChoose : MonoBehaviour
 
     public void ButtonAddGem()
     {
-        GameObject obj = ZUIManager.Instance.CurActiveMenu.gameObject;
         if (!ZUIManager.Instance.CurActiveMenu.name.Equals("MenuShop"))
         {
             ZUIManager.Instance.ForceToBack = true;

@@ -52,8 +52,7 @@ public class SoundBase : MonoBehaviour
     private void Start()
     {
         // Applies the saved sound state at startup, then follows later changes through the event.
-        var tempIsOnSound = SettingHandler.Instance.GetSoundState();
-        if (!tempIsOnSound)
+        if (!SettingHandler.Instance.GetSoundState())
         {
             audioSource.volume = 0f;
         }

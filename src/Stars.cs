@@ -116,7 +116,7 @@ public class Stars : SgkItem
             progress += Time.deltaTime * 1;
             if (progress <= 1)
             {
-                transform.localPosition = (Vector2) (destination * progress + start * (1 - progress));
+                transform.localPosition = destination * progress + start * (1 - progress);
             }
             else
             {

@@ -159,8 +159,7 @@ public class StarterPack : ZenveZa.SgkSingleton<StarterPack>
 
     private void SetDatTimeGetReward()
     {
-        DateTime dateTime = DateTime.Now;
-        this.lastOpen = dateTime.ToString("yyyy/MM/dd HH:mm:ss");
+        this.lastOpen = DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss");
         ClientDataCache.DateTimeOpenStarterPack = this.lastOpen;
     }
 

@@ -46,13 +46,11 @@ public class TimerCoolDown
         {
             lastRewardTime = DateTime.ParseExact(lastRewardTimeStr, FMT, CultureInfo.InvariantCulture);
             // Example: saved 100 s ago with maxTime 300 gives 200 s remaining.
-            var countDownTime = (lastRewardTime - now).Add(TimeSpan.FromSeconds(maxTime));
-            return countDownTime;
+            return (lastRewardTime - now).Add(TimeSpan.FromSeconds(maxTime));
         }
         else
         {
-            var countDownTime = TimeSpan.FromSeconds(0);
-            return countDownTime;
+            return TimeSpan.FromSeconds(0);
         }
     }
 
@@ -92,22 +90,19 @@ public class TimerCoolDown
                 
                 // Remaining time is the stored maximum minus the time elapsed since the saved
                 // timestamp.
-                var countDownTime = (lastRewardTime - now).Add(TimeSpan.FromSeconds(timeReward));
-                return countDownTime;
+                return (lastRewardTime - now).Add(TimeSpan.FromSeconds(timeReward));
             }
         }
         else
         {
             PlayerPrefs.SetInt(maxTimeKey, timeReward);
-            var countDownTime = TimeSpan.FromSeconds(timeReward);
-            return countDownTime;
+            return TimeSpan.FromSeconds(timeReward);
         }
     }
 
     public TimeSpan AddTime(int time)
     {
-        var countDownTime = TimeSpan.FromSeconds(time);
-        return countDownTime;
+        return TimeSpan.FromSeconds(time);
     }
 
     public void SaveTime(string nameKey, string maxTimeKey, TimeSpan currentTimer)

@@ -186,8 +186,7 @@ public class UILocalRanking : MonoBehaviour {
 
             // Each applied result is appended; a repeated request for the same pair adds a second
             // entry, but lookups return the first.
-            TempRankInfo tempRankInfo = new TempRankInfo(rankInfo, listRank, type, scope);
-            listTempRankInfo.Add(tempRankInfo);
+            listTempRankInfo.Add(new TempRankInfo(rankInfo, listRank, type, scope));
 
             SetupPanelPlayer(rankInfo);
         }
@@ -225,7 +224,6 @@ public class TempRankInfo
     public int GetIndexByTypeScope()
     {
         // Example: scope 1, type 2 gives (1 + 1) * 2 + 2 = 6.
-        int index = (scope + 1) * type + type;
-        return index;
+        return (scope + 1) * type + type;
     }
 }

@@ -21,7 +21,6 @@ public class Water2DScript : MonoBehaviour
     {
         // Scaling by frame time makes speed a per-second rate; 0.01 moves the texture a hundredth
         // of its width each second.
-        var offset = Time.deltaTime * speed;
-        mat.mainTextureOffset += offset;
+        mat.mainTextureOffset += Time.deltaTime * speed;
     }
 }
