@@ -220,7 +220,7 @@ public class ShowPopUpChoose : MonoBehaviour
     {
         // Shown as count/100, for example 37/100. amountChange is ignored; it lets the method
         // match OnDogTagChangedSuccess.
-        textDogtag.text = DogTagHandler.Instance.NumberOfDogTag.ToString() + "/" + 100.ToString();
+        textDogtag.text = DogTagHandler.Instance.NumberOfDogTag.ToString() + "/" + DogTagHandler.MAX_DOGTAG_TO_GAINING.ToString();
     }
 
     public void OpenChargeDogTag()

@@ -93,7 +93,7 @@ public class UISelectLevel : MonoBehaviour
 
     public void OnClickButtonPlay()
     {
-        if (DogTagHandler.Instance.DogTagAvailableForPlay(5))
+        if (DogTagHandler.Instance.DogTagAvailableForPlay(DogTagHandler.Instance.DogTagPerPlayCampaign))
         {
             StepBarSelectPlane.isTryPlayGame = false;
 
@@ -255,7 +255,7 @@ public class UISelectLevel : MonoBehaviour
     private bool CheckActivePlayButton()
     {
         // Uses the same threshold of 5 as OnClickButtonPlay.
-        if (!DogTagHandler.Instance.DogTagAvailableForPlay(5))
+        if (!DogTagHandler.Instance.DogTagAvailableForPlay(DogTagHandler.Instance.DogTagPerPlayCampaign))
         {
             return false;
         }
