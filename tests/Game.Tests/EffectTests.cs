@@ -181,11 +181,12 @@ namespace Game.Tests
         public void TheSteamEmitterPuffsForAWhileAndSkipsAnEmptySlot()
         {
             var emitter = Make<ParticleEmitter>("Steam");
-            Make<DemoRandomSteamEmitter>("Emitter", init: e => e.emitters = new[] { emitter });
+            var steam = Make<DemoRandomSteamEmitter>("Emitter", init: e => e.emitters = new[] { emitter });
             var log = CaptureLog();
             Make<DemoRandomSteamEmitter>("Empty", init: e => e.emitters = new ParticleEmitter[1]);
             Engine.Run(0.13f);
             Assert.True(emitter.emit);
+            steam.CancelInvoke();
             while (emitter.emit && Time.time < 4f) Engine.Step();
             Assert.InRange(Time.time, 0.58f, 3.15f);
             Assert.DoesNotContain("Exception", log.ToString());

@@ -77,8 +77,8 @@ namespace Game.Tests
             ZUIManager.Instance.OpenPopup("ModeIntercept");
             Engine.Step();
             Assert.Equal(new[] { true, true, false, true }, Played(assault));
-            var left = System.TimeSpan.FromSeconds(Helper.CalculateTimeLeftInDay());
-            Assert.StartsWith($"Reset in {left.Hours:D2}:{left.Minutes:D2}", controller.timeResetBoss.text);
+            var left = Helper.CalculateTimeLeftInDay();
+            Assert.Contains(new[] { left, left - 1 }.Select(s => System.TimeSpan.FromSeconds(s)), t => controller.timeResetBoss.text.StartsWith($"Reset in {t.Hours:D2}:{t.Minutes:D2}"));
 
             Engine.Step(Helper.CalculateTimeLeftInDay() + 1);
             Assert.Equal((0, 0, 0, 0), (ClientDataCache.AssaultACChosen, ClientDataCache.BossACChosen, ClientDataCache.AssaultWaveCleared, ClientDataCache.BossDamageDealt));

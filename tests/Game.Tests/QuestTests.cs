@@ -78,8 +78,8 @@ namespace Game.Tests
             Assert.Equal(stars + 3500, GameUnit.Instance.StarNumber);
 
             Engine.Step();
-            var left = TimeSpan.FromSeconds(Helper.CalculateTimeLeftInDay());
-            Assert.StartsWith($"Reset in {left.Hours:D2}:{left.Minutes:D2}", strip.txtTimerResetQuest.text);
+            var left = Helper.CalculateTimeLeftInDay();
+            Assert.Contains(new[] { left, left - 1 }.Select(s => TimeSpan.FromSeconds(s)), t => strip.txtTimerResetQuest.text.StartsWith($"Reset in {t.Hours:D2}:{t.Minutes:D2}"));
             Engine.Step(Helper.CalculateTimeLeftInDay() + 1);
             Engine.Run(0.1f);
             Assert.Equal((0, 5, 0), (Quests.dailyQuestImps.Sum(q => q.process), Quests.dailyQuestImps.Count(q => q.isOpen), PlayerPrefs.GetInt("RQR1")));

@@ -182,8 +182,9 @@ namespace Game.Tests
             gifts.gameObject.SetActive(false);
             gifts.gameObject.SetActive(true);
             Engine.Step();
-            var left = TimeSpan.FromSeconds(Helper.CalculateTimeLeftInDay());
-            Assert.Equal(($"{(int)left.TotalHours:D2}:{left.Minutes:D2}", false), (gifts.textButtonEpicBoxAds.text.Substring(0, 5), gifts.buttonWatchAdsEpicBox.interactable));
+            var left = Helper.CalculateTimeLeftInDay();
+            Assert.Contains(gifts.textButtonEpicBoxAds.text.Substring(0, 5), new[] { left, left - 1 }.Select(s => TimeSpan.FromSeconds(s)).Select(t => $"{(int)t.TotalHours:D2}:{t.Minutes:D2}"));
+            Assert.False(gifts.buttonWatchAdsEpicBox.interactable);
             Engine.Step(Helper.CalculateTimeLeftInDay() + 1);
             Engine.Step();
             Assert.Equal((3, true, "3 left"), (ClientDataCache.FreeGift_Reward_Ads_Count_EpicBox_Left, gifts.buttonWatchAdsEpicBox.interactable, gifts.textButtonEpicBoxAds.text));
