@@ -255,8 +255,9 @@ namespace Game.Tests
             Assert.InRange(timers.CreateTimerFirstOpen("first", 600).TotalSeconds, 498, 500);
 
             Assert.InRange(timers.CreateTimerCoolDown("daily", "dailyMax").TotalSeconds - Helper.CalculateTimeLeftInDay(), -1, 1);
-            timers.SaveTime("daily", "dailyMax", TimeSpan.FromSeconds(300));
-            Assert.InRange(timers.CreateTimerCoolDown("daily", "dailyMax").TotalSeconds, 298, 300);
+            var dailyMax = PlayerPrefs.GetInt("dailyMax");
+            timers.SaveTime("daily", "dailyMax", TimeSpan.FromSeconds(dailyMax - 5));
+            Assert.InRange(timers.CreateTimerCoolDown("daily", "dailyMax").TotalSeconds, dailyMax - 6, dailyMax - 5);
             PlayerPrefs.SetString("daily", DateTime.Now.AddDays(-1).ToString("O"));
             Assert.InRange(timers.CreateTimerCoolDown("daily", "dailyMax").TotalSeconds - Helper.CalculateTimeLeftInDay(), -1, 1);
             timers.SaveTime("offer", TimeSpan.FromSeconds(60), 600);
